@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace GalriVo.Inverse
+{
+    /// <summary>
+    /// Reused floating number effect driven by a PlayMaker FSM.
+    /// </summary>
+    public class RecyclableDamageTextComponent : RecyclableObjectComponent
+    {
+        private PlayMakerFSM m_FSM;
+
+        /// <summary>
+        /// Enable skips the base activation and only fires the FSM "Execute" event; m_FSM must
+        /// already be set by Initialize.
+        /// </summary>
+        public override void Enable()
+        {
+            m_FSM.SendEvent("Execute");
+        }
+
+        /// <summary>
+        /// Disable only resets position and leaves the object active.
+        /// </summary>
+        public override void Disable()
+        {
+            transform.localPosition = Vector3.zero;
+        }
+
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+
+            m_FSM = gameObject.GetComponent<PlayMakerFSM>();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace GalriVo.Inverse
+{
+    /// <summary>
+    /// Achievement unlock notice.
+    /// </summary>
+    [ServerReplyAttribute]
+    public class ReplyAchievementUnlock : IPacketReadable
+    {
+        public ReplyAchievementUnlockSchema Data;
+
+        public uint PacketID()
+        {
+            return 0x10000F01;
+        }
+
+        /// <summary>
+        /// Data Deserializer
+        /// </summary>
+        public bool Deserialize(byte[] data)
+        {
+            Data = Utility.Serializer.Deserialize<ReplyAchievementUnlockSchema>(data);
+
+            // Returns false when deserialization yields null.
+            return !(null == Data);
+        }
+
+        /// <summary>
+        /// Packet collect method to delivery general ServerRepliedPacketGroup
+        /// </summary>
+        /// <param name="group">Packet queue of this frame</param>
+        public void Collect(ServerRepliedPacketGroup group)
+        {
+            // A null group drops the packet without error.
+            if (null != group)
+                group.Add(this);
+        }
+    }
+}

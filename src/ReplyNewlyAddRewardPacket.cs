@@ -1,0 +1,14 @@
+namespace GalriVo.Inverse
+{
+    /// <summary>
+    /// Marked so this reply type is checked when replies are expected.
+    /// </summary>
+    [ServerReply]
+    public class ReplyNewlyAddRewardPacket : PacketDeserializer<ReplyNewlyAddedRewardSchema>
+    {
+        public override uint PacketID()
+        {
+            return (uint)PacketID_Enum.REPLY_LEVEL_REWARD_NEWLY_ADDED;
+        }
+    }
+}
