@@ -654,7 +654,7 @@ namespace GalriVo.Inverse
 						// Blanks the heading of the retry message box.
 						messageboxOption.heading = string.Empty;
 					};
-					connection.ConnectionSucceededHandler = delegate(GalriVo.ServerRepliedPacketGroup group) {
+					connection.ConnectionSucceededHandler = delegate(ServerRepliedPacketGroup group) {
 						if (group.Contains<ReplyAchievementReward>())
 						{
 							ReplyAchievementRewardSchema replyData = group.ReplyPacket<ReplyAchievementReward>().Data;

@@ -508,7 +508,7 @@ namespace GalriVo.Inverse
                     {
                         this.m_GamePlayData.HeroDataMap[heroName].SkillUsedCountInPlayerPhase++;
                     }
-                    else if (PhaseManager.Instance.CurrentState == PhaseManager.State.EnemyPhaseState)
+                    else if (PhaseManager.Instance.CurrentState == PhaseManager.State.MonsterPhaseState)
                     {
                         this.m_GamePlayData.HeroDataMap[heroName].SkillUsedCountInEnemyPhase++;
                     }

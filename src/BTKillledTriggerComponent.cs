@@ -60,7 +60,7 @@ namespace GalriVo.Inverse
 				}
 				
 				// Skills with no target type run once with no character, ignoring m_Targets.
-				if (m_CustomSkillComponent.TargetTypeObject == CustomSkillComponent.TargetType.TargetNone)
+				if (m_CustomSkillComponent.TargetTypeObject == CustomSkillComponent.TargetType.None)
 				{
 					// apply none type skill.
 					// none type.

@@ -103,7 +103,7 @@ namespace GalriVo.Inverse
             string title = "id_game_play_quit_game_title";
             string text = "id_quit_game_yes_no_content";
             string cachedText = string.Empty;
-            int type = (int)MessageBoxComponent.MessageAlertType.MAT_TWO_BUTTON;
+            int type = (int)MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_QUESTION;
 
             // The delegates are made once and reused for every quit box.
             if (s_HandleYesEvent == null)

@@ -115,7 +115,7 @@ namespace GalriVo.Inverse
                 for (int i = 0; i < m_StaminaPackageList.Count; i++)
                 {
                     RewardItem rewardItem = new RewardItem();
-                    rewardItem.type = BaseContent.ContentType.ConsumableItemStamina;
+                    rewardItem.type = (int)BaseContent.ContentType.ConsumableItemStamina;
                     rewardItem.id = m_StaminaPackageList[i].ID;
                     rewardItem.qty = m_StaminaPackageList[i].Quantity;
                     m_ItemList.Add(rewardItem);
@@ -124,7 +124,7 @@ namespace GalriVo.Inverse
                 for (int i = 0; i < m_ExperiencePackageList.Count; i++)
                 {
                     RewardItem rewardItem = new RewardItem();
-                    rewardItem.type = BaseContent.ContentType.ConsumableItemExp;
+                    rewardItem.type = (int)BaseContent.ContentType.ConsumableItemExp;
                     rewardItem.id = m_ExperiencePackageList[i].ID;
                     rewardItem.qty = m_ExperiencePackageList[i].Quantity;
                     m_ItemList.Add(rewardItem);
@@ -136,7 +136,7 @@ namespace GalriVo.Inverse
                 for (int i = 0; i < m_GachaTicketList.Count; i++)
                 {
                     RewardItem rewardItem = new RewardItem();
-                    rewardItem.type = BaseContent.ContentType.GachaTicket;
+                    rewardItem.type = (int)BaseContent.ContentType.GachaTicket;
                     rewardItem.id = m_GachaTicketList[i].ID;
                     rewardItem.qty = m_GachaTicketList[i].Qty;
                     m_ItemList.Add(rewardItem);

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Formula;
+using static GalriVo.Inverse.Formula;
 
 namespace GalriVo.Inverse
 {

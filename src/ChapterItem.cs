@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldContent;
-using WorldContent.World.Map;
-using WorldContent.World.Rewards;
+using static GalriVo.Inverse.WorldContent.World.Map;
 
 namespace GalriVo.Inverse
 {

@@ -8,7 +8,7 @@ namespace GalriVo.Inverse
         /// <summary>
         /// Called when the user clicked the switcher.
         /// </summary>
-        public FnOnPointerEvent OnClick;
+        public CustomPointerEventHandler.FnOnPointerEvent OnClick;
 
         // NOTE - 20150505 - Get The source of pointer event
         public Action <GameObject, Vector2> OnSourceClick;

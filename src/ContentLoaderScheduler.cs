@@ -17,6 +17,25 @@ namespace GalriVo.Inverse
 
         public delegate void HandleComplete();
 
+        /// <summary>
+        /// Packs loaded for an award's icon: a hero class's pack links its images; decorations and
+        /// collections are image packs.
+        /// </summary>
+        public enum ContentType
+        {
+            HeroClassIcon = 26,
+            DecorationIcon = 51,
+            CollectionIcon = 51,
+        }
+
+        /// <summary>
+        /// A stage's pack: its stage data and the images it links.
+        /// </summary>
+        public static class SubContentType
+        {
+            public const int Icon = 24;
+        }
+
         private ContentLoaderTask m_CurrentTask = null;
 
         private List<ContentLoaderTask> m_TaskList = new List<ContentLoaderTask>();

@@ -29,6 +29,7 @@ namespace GalriVo.Inverse
 			LeaderSkill,
 			NormalAttackSkill,
 			DeathSkill,
+			SKILL_TYPE_BUFF_DEBUFF,
 		}
 		public enum CasterType
 		{

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Formula;
+using static GalriVo.Inverse.Formula;
 
 namespace GalriVo.Inverse
 {

@@ -1,4 +1,4 @@
-using GalriVo.Formula;
+using static GalriVo.Inverse.Formula;
 using System;
 using System.Collections.Generic;
 

@@ -16,7 +16,7 @@ namespace GalriVo.Inverse
         {
         }
 
-        public override bool Initialize(GalriVo.GameDesign.Skill.CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
+        public override bool Initialize(CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
         {
             bool ret = base.Initialize(info, owner);
             // The elapsed time starts again from 0 every time the condition is initialized.

@@ -182,7 +182,7 @@ namespace GalriVo.Inverse
                     // Refreshes the remaining-time text at most every m_UpdateTime (0.5 s) of
                     // accumulated frame time. The timer resets to zero, so any time past 0.5 s is
                     // dropped rather than carried over.
-                    m_Timer += Time.deltaTime;
+                    m_Timer += UnityEngine.Time.deltaTime;
                     if (m_Timer >= m_UpdateTime)
                     {
                         m_RemainTimeText.text = m_EventLevelInfo.GetRemainTimeString();

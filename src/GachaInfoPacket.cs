@@ -18,7 +18,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool Deserialize(byte[] data)
         {
-            Data = Utility.Serializer.Deserialize<ReplyGachaListSchema>(data);
+            Data = GalriVo.Utility.Serializer.Deserialize<ReplyGachaListSchema>(data);
             // A null result marks the packet as unreadable to the caller.
             if (null == Data)
                 return false;

@@ -1,7 +1,6 @@
 #pragma warning disable CS1591, CS0612
 #region Designer generated code
 
-using ProtoBuf = global::ProtoBuf;
 using System.Collections.Generic;
 
 namespace GalriVo.Inverse
@@ -14,6 +13,17 @@ namespace GalriVo.Inverse
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"ItemContent")]
     public class ItemContent : global::ProtoBuf.IExtensible
     {
+        /// <summary>
+        /// The kinds itemType holds (ContentValueDefine's weapon, armor, trinket, augmentation).
+        /// </summary>
+        public enum ItemType
+        {
+            Equipment = 1,
+            PetFood,
+            PetExpPotion,
+            Consumable
+        }
+
         private BaseContent _baseContent;
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool Deserialize(byte[] data)
         {
-            Data = Utility.Serializer.Deserialize<ReplyEnterLevelSchema>(data);
+            Data = GalriVo.Utility.Serializer.Deserialize<ReplyEnterLevelSchema>(data);
             // A null result marks the packet as unreadable.
             if (null == Data)
                 return false;

@@ -36,7 +36,7 @@ namespace GalriVo.Inverse
 		{
 			m_RewardItem.id = schema.ItemID;
 			m_RewardItem.qty = (int)schema.Count;
-			if (schema.ItemType == BagItemSchema.BagItemType.Unit)
+			if (schema.ItemType == (int)BaseContent.ContentType.Hero)
 			{
 				HeroInfo heroInfo = BagSystem.Instance.BagInfoObject.GetCachedHeroInfoByContentID(schema.ItemID);
 				HeroClassInfo heroClassInfo = null;
@@ -62,9 +62,9 @@ namespace GalriVo.Inverse
 				{
 					m_Quantity.gameObject.SetActive(true);
 				}
-				m_RewardItem.type = (int)RewardItem.RewardCurrencyType.HERO;
+				m_RewardItem.type = (int)RewardInfo.RewardType.Hero;
 			}
-			else if (schema.ItemType == BagItemSchema.BagItemType.Equipment)
+			else if (schema.ItemType == (int)BaseContent.ContentType.Equipment)
 			{
 				// Kept so a click can pass the equipment details; the result is null if CreateInfo
 				// returns another type.
@@ -93,12 +93,12 @@ namespace GalriVo.Inverse
 						m_StarRankText.text = itemContent.star.ToString();
 					}
 				}
-				m_RewardItem.type = (int)RewardItem.RewardCurrencyType.EQUIPMENT;
+				m_RewardItem.type = (int)RewardInfo.RewardType.Equipment;
 			}
 			// Count is shown even for equipment, where the quantity label has just been hidden.
 			SetQuantity(schema.Count);
 			
-			RegisterRewardItemClickHandler(m_RewardItem.type == (int)RewardItem.RewardCurrencyType.EQUIPMENT);
+			RegisterRewardItemClickHandler(m_RewardItem.type == (int)RewardInfo.RewardType.Equipment);
 		}
 
 		/// <summary>
@@ -119,14 +119,14 @@ namespace GalriVo.Inverse
 				SetQuantity(crystal);
 				// The uint to int cast wraps for values above int.MaxValue.
 				m_RewardItem.qty = (int)crystal;
-				m_RewardItem.type = (int)RewardItem.RewardCurrencyType.CRYSTAL;
+				m_RewardItem.type = (int)RewardInfo.RewardType.Crystal;
 			}
 			else if (gold > 0)
 			{
 				SetIcon(String.Empty, SpriteManager.Instance.GetSprite(SpriteManager.GoldSprite), 0);
 				SetQuantity(gold);
 				m_RewardItem.qty = (int)gold;
-				m_RewardItem.type = (int)RewardItem.RewardCurrencyType.GOLD;
+				m_RewardItem.type = (int)RewardInfo.RewardType.Coins;
 			}
 
 			RegisterRewardItemClickHandler();
@@ -140,7 +140,7 @@ namespace GalriVo.Inverse
 			}
 			m_RewardItem.id = schema.ID;
 			m_RewardItem.qty = schema.Qty;
-			m_RewardItem.type = (int)RewardItem.RewardCurrencyType.GACHATICKET;
+			m_RewardItem.type = (int)RewardInfo.RewardType.GachaTicket;
 			StoreContent.GachaTicket ticket = BagSystem.Instance.GetGachaTicketContent(schema.ID);
 			if (ticket != null)
 			{
@@ -162,11 +162,11 @@ namespace GalriVo.Inverse
 			m_RewardItem.qty = schema.Qty;
 			m_RewardItem.type = schema.Type;
 			ConsumptiveItemInfo itemInfo = null;
-			if (schema.Type == (int)RewardItem.RewardCurrencyType.EXP)
+			if (schema.Type == (int)RewardInfo.RewardType.Experience)
 			{
 				itemInfo = BagSystem.Instance.BagInfoObject.GetExperienceItemInfoByID(schema.ID);
 			}
-			else if (schema.Type == (int)RewardItem.RewardCurrencyType.STAMINA)
+			else if (schema.Type == (int)RewardInfo.RewardType.Stamina)
 			{
 				itemInfo = BagSystem.Instance.BagInfoObject.GetStaminaItemInfoByID(schema.ID);
 			}

@@ -22,7 +22,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool Deserialize(byte[] data)
         {
-            Data = Utility.Serializer.Deserialize<T>(data);
+            Data = GalriVo.Utility.Serializer.Deserialize<T>(data);
 
             // Casting to object allows the null check for any T; a value-type T is never null, so
             // it always succeeds.

@@ -1,7 +1,6 @@
 #pragma warning disable CS1591, CS0612
 #region Designer generated code
 
-using ProtoBuf = global::ProtoBuf;
 using System.Collections.Generic;
 
 namespace GalriVo.Inverse

@@ -173,7 +173,7 @@ namespace GalriVo.Inverse
                         // DefaultPosition.
                         if (path != null)
                             path.Init(BattleEffectManager.MONSTER_TRAIL_EFFECT_DURATION,
-                                 new Vector3(DefaultPosition.x, DefaultPosition.y, 0), new Vector3(DefaultPosition.x, DefaultPosition.y, 0), Color.white, 0);
+                                 new Vector3(DefaultPosition.x, DefaultPosition.y, 0), new Vector3(DefaultPosition.x, DefaultPosition.y, 0), Color.white, 0, null);
                     }
                 }
 

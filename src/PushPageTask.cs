@@ -68,7 +68,7 @@ namespace GalriVo.Inverse
                     }
 
                     //Create new page
-                    GameObject page = Instantiate(source) as GameObject;
+                    GameObject page = UnityEngine.Object.Instantiate(source) as GameObject;
 
                     // Null when the resource is not a GameObject, in which case nothing is pushed
                     // and no fade-in plays.

@@ -92,7 +92,7 @@ namespace GalriVo.Inverse
 
                         if (source != null)
                         {
-                            GameObject page = Instantiate(source) as GameObject;
+                            GameObject page = UnityEngine.Object.Instantiate(source) as GameObject;
 
                             // Unlike a push, the result is not null-checked before being handed to
                             // the page system.

@@ -21,7 +21,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool Deserialize(byte[] data)
         {
-            Data = Utility.Serializer.Deserialize<ReplyBagGachaTicketUpdateSchema>(data);
+            Data = GalriVo.Utility.Serializer.Deserialize<ReplyBagGachaTicketUpdateSchema>(data);
 
             // Returns false when deserialization yields null.
             return !(null == Data);

@@ -18,7 +18,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool Deserialize(byte[] data)
         {
-            Data = Utility.Serializer.Deserialize<ReplyRequestGachaListSchema>(data);
+            Data = GalriVo.Utility.Serializer.Deserialize<ReplyRequestGachaListSchema>(data);
 
             // Returns false when deserialization yields null.
             return !(null == Data);

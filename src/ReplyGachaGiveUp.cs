@@ -18,7 +18,7 @@ namespace GalriVo.Inverse
         /// </summary>
         public bool Deserialize(byte[] data)
         {
-            Data = Utility.Serializer.Deserialize<ReplyGachaGiveUpSchema>(data);
+            Data = GalriVo.Utility.Serializer.Deserialize<ReplyGachaGiveUpSchema>(data);
 
             // Returns false when deserialization yields null.
             return !(null == Data);

@@ -33,8 +33,8 @@ namespace GalriVo.Inverse
                             "OKPage",
                             UIPageManager.Instance.GetPageSystem("Cover"),
                             50,
-                            showLoader: true,
-                            onCreated:
+                            reset: true,
+                            callback:
                             new Action<UIPageTask>(task =>
                             {
                                 UIUtility.ShowOKPage(

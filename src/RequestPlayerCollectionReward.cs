@@ -14,7 +14,7 @@ namespace GalriVo.Inverse
         
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestPlayerCollectionRewardSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestPlayerCollectionRewardSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

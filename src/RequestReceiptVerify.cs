@@ -23,7 +23,7 @@ namespace GalriVo.Inverse
             verifyData.Platform = PlatFromID;
             verifyData.ReceiptData = Base64StringReceipt;
 
-            return Utility.Serializer.Serialize<RequestReceiptVerifySchema>(verifyData);
+            return GalriVo.Utility.Serializer.Serialize<RequestReceiptVerifySchema>(verifyData);
         }
 
         protected override uint GetPacketID()

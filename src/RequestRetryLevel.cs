@@ -16,7 +16,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestRetryLevelSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestRetryLevelSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

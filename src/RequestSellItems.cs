@@ -21,7 +21,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestSellItemSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestSellItemSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

@@ -46,7 +46,7 @@ namespace GalriVo.Inverse
         
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestTeamCollectionSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestTeamCollectionSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

@@ -49,7 +49,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestTeamHeroStateSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestTeamHeroStateSchema>(m_Data);
         }
         
         protected override uint GetPacketID()

@@ -15,7 +15,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestTeamHeroUpgradeSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestTeamHeroUpgradeSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

@@ -15,7 +15,7 @@ namespace GalriVo.Inverse
         
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestTeamSellExtraHeroSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestTeamSellExtraHeroSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

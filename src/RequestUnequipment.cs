@@ -28,7 +28,7 @@ namespace GalriVo.Inverse
         
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestUnequipSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestUnequipSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

@@ -23,7 +23,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestUpgradeEquipmentSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestUpgradeEquipmentSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

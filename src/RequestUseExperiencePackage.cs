@@ -18,7 +18,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestUseExpPackageSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestUseExpPackageSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

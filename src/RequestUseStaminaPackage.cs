@@ -17,7 +17,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            return Utility.Serializer.Serialize<RequestUseStaminaPackageSchema>(m_Data);
+            return GalriVo.Utility.Serializer.Serialize<RequestUseStaminaPackageSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

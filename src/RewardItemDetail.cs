@@ -92,7 +92,7 @@ namespace GalriVo.Inverse
             }
         }
 
-        public void ShowRewardItemDetail(EquipmentInfo equipmentInfo, bool activeLockButton)
+        public void ShowRewardItemDetail(EquipmentInfo equipmentInfo, bool activeLockButton = false)
         {
             if (equipmentInfo != null)
             {

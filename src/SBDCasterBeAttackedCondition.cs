@@ -17,7 +17,7 @@ namespace GalriVo.Inverse
         {
         }
 
-        public override bool Initialize(GalriVo.GameDesign.Skill.CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
+        public override bool Initialize(CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
         {
             bool ret = base.Initialize(info, owner);
             // This list collects the characters hit since the last check. An empty list means

@@ -15,7 +15,10 @@ namespace GalriVo.Inverse
         Less,
         NoGreaterThan,
         NoLessThan,
-        NotEqual
+        NotEqual,
+        // Data field operator codes (ApplyValue: 1 multiplies, any other value adds).
+        AddType = 0,
+        MultiplyType = 1
     }
 
     /// <summary>

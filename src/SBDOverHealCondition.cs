@@ -19,7 +19,7 @@ namespace GalriVo.Inverse
         }
 
 
-        public override bool Initialize(GalriVo.GameDesign.Skill.CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
+        public override bool Initialize(CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
         {
             bool ret = base.Initialize(info, owner);
             this.m_IsFulfilled = false;

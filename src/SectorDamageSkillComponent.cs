@@ -63,7 +63,7 @@ namespace GalriVo.Inverse {
 				yield return new WaitForSeconds(sectorPatternData.StartTime);
 
 				if (m_SectorComponent != null) {
-					m_SectorComponent.Enable(sectorPatternData.CountDown, showSectorAnimation: true);
+					m_SectorComponent.Enable(sectorPatternData.CountDown);
 					SectorAttackIndicator.Instance.EnableIndicator(m_SectorComponent.Index, true);
 				}
 
@@ -127,7 +127,7 @@ namespace GalriVo.Inverse {
 				// 每次伤害独立播放一次特效
 				if (!string.IsNullOrEmpty(m_HitEffectName)) {
 					// 攻击特效无旋转角度，所以不需要修正位置
-					BattleEffectManager.Instance.SpawnAutoRecycledEffect(m_HitEffectName, this.transform.position, autoDelay: true);
+					BattleEffectManager.Instance.SpawnAutoRecycledEffect(m_HitEffectName, this.transform.position);
 				}
 			}
 		}
@@ -185,7 +185,7 @@ namespace GalriVo.Inverse {
 			}
 			else {
 				// 有伤的情况下及时取消红色特效
-				BattleEffectManager.Instance.SpawnAutoRecycledEffect(BattleEffectManager.RedSectorEffectName, this.gameObject.transform.position, autoDelay: true);
+				BattleEffectManager.Instance.SpawnAutoRecycledEffect(BattleEffectManager.RedSectorEffectName, this.gameObject.transform.position);
 
 				m_TargetHeroComponent = null;
 				UnmarkPremarkSector();

@@ -193,6 +193,10 @@ namespace GalriVo.Inverse
             }
             return null;
         }
+        public static ServerConnection CreateServerConnectionUI(ClientRequester request, bool enableLoadingUI)
+        {
+            return CreateServerConnectionUI(request, null, enableLoadingUI);
+        }
         private static void ShowTwoServerConnectionErrorMessageBox()
         {
             // enable UI Input

@@ -4,7 +4,7 @@ using GalriVo;
 using UiEffect;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldContent.World.Map.Chapter;
+using static GalriVo.Inverse.WorldContent.World.Map.Chapter;
 
 
 namespace GalriVo.Inverse

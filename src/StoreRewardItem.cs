@@ -91,7 +91,7 @@ namespace GalriVo.Inverse {
 					case 4:
 						{
 							this.m_BackgroundImage.sprite = m_ItemBGSprite;
-							ResultGachaTicketSchema gachaTicketSchema = BagSystem.Instance.GetGachaTicketContent(item.id);
+							StoreContent.GachaTicket gachaTicketSchema = BagSystem.Instance.GetGachaTicketContent(item.id);
 							ContentResLoadManager.Instance.LoadImage(ContentManager.Instance.GetImageName(gachaTicketSchema.imageID), this.m_ItemImage, null);	
 						}
 						break;

@@ -93,7 +93,7 @@ namespace GalriVo.Inverse
 
                         if (source != null)
                         {
-                            GameObject page = Instantiate(source) as GameObject;
+                            GameObject page = UnityEngine.Object.Instantiate(source) as GameObject;
 
                             TargetPageSystem.PushPageObject(this, page);
                         }

@@ -16,7 +16,7 @@ namespace GalriVo.Inverse {
 
         public override void OnEnter() {
             // FindObjectOfType returns only active objects, so the page switch has to come first.
-            UIPageManager.Instance.SwitchPage((int)TutorialLauncher.MainMenuPages.GACHA_PAGE);
+            UIPageManager.Instance.SwitchPage((int)TutorialLauncher.MainMenuPages.StorePage);
             GachaAreaItem gachaAreaItem = Object.FindObjectOfType<GachaAreaItem>();
             if (gachaAreaItem != null) {
                 int tutorialIndex = (int)TutorialID;

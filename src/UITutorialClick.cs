@@ -96,7 +96,7 @@ namespace GalriVo.Inverse {
                                                  IsDisplayMascot.Value,
                                                  MessageBoxPosition.Value,
                                                  MascotPosition.Value,
-                                                 MascotScale.Value);
+                                                 MascotScale.Value, false);
                     IsMessgeBoxCreated = true;
                 }
                 m_WaitForAnimatorFinish = false;

@@ -115,7 +115,7 @@ namespace GalriVo.Inverse
         }
 
         public static bool ShowOKPage(string header, string content, string contentPrefabName, MessageBoxComponent.HandleOKEvent FnOK,
-            MessageBoxComponent.MessageAlertType alertType, System.Action<MessageBoxComponent> FnMessageBoxCreatedCallback, string okText, params string[] strings)
+            MessageBoxComponent.MessageAlertType alertType = MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_GENERAL, System.Action<MessageBoxComponent> FnMessageBoxCreatedCallback = null, string okText = "id_ok", params string[] strings)
         {
             return ShowOKPage(header, content, contentPrefabName, FnOK, alertType, MessageBoxComponent.FrameType.FRAME_TYPE_GENERAL, FnMessageBoxCreatedCallback, okText, strings);
         }
@@ -148,8 +148,8 @@ namespace GalriVo.Inverse
             return false;
         }
 
-        public static bool ShowOKPage(string header, string content, MessageBoxComponent.HandleOKEvent FnOK,
-            MessageBoxComponent.MessageAlertType alertType, params string[] strings)
+        public static bool ShowOKPage(string header, string content, MessageBoxComponent.HandleOKEvent FnOK = null,
+            MessageBoxComponent.MessageAlertType alertType = MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_GENERAL, params string[] strings)
         {
             // "id_ok" is the default button text key. No prefab, no created callback and the
             // general frame are used.

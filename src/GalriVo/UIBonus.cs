@@ -163,7 +163,7 @@ namespace GalriVo
 							// Set background.
 							m_BackgroundImage.sprite = m_ItemBGSprite;
 
-							GachaTicketContent gachaTicketContent = BagSystem.Instance.GetGachaTicketContent(rewardInfo.ID);
+							StoreContent.GachaTicket gachaTicketContent = BagSystem.Instance.GetGachaTicketContent(rewardInfo.ID);
 
 							// Set crystal image.
 							ContentResLoadManager.Instance.LoadImage(

@@ -1,0 +1,9 @@
+namespace GalriVo.Inverse
+{
+    using ProtoBuf;
+
+    [ProtoContract(Name = @"ReplyMaintenanceSchema")]
+    public class ReplyMaintenanceSchema
+    {
+    }
+}

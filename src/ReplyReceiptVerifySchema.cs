@@ -1,0 +1,9 @@
+namespace GalriVo.Inverse
+{
+    using ProtoBuf;
+
+    [ProtoContract(Name = @"ReplyReceiptVerifySchema")]
+    public class ReplyReceiptVerifySchema
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GalriVo.Inverse
+{
+    using ProtoBuf;
+
+    [ProtoContract(Name = @"ReplyStoreBuyItemSchema")]
+    public class ReplyStoreBuyItemSchema
+    {
+    }
+}

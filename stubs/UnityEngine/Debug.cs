@@ -1,0 +1,15 @@
+// Engine stand-in: UnityEngine.Debug - one console line per log.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) => Console.WriteLine(message);
+		public static void Log(object message, Object context) => Log(message);
+		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+		public static void LogWarning(object message, Object context) => LogWarning(message);
+		public static void LogError(object message) => Console.WriteLine("Error: " + message);
+		public static void LogError(object message, Object context) => LogError(message);
+	}
+}

@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using GalriVo.GameDesign.Skill;
+using GalriVo.Inverse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Battle rules run by the game's own components on the engine stand-in's frame loop.
+    /// </summary>
+    [Collection("FrameLoop")]
+    public class BattleJobTests
+    {
+        /// <summary>A monster-side character with 100 max HP and 50 defence.</summary>
+        class ArmouredCharacter : CharacterComponent
+        {
+            public override bool IsValid { get { return true; } }
+            protected override int GetBaseMaxHP() { return 100; }
+            protected override float GetMaxDefense() { return 50; }
+        }
+
+        static ArmouredCharacter CreateCharacter(string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<ShieldPropertyComponent>();
+            var character = go.AddComponent<ArmouredCharacter>();
+            FrameLoop.RunFrame();
+            go.GetComponent<HPPropertyComponent>().Initialize(100, 0, 100);
+            return character;
+        }
+
+        static CustomSkillComponent CreateSkill(CharacterComponent caster, CustomSkillInfo info)
+        {
+            var skill = new GameObject("Skill").AddComponent<CustomSkillComponent>();
+            skill.SetupSkill(caster, info);
+            return skill;
+        }
+
+        static CustomSkillInfo.SkillConditionInfo Condition(int type, params string[] parameters)
+        {
+            var trigger = new CustomSkillContent.SkillTrigger { type = type };
+            trigger.parameters.AddRange(parameters);
+            return new CustomSkillInfo.SkillConditionInfo(trigger);
+        }
+
+        public BattleJobTests()
+        {
+            FrameLoop.Reset();
+            GamePlaySettings.Instance.IsSetupWave = false;
+            GamePlaySettings.Instance.IsGamePaused = false;
+            GamePlaySettings.Instance.IsGemCDPaused = false;
+            GamePlaySettings.Instance.IsTimeUp = false;
+        }
+
+        [Fact]
+        public void DefenceCutsTheDamageAndTheShieldTakesWholeHits()
+        {
+            var target = CreateCharacter("Target");
+            target.GetComponent<ShieldPropertyComponent>().AddShield(30, 0f, 0);
+
+            // Defence 50 against max HP 100 lets sqrt(0.5) through: 40 becomes 12, all taken by
+            // the shield, which keeps 18.
+            Assert.Equal(0, ApplyDamage.Apply(null, target, false, 40));
+            Assert.Equal(18, target.GetComponent<ShieldPropertyComponent>().CurrentAmount);
+            // 100 becomes 30: the shield absorbs part of it, so HP is still untouched.
+            Assert.Equal(0, ApplyDamage.Apply(null, target, false, 100));
+            Assert.Equal(100, target.CurrentHP);
+            // With the shield gone, 40 takes 12 HP.
+            Assert.Equal(12, ApplyDamage.Apply(null, target, false, 40));
+            Assert.Equal(88, target.CurrentHP);
+        }
+
+        [Fact]
+        public void BuffTriggersOnItsIntervalAndEndsAfterItsTime()
+        {
+            var target = CreateCharacter("Target");
+            var info = new CustomSkillInfo(null) { IsBuffDebuff = true, IsBuff = true };
+            // Start: every 0.5 s. End: after 1.2 s.
+            info.StartBuffDebuffCondition = Condition(2, "0.5", "false");
+            info.EndBuffDebuffCondition = Condition((int)SkillBuffDebuffConditionType.End_Time, "1.2");
+            var buff = CreateSkill(null, info).ApplyBuffDebuffOnCharacter(target, false);
+
+            FrameLoop.RunFrames(10);
+            Assert.Equal(0, buff.TriggerCount);
+            Assert.True(FrameLoop.RunUntil(() => buff.TriggerCount == 1, 10));
+            Assert.True(FrameLoop.RunUntil(() => buff == null, 30));
+            Assert.Null(target.GetComponent<CharacterBuffDebuffComponent>());
+            Assert.InRange(Time.time, 1.2f, 1.4f);
+        }
+
+        [Fact]
+        public void HeroHitsRaiseTheComboInTheHeroPhase()
+        {
+            new GameObject("MonsterTeam").AddComponent<MonsterTeamComponent>();
+            new GameObject("Phase").AddComponent<PhaseManager>();
+            var heroObject = new GameObject("Hero");
+            var hero = heroObject.AddComponent<HeroComponent>();
+            hero.SetupHero(new TeamInfo.MemberInfo(new HeroInfo()));
+            var monster = CreateCharacter("Monster");
+
+            // The hero's skill deals 40 with one basic skill.
+            var data = new BasicSkillData(new CustomSkillContent(), new CustomSkillContent.BasicSkill(), new BasicSkillContent.BasicSkill { command = "BSDamage" });
+            data.parameters.AddRange(new[] { "40", "false" });
+            var skill = CreateSkill(hero, new CustomSkillInfo(null) { BasicSkillInfoList = new List<BasicSkillInfo> { new BasicSkillInfo(data) } });
+            ComboManager.Instance.ResetCombo(false);
+
+            skill.ApplyBasicSkills(monster);
+            skill.ApplyBasicSkills(monster);
+            Assert.Equal(2, ComboManager.Instance.CurrentComboCount);
+            Assert.Equal(76, monster.CurrentHP);
+
+            // A sector's attack command runs at the end of the frame and reports the hero.
+            List<CharacterComponent> attackers = null;
+            System.Action<List<CharacterComponent>> handler = list => attackers = list;
+            ComboManager.HeroTriggerNormalAttackHandler += handler;
+            ComboManager.Instance.AddTriggerCommand(hero, HeroComponent.TriggerableCommand.DirectAttack);
+            FrameLoop.RunFrame();
+            ComboManager.HeroTriggerNormalAttackHandler -= handler;
+            Assert.Equal(new CharacterComponent[] { hero }, attackers);
+        }
+    }
+}

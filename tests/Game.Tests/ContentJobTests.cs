@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using GalriVo.Inverse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Content jobs through the game's own code: config formulas, content packs read by the loaders
+    /// into ContentManager, and lookups of content that is not there.
+    /// </summary>
+    [Collection("FrameLoop")]
+    public class ContentJobTests : IDisposable
+    {
+        readonly string m_Folder = Path.Combine(Path.GetTempPath(), "c7-content-" + Guid.NewGuid().ToString("N"));
+        readonly string m_OldFolder = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+
+        public ContentJobTests()
+        {
+            Directory.CreateDirectory(m_Folder);
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", m_Folder);
+            FrameLoop.Reset();
+        }
+
+        public void Dispose()
+        {
+            FrameLoop.Reset();
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", m_OldFolder);
+            Directory.Delete(m_Folder, true);
+        }
+
+        static BaseContent Head(int id, int type)
+        {
+            return new BaseContent { id = id, type = (BaseContent.ContentType)type };
+        }
+
+        /// <summary>
+        /// Saves content as a pack's df.pb in the document path and returns its manifest entry.
+        /// </summary>
+        static PatchContent WritePack(int id, int type, object content)
+        {
+            byte[] bytes = ContentHelper.EncodeContentToBytes(content);
+            ContentHelper.SaveContentRes(id, type, "df.pb", bytes);
+            PatchContent pack = new PatchContent { id = id, type = type };
+            pack.resources.Add(new PatchContent.PatchContentResource { resourceName = "df.pb", size = bytes.Length, md5 = ContentHelper.GetMD5(bytes) });
+            return pack;
+        }
+
+        [Fact]
+        public void ConfigFormulasAreEvaluated()
+        {
+            ConfigContent config = new ConfigContent { baseContent = Head(1, 1) };
+            config.formulaList.Add(new ConfigContent.Formula { name = "expToLv", formula = "floor(sqrt($exp / 10)) + 1" });
+            config.formulaList.Add(new ConfigContent.Formula { name = "enemyHP", formula = "$hp + $hp * $diffHP ^ 2 / 4 - -1" });
+            config.rankList.Add(new ConfigContent.RankData { formulaHeroHP = "$HP * (1 + ($lv - 1) * 0.1)" });
+            ContentManager.Instance.AddContent(1, 1, config);
+
+            Assert.Equal(11, Formula.ComputeHeroLevel(1000));
+            Assert.Equal(201, Formula.ComputeMonsterHP(null, 100, 2350));
+            Assert.Equal(200, Formula.ComputeHeroHP(100, 11, 1));
+            Assert.Equal(string.Empty, ContentManager.Instance.GetConfigFormula("StageEntryFee"));
+        }
+
+        [Fact]
+        public void PatchedPackIsLoadedWithItsLinksAndFoundByIdAndType()
+        {
+            HeroContent hero = new HeroContent { baseContent = Head(7, 25) };
+            hero.classList.Add(2601);
+            PatchInfo manifest = new PatchInfo { version = 3 };
+            manifest.contents.Add(WritePack(7, 25, hero));
+            manifest.contents.Add(WritePack(2601, 26, new HeroClassContent { baseContent = Head(2601, 26), hp = 120 }));
+            manifest.contents[0].links.Add(new ContentDef { id = 2601, type = 26 });
+            ContentHelper.SaveContentRes(0, 0, "patch.pb", ContentHelper.EncodeContentToBytes(manifest));
+
+            bool patched = false, loaded = false;
+            ContentManager.IsSkipPatchTurnedOn = true;
+            ContentManager.Instance.notifyPatchComplete += () => patched = true;
+            ContentManager.Instance.PatchGo();
+            Assert.True(FrameLoop.RunUntil(() => patched, 100));
+            Console.WriteLine("DBG " + (ContentManager.Instance.GetPatchContent(7, 25) != null) + " " + File.Exists(ContentHelper.GetDocumentPath(0, 0, "patch.pb")) + " " + ContentHelper.GetDocumentPath(0, 0, "patch.pb") + " v" + ContentManager.Instance.GetContentVersion());
+            ContentManager.Instance.AddLoadContent(7, 25, true);
+            ContentManager.Instance.notifyLoadComplete += () => loaded = true;
+            Assert.True(ContentManager.Instance.LoadGo(true));
+            bool ok = FrameLoop.RunUntil(() => loaded, 300);
+            var f = typeof(ContentManager).GetField("m_LoadState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var q = typeof(ContentManager).GetField("m_LoadStateQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Console.WriteLine("DBG2 " + ok + " state=" + (f.GetValue(ContentManager.Instance) != null) + " q=" + ((System.Collections.ICollection)q.GetValue(ContentManager.Instance)).Count + " loading=" + ContentResLoadManager.Instance.IsLoading() + " hero=" + (ContentManager.Instance.GetHeroContent(7) != null));
+            var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var exec = (System.Collections.Generic.List<ContentResLoader>)typeof(ContentResLoadManager).GetField("m_ExecLoadList", bf).GetValue(ContentResLoadManager.Instance);
+            var wait = (System.Collections.Generic.LinkedList<ContentResLoader>)typeof(ContentResLoadManager).GetField("m_WaitLoadList", bf).GetValue(ContentResLoadManager.Instance);
+            foreach (var l in exec) Console.WriteLine("DBG3 exec " + l.GetContentID() + " done=" + l.IsDone() + " path=" + typeof(ContentResLoader).GetField("m_ResPathType", bf).GetValue(l) + " www=" + typeof(ContentResLoader).GetField("m_SimpleWWW", bf).GetValue(l) + " res=" + l.GetResource());
+            Console.WriteLine("DBG3 wait " + wait.Count + " tasks=" + ContentResourceTaskWorkerPool.Instance.ContainTasks + " jobsdone=" + ContentResourceTaskWorkerPool.Instance.JobsDone);
+            Assert.True(ok);
+
+            Assert.Equal(3, ContentManager.Instance.GetContentVersion());
+            Assert.Equal(new[] { 2601 }, ContentManager.Instance.GetHeroContent(7).classList);
+            Assert.Same(ContentManager.Instance.GetHeroContent(7), ContentManager.Instance.GetContent<HeroContent>(7, ContentType.Hero));
+            Assert.Equal(120, ContentManager.Instance.GetHeroClassContent(2601).hp);
+            Assert.Null(ContentManager.Instance.GetContent<HeroContent>(7, 26));
+        }
+
+        [Fact]
+        public void MissingContentGivesWhatCallersCheckFor()
+        {
+            Assert.Null(ContentManager.Instance.GetHeroContent(404));
+            Assert.Null(ContentManager.Instance.GetCustomSkillData(404));
+            Assert.Null(ContentManager.Instance.GetMap(1, 1));
+            Assert.Equal(string.Empty, ContentManager.Instance.GetImageName(404));
+            Assert.Equal(0, ContentManager.Instance.GetIDFromSpineName(string.Empty));
+
+            // A pack the manifest lists but whose file is gone ends its load with an error.
+            PatchInfo manifest = new PatchInfo();
+            manifest.contents.Add(WritePack(404, 25, new HeroContent { baseContent = Head(404, 25) }));
+            File.Delete(ContentHelper.GetDocumentPath(404, 25, "df.pb"));
+            ContentHelper.SaveContentRes(0, 0, "patch.pb", ContentHelper.EncodeContentToBytes(manifest));
+            bool patched = false;
+            int error = 0;
+            ContentManager.IsSkipPatchTurnedOn = true;
+            ContentManager.Instance.notifyPatchComplete += () => patched = true;
+            ContentManager.Instance.PatchGo();
+            Assert.True(FrameLoop.RunUntil(() => patched, 100));
+            ContentManager.Instance.AddLoadContent(404, 25, true);
+            ContentManager.Instance.notifyLoadError += code => error = code;
+            ContentManager.Instance.LoadGo(true);
+            Assert.True(FrameLoop.RunUntil(() => error != 0, 300));
+            Assert.Equal(ContentManager.ERROR_LOAD, error);
+            Assert.Null(ContentManager.Instance.GetHeroContent(404));
+        }
+    }
+}

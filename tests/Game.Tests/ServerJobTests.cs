@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using GalriVo.Inverse;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Server jobs through the game's own requesters against the game-server stand-in on 127.0.0.1.
+    /// </summary>
+    public class ServerJobTests
+    {
+        static readonly GameServer s_Server = new GameServer();
+
+        class RecordingSystem : IPacketProcessable
+        {
+            public string Name;
+            public int Priority { get; set; }
+            public List<string> Calls;
+            public void Process(ServerRepliedPacketGroup group) { Calls.Add(Name); }
+        }
+
+        public ServerJobTests()
+        {
+            Assert.NotNull(s_Server);
+            FrameLoop.Reset();
+        }
+
+        static ClientRequester.Status Send(ClientRequester request)
+        {
+            request.MakeRequest();
+            Assert.True(FrameLoop.RunUntil(() => request.WaitForReply() != ClientRequester.Status.WaitingForReply, 1000));
+            return request.WaitForReply();
+        }
+
+        [Fact]
+        public void NewAccountThenLoginFillsPlayerInfo()
+        {
+            Assert.Null(PlayerSystem.Instance.PlayerInfo);
+            Assert.Equal(ClientRequester.Status.Success, Send(new RequestCreateNewAccount("Tester")));
+            PlayerInfo created = PlayerSystem.Instance.PlayerInfo;
+            Assert.Equal(36, created.PrivateID.Length);
+            Assert.Equal(9, created.PlayerID.Length);
+            Assert.False(string.IsNullOrEmpty(PlayerSystem.Instance.DevicePrivateCode));
+
+            RequestLogin login = new RequestLogin();
+            Assert.Equal(ClientRequester.Status.Success, Send(login));
+            PlayerInfo info = PlayerSystem.Instance.PlayerInfo;
+            Assert.Equal(created.PlayerID, info.PlayerID);
+            Assert.Equal("Tester", info.Name);
+            Assert.Equal(login.RepliedPacketGroup.ReplyPacket<LoginPacket>().Data.SessionID, info.SessionID);
+            Assert.NotEqual(0, info.SessionID);
+        }
+
+        [Fact]
+        public void ServerErrorReachesOnFailure()
+        {
+            int errorID = 0;
+            string errorMessage = null;
+            RequestLogin login = new RequestLogin();
+            login.OnFailure += (id, message) => { errorID = id; errorMessage = message; };
+
+            Assert.Null(PlayerSystem.Instance.PlayerInfo);
+            Assert.Equal(ClientRequester.Status.Failure, Send(login));
+            Assert.Equal(GameServer.NO_PLAYER_DATA_IN_DATABASE, errorID);
+            Assert.StartsWith("no player", errorMessage);
+        }
+
+        [Fact]
+        public void RepliesReachSystemsInPriorityOrder()
+        {
+            List<string> calls = new List<string>();
+            PacketActionManager.Instance.Register(new RecordingSystem { Name = "low", Priority = PacketActionManager.Process_Priority_LOW, Calls = calls });
+            PacketActionManager.Instance.Register(new RecordingSystem { Name = "high", Priority = PacketActionManager.Process_Priority_HIGH, Calls = calls });
+            PacketActionManager.Instance.Register(new RecordingSystem { Name = "default", Priority = PacketActionManager.Process_Priority_DEFAULT, Calls = calls });
+
+            Assert.Equal(ClientRequester.Status.Success, Send(new RequestCreateNewAccount("Orderly")));
+            Assert.Equal(new[] { "high", "default", "low" }, calls);
+        }
+    }
+}
