@@ -5,12 +5,13 @@ using UnityEngine.EventSystems;
 namespace GalriVo.Inverse
 {
     /// <summary>
-    /// A press held for LongPressTime seconds raises onLongPress at once; a shorter press raises
+    /// A press held for m_LongPressTime seconds raises onLongPress at once; a shorter press raises
     /// onClick on release. Leaving the object cancels the press.
     /// </summary>
     public class ButtonLongPress : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
     {
-        public float LongPressTime = 0.5f;
+        [SerializeField]
+        private float m_LongPressTime = 0.5f;
         public UnityEvent onClick = new UnityEvent();
         public UnityEvent onLongPress = new UnityEvent();
 
@@ -19,7 +20,7 @@ namespace GalriVo.Inverse
 
         void Update()
         {
-            if (m_IsPressed && Time.realtimeSinceStartup - m_PressTime >= LongPressTime)
+            if (m_IsPressed && Time.realtimeSinceStartup - m_PressTime >= m_LongPressTime)
             {
                 m_IsPressed = false;
                 onLongPress.Invoke();

@@ -44,11 +44,11 @@ namespace UnityEngine
 			return arr;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, position, rotation, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
 		{
-			var o = Clone(original, parent, false, false);
+			var o = Clone(original, parent, false);
 			var t = (o as GameObject)?.transform ?? ((Component)o).transform;
 			t.position = position; t.rotation = rotation;
 			FrameLoop.Refresh(t.gameObject);
@@ -56,7 +56,7 @@ namespace UnityEngine
 		}
 
 		// Deep copy of the object tree and its components' fields; references into the tree point to the copy.
-		static Object Clone(Object original, Transform parent, bool worldPositionStays, bool wake = true)
+		static Object Clone(Object original, Transform parent, bool wake)
 		{
 			var src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src is null) { var c = (Object)original.MemberwiseClone(); c.name = original.name + "(Clone)"; return c; }
@@ -64,7 +64,7 @@ namespace UnityEngine
 			var copy = CopyTree(src, map);
 			copy.name = src.name + "(Clone)";
 			foreach (var kv in map.ToList()) if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map);
-			if (parent) copy.transform.SetParent(parent, worldPositionStays);
+			if (parent) copy.transform.Reparent(parent, false);
 			if (wake) FrameLoop.Refresh(copy);
 			return (Object)map[original];
 		}
@@ -84,7 +84,7 @@ namespace UnityEngine
 				else map[c] = go.AddComponent(c.GetType(), false);
 			}
 			foreach (var child in src.transform.m_Children)
-				CopyTree(child.gameObject, map).transform.SetParent(go.transform, false);
+				CopyTree(child.gameObject, map).transform.Reparent(go.transform, false);
 			return go;
 		}
 

@@ -32,7 +32,8 @@ namespace UnityEngine
 
 		public Transform parent { get => m_Parent; set => SetParent(value); }
 		public void SetParent(Transform p) => SetParent(p, true);
-		public void SetParent(Transform p, bool worldPositionStays)
+		public void SetParent(Transform p, bool worldPositionStays) { Reparent(p, worldPositionStays); FrameLoop.Refresh(gameObject); }
+		internal void Reparent(Transform p, bool worldPositionStays)
 		{
 			if (p is not null && p.destroyed) p = null;
 			if (ReferenceEquals(p, m_Parent)) return;
@@ -41,7 +42,6 @@ namespace UnityEngine
 			m_Parent = p;
 			p?.m_Children.Add(this);
 			if (worldPositionStays) { position = pos; rotation = rot; m_LocalScale = p is null ? scale : Div(scale, p.WorldScale); }
-			FrameLoop.Refresh(gameObject);
 		}
 
 		public Vector3 TransformPoint(Vector3 p)

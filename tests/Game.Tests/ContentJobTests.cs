@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using GalriVo.Inverse;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,14 @@ namespace Game.Tests
             Directory.Delete(m_Folder, true);
         }
 
+        /// <summary>
+        /// Runs frames until done, a millisecond apart: packs are decoded on a worker thread.
+        /// </summary>
+        static bool RunUntil(Func<bool> done)
+        {
+            return FrameLoop.RunUntil(() => { Thread.Sleep(1); return done(); }, 5000);
+        }
+
         static BaseContent Head(int id, int type)
         {
             return new BaseContent { id = id, type = (BaseContent.ContentType)type };
@@ -45,6 +54,19 @@ namespace Game.Tests
             PatchContent pack = new PatchContent { id = id, type = type };
             pack.resources.Add(new PatchContent.PatchContentResource { resourceName = "df.pb", size = bytes.Length, md5 = ContentHelper.GetMD5(bytes) });
             return pack;
+        }
+
+        /// <summary>
+        /// Saves the manifest and lets PatchGo take it, as a run with the patch skipped does.
+        /// </summary>
+        static void Patch(PatchInfo manifest)
+        {
+            ContentHelper.SaveContentRes(0, 0, "patch.pb", ContentHelper.EncodeContentToBytes(manifest));
+            bool patched = false;
+            ContentManager.IsSkipPatchTurnedOn = true;
+            ContentManager.Instance.notifyPatchComplete += () => patched = true;
+            ContentManager.Instance.PatchGo();
+            Assert.True(RunUntil(() => patched));
         }
 
         [Fact]
@@ -71,27 +93,13 @@ namespace Game.Tests
             manifest.contents.Add(WritePack(7, 25, hero));
             manifest.contents.Add(WritePack(2601, 26, new HeroClassContent { baseContent = Head(2601, 26), hp = 120 }));
             manifest.contents[0].links.Add(new ContentDef { id = 2601, type = 26 });
-            ContentHelper.SaveContentRes(0, 0, "patch.pb", ContentHelper.EncodeContentToBytes(manifest));
+            Patch(manifest);
 
-            bool patched = false, loaded = false;
-            ContentManager.IsSkipPatchTurnedOn = true;
-            ContentManager.Instance.notifyPatchComplete += () => patched = true;
-            ContentManager.Instance.PatchGo();
-            Assert.True(FrameLoop.RunUntil(() => patched, 100));
-            Console.WriteLine("DBG " + (ContentManager.Instance.GetPatchContent(7, 25) != null) + " " + File.Exists(ContentHelper.GetDocumentPath(0, 0, "patch.pb")) + " " + ContentHelper.GetDocumentPath(0, 0, "patch.pb") + " v" + ContentManager.Instance.GetContentVersion());
+            bool loaded = false;
             ContentManager.Instance.AddLoadContent(7, 25, true);
             ContentManager.Instance.notifyLoadComplete += () => loaded = true;
             Assert.True(ContentManager.Instance.LoadGo(true));
-            bool ok = FrameLoop.RunUntil(() => loaded, 300);
-            var f = typeof(ContentManager).GetField("m_LoadState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            var q = typeof(ContentManager).GetField("m_LoadStateQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            Console.WriteLine("DBG2 " + ok + " state=" + (f.GetValue(ContentManager.Instance) != null) + " q=" + ((System.Collections.ICollection)q.GetValue(ContentManager.Instance)).Count + " loading=" + ContentResLoadManager.Instance.IsLoading() + " hero=" + (ContentManager.Instance.GetHeroContent(7) != null));
-            var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            var exec = (System.Collections.Generic.List<ContentResLoader>)typeof(ContentResLoadManager).GetField("m_ExecLoadList", bf).GetValue(ContentResLoadManager.Instance);
-            var wait = (System.Collections.Generic.LinkedList<ContentResLoader>)typeof(ContentResLoadManager).GetField("m_WaitLoadList", bf).GetValue(ContentResLoadManager.Instance);
-            foreach (var l in exec) Console.WriteLine("DBG3 exec " + l.GetContentID() + " done=" + l.IsDone() + " path=" + typeof(ContentResLoader).GetField("m_ResPathType", bf).GetValue(l) + " www=" + typeof(ContentResLoader).GetField("m_SimpleWWW", bf).GetValue(l) + " res=" + l.GetResource());
-            Console.WriteLine("DBG3 wait " + wait.Count + " tasks=" + ContentResourceTaskWorkerPool.Instance.ContainTasks + " jobsdone=" + ContentResourceTaskWorkerPool.Instance.JobsDone);
-            Assert.True(ok);
+            Assert.True(RunUntil(() => loaded));
 
             Assert.Equal(3, ContentManager.Instance.GetContentVersion());
             Assert.Equal(new[] { 2601 }, ContentManager.Instance.GetHeroContent(7).classList);
@@ -113,17 +121,12 @@ namespace Game.Tests
             PatchInfo manifest = new PatchInfo();
             manifest.contents.Add(WritePack(404, 25, new HeroContent { baseContent = Head(404, 25) }));
             File.Delete(ContentHelper.GetDocumentPath(404, 25, "df.pb"));
-            ContentHelper.SaveContentRes(0, 0, "patch.pb", ContentHelper.EncodeContentToBytes(manifest));
-            bool patched = false;
+            Patch(manifest);
             int error = 0;
-            ContentManager.IsSkipPatchTurnedOn = true;
-            ContentManager.Instance.notifyPatchComplete += () => patched = true;
-            ContentManager.Instance.PatchGo();
-            Assert.True(FrameLoop.RunUntil(() => patched, 100));
             ContentManager.Instance.AddLoadContent(404, 25, true);
             ContentManager.Instance.notifyLoadError += code => error = code;
             ContentManager.Instance.LoadGo(true);
-            Assert.True(FrameLoop.RunUntil(() => error != 0, 300));
+            Assert.True(RunUntil(() => error != 0));
             Assert.Equal(ContentManager.ERROR_LOAD, error);
             Assert.Null(ContentManager.Instance.GetHeroContent(404));
         }

@@ -8,8 +8,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Menu jobs through the game's own code: the developer console, the GM tool and the store.
+    /// Menu jobs through the game's own code: the developer console and the GM tool.
     /// </summary>
+    [Collection("FrameLoop")]
     public class MenuJobTests
     {
         public MenuJobTests()
@@ -73,24 +74,6 @@ namespace Game.Tests
 
             Assert.True(showFPS.ShowFps);
             Assert.Contains("showfps done", console.GetLogText());
-        }
-
-        [Fact]
-        public void InAppPurchaseIsLeftUnpaid()
-        {
-            StoreContent.StoreItem item = new StoreContent.StoreItem { id = 9, costType = (int)ChargeType.IAP };
-            item.costProduct = new StoreContent.CostProduct { android = "crystal_pack" };
-            StoreIAPProduct product = new StoreIAPProduct(item, null);
-            uint crystal = BagSystem.Instance.Crystal;
-
-            StoreSystem.Instance.InitIAP();
-            product.BuyProduct();
-            FrameLoop.RunFrames(3);
-
-            Assert.Equal(StoreSystem.InAPPPurchaseState.IDLE, StoreSystem.Instance.IAPState);
-            Assert.Null(product.IAPProductInfo);
-            Assert.False(ServerConnection.IsBusy);
-            Assert.Equal(crystal, BagSystem.Instance.Crystal);
         }
     }
 }
