@@ -1,45 +1,29 @@
-using System.Collections.Generic;
 using GalriVo.Inverse;
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in's frame loop is one static state: tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Game.Tests
 {
-	/// <summary>TaskBasedManager, driven by the frame loop, runs its queued tasks one at a time in order.</summary>
+	/// <summary>A skill timer driven by the frame loop advances with game time and stops while the game is paused.</summary>
 	[Collection("FrameLoop")]
 	public class EngineCoreJobTests
 	{
-		class StepTask : Task
-		{
-			readonly List<string> log;
-			readonly string id;
-			public bool Done;
-			public StepTask(List<string> log, string id) { this.log = log; this.id = id; }
-			public override void Start() => log.Add(id + " start");
-			public override void Update() => log.Add(id + " update");
-			public override bool IsDone() => Done;
-			public override void End() => log.Add(id + " end");
-		}
-
 		public EngineCoreJobTests() => FrameLoop.Reset();
 
 		[Fact]
-		public void QueuedTasksRunOneAtATimeEachEndedOnTheFrameItIsDone()
+		public void SkillTimerFollowsTheFramesAndStopsWhileTheGameIsPaused()
 		{
-			var log = new List<string>();
-			var manager = new GameObject("Tasks").AddComponent<TaskBasedManager>();
-			StepTask first = new StepTask(log, "A"), second = new StepTask(log, "B");
-			manager.AddTask(first);
-			manager.AddTask(second);
-			FrameLoop.RunFrames(2);
-			first.Done = true;
-			FrameLoop.RunFrames(2);
-			second.Done = true;
-			FrameLoop.RunFrame();
-			Assert.Equal(new[] { "A start", "A update", "A update", "A end", "B start", "B update", "B end" }, log);
+			var timer = new GameObject("Timer").AddComponent<TimerProgressControllerComponent>();
+			timer.Init(2f);
+			FrameLoop.RunFrames(30);
+			Assert.Equal(0.5f, timer.GetProgress(), 3);
+			GamePlaySettings.Instance.Pause();
+			try
+			{
+				FrameLoop.RunFrames(30);
+				Assert.Equal(0.5f, timer.GetProgress(), 3);
+			}
+			finally { GamePlaySettings.Instance.Resume(); }
 		}
 	}
 }
