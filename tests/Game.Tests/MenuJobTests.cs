@@ -75,5 +75,23 @@ namespace Game.Tests
             Assert.True(showFPS.ShowFps);
             Assert.Contains("showfps done", console.GetLogText());
         }
+
+        [Fact]
+        public void InAppPurchaseIsLeftUnpaid()
+        {
+            StoreContent.StoreItem item = new StoreContent.StoreItem { id = 9, costType = (int)ChargeType.IAP };
+            item.costProduct = new StoreContent.CostProduct { android = "crystal_pack" };
+            StoreIAPProduct product = new StoreIAPProduct(item, null);
+            uint crystal = BagSystem.Instance.Crystal;
+
+            StoreSystem.Instance.InitIAP();
+            product.BuyProduct();
+            FrameLoop.RunFrames(3);
+
+            Assert.Equal(StoreSystem.InAPPPurchaseState.IDLE, StoreSystem.Instance.IAPState);
+            Assert.Null(product.IAPProductInfo);
+            Assert.False(ServerConnection.IsBusy);
+            Assert.Equal(crystal, BagSystem.Instance.Crystal);
+        }
     }
 }
