@@ -16,12 +16,12 @@ namespace GameServerStandIn
 	/// the packets the jobs need; requests and replies are the {"d1","d2"} form of ClientRequester.
 	/// It does not play the game's rules.
 	/// </summary>
-	public class GameServer : IDisposable
+	public partial class GameServer : IDisposable
 	{
 		// error codes the client tells apart (ServerConnection)
 		public const int ERR_UNKNOWN = 3, FAILED_TO_LOGIN = 0x103, DEVICE_CHANGED = 0x106, NO_PLAYER_DATA_IN_DATABASE = 0x109;
 
-		class Player
+		partial class Player
 		{
 			public PlayerInfoSchema Info;
 			public string PrivateCode;
@@ -115,7 +115,7 @@ namespace GameServerStandIn
 				Stamina = 100,
 				StaminaRecoverTime = Now };
 			m_Players[player.Info.PrivateID] = player;
-			return Packets(player, LoginReply(player), DeviceCodeReply(player));
+			return Packets(player, LoginPackets(player).Append(DeviceCodeReply(player)).ToArray());
 		}
 
 		byte[] Login(RequestLoginSchema request)
@@ -126,7 +126,7 @@ namespace GameServerStandIn
 				return error;
 			if (request.PrivateCode != player.PrivateCode)
 				return Error(FAILED_TO_LOGIN, "wrong device code");
-			return Packets(player, LoginReply(player));
+			return Packets(player, LoginPackets(player));
 		}
 
 		/// <summary>
@@ -165,7 +165,8 @@ namespace GameServerStandIn
 			case 0x0400: // bag info
 				return Packets(player, Packet(0x10000400, new ReplyBagSchema()));
 			}
-			return Error(ERR_UNKNOWN, "unhandled packet");
+			PacketDataSchema request = envelope.ServerPackets[0];
+			return AnswerBagPacket(player, request) ?? AnswerWorldPacket(player, request) ?? Error(ERR_UNKNOWN, "unhandled packet");
 		}
 
 		byte[] Find(string privateID, out Player player)
@@ -180,6 +181,14 @@ namespace GameServerStandIn
 		{
 			player.SessionID = ++m_LastSessionID;
 			return Packet(0x10000101, new ReplyLoginSchema { SessionID = player.SessionID, PlayerInfo = player.Info });
+		}
+
+		/// <summary>
+		/// The login reply and the state packets the systems start from.
+		/// </summary>
+		PacketDataSchema[] LoginPackets(Player player)
+		{
+			return new[] { LoginReply(player) }.Concat(BagStatePackets(player)).Concat(WorldStatePackets(player)).ToArray();
 		}
 
 		PacketDataSchema DeviceCodeReply(Player player)

@@ -11,8 +11,6 @@ namespace Game.Tests
     /// </summary>
     public class ServerJobTests
     {
-        static readonly GameServer s_Server = new GameServer();
-
         class RecordingSystem : IPacketProcessable
         {
             public string Name;
@@ -23,29 +21,21 @@ namespace Game.Tests
 
         public ServerJobTests()
         {
-            Assert.NotNull(s_Server);
             FrameLoop.Reset();
-        }
-
-        static ClientRequester.Status Send(ClientRequester request)
-        {
-            request.MakeRequest();
-            Assert.True(FrameLoop.RunUntil(() => request.WaitForReply() != ClientRequester.Status.WaitingForReply, 1000));
-            return request.WaitForReply();
         }
 
         [Fact]
         public void NewAccountThenLoginFillsPlayerInfo()
         {
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
-            Assert.Equal(ClientRequester.Status.Success, Send(new RequestCreateNewAccount("Tester")));
+            Assert.Equal(ClientRequester.Status.Success, TestServer.Send(new RequestCreateNewAccount("Tester")));
             PlayerInfo created = PlayerSystem.Instance.PlayerInfo;
             Assert.Equal(36, created.PrivateID.Length);
             Assert.Equal(9, created.PlayerID.Length);
             Assert.False(string.IsNullOrEmpty(PlayerSystem.Instance.DevicePrivateCode));
 
             RequestLogin login = new RequestLogin();
-            Assert.Equal(ClientRequester.Status.Success, Send(login));
+            Assert.Equal(ClientRequester.Status.Success, TestServer.Send(login));
             PlayerInfo info = PlayerSystem.Instance.PlayerInfo;
             Assert.Equal(created.PlayerID, info.PlayerID);
             Assert.Equal("Tester", info.Name);
@@ -62,7 +52,7 @@ namespace Game.Tests
             login.OnFailure += (id, message) => { errorID = id; errorMessage = message; };
 
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
-            Assert.Equal(ClientRequester.Status.Failure, Send(login));
+            Assert.Equal(ClientRequester.Status.Failure, TestServer.Send(login));
             Assert.Equal(GameServer.NO_PLAYER_DATA_IN_DATABASE, errorID);
             Assert.StartsWith("no player", errorMessage);
         }
@@ -75,7 +65,7 @@ namespace Game.Tests
             PacketActionManager.Instance.Register(new RecordingSystem { Name = "high", Priority = PacketActionManager.Process_Priority_HIGH, Calls = calls });
             PacketActionManager.Instance.Register(new RecordingSystem { Name = "default", Priority = PacketActionManager.Process_Priority_DEFAULT, Calls = calls });
 
-            Assert.Equal(ClientRequester.Status.Success, Send(new RequestCreateNewAccount("Orderly")));
+            Assert.Equal(ClientRequester.Status.Success, TestServer.Send(new RequestCreateNewAccount("Orderly")));
             Assert.Equal(new[] { "high", "default", "low" }, calls);
         }
     }

@@ -8,15 +8,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-	static class TestSetup
-	{
-		/// <summary>Each test run saves PlayerPrefs and data in a folder of its own.</summary>
-		[ModuleInitializer]
-		internal static void Init()
-		{
-			string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", folder);
-			Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
-		}
-	}
+    static class TestSetup
+    {
+        /// <summary>Each test run saves PlayerPrefs and data in a folder of its own.</summary>
+        [ModuleInitializer]
+        internal static void Init()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", folder);
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
+        }
+    }
 }
