@@ -65,6 +65,9 @@ namespace GameServerStandIn
 				try { context = m_Listener.GetContext(); }
 				catch (Exception) { return; }
 
+				if (AnswerOtherService(context))
+					continue;
+
 				byte[] reply;
 				try
 				{
@@ -85,6 +88,19 @@ namespace GameServerStandIn
 				context.Response.OutputStream.Write(body, 0, body.Length);
 				context.Response.Close();
 			}
+		}
+
+		/// <summary>
+		/// The services beside the game's packets (the content patch, the announcements): true when one answered.
+		/// </summary>
+		bool AnswerOtherService(HttpListenerContext context)
+		{
+			byte[] body = AnswerContent(context.Request) ?? AnswerAnnouncement(context.Request);
+			if (body == null)
+				return false;
+			context.Response.OutputStream.Write(body, 0, body.Length);
+			context.Response.Close();
+			return true;
 		}
 
 		byte[] Reply(string key, byte[] data)
