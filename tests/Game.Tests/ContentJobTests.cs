@@ -14,7 +14,7 @@ namespace Game.Tests
     [Collection("FrameLoop")]
     public class ContentJobTests : IDisposable
     {
-        readonly string m_Folder = Path.Combine(Path.GetTempPath(), "c7-content-" + Guid.NewGuid().ToString("N"));
+        readonly string m_Folder = Path.Combine(Path.GetTempPath(), "game-content-" + Guid.NewGuid().ToString("N"));
         readonly string m_OldFolder = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
 
         public ContentJobTests()

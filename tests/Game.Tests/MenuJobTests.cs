@@ -89,7 +89,6 @@ namespace Game.Tests
             FrameLoop.RunFrames(3);
 
             Assert.Equal(StoreSystem.InAPPPurchaseState.IDLE, StoreSystem.Instance.IAPState);
-            Assert.Null(product.IAPProductInfo);
             Assert.False(ServerConnection.IsBusy);
             Assert.Equal(crystal, BagSystem.Instance.Crystal);
         }

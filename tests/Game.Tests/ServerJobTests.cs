@@ -11,12 +11,22 @@ namespace Game.Tests
     /// </summary>
     public class ServerJobTests
     {
-        class RecordingSystem : IPacketProcessable
+        /// <summary>A system on an engine object, as the game's are: the next FrameLoop.Reset destroys it and the manager drops it.</summary>
+        class RecordingSystem : MonoBehaviour, IPacketProcessable
         {
             public string Name;
             public int Priority { get; set; }
             public List<string> Calls;
             public void Process(ServerRepliedPacketGroup group) { Calls.Add(Name); }
+        }
+
+        static RecordingSystem Record(string name, int priority, List<string> calls)
+        {
+            RecordingSystem system = new GameObject(name).AddComponent<RecordingSystem>();
+            system.Name = name;
+            system.Priority = priority;
+            system.Calls = calls;
+            return system;
         }
 
         public ServerJobTests()
@@ -61,9 +71,9 @@ namespace Game.Tests
         public void RepliesReachSystemsInPriorityOrder()
         {
             List<string> calls = new List<string>();
-            PacketActionManager.Instance.Register(new RecordingSystem { Name = "low", Priority = PacketActionManager.Process_Priority_LOW, Calls = calls });
-            PacketActionManager.Instance.Register(new RecordingSystem { Name = "high", Priority = PacketActionManager.Process_Priority_HIGH, Calls = calls });
-            PacketActionManager.Instance.Register(new RecordingSystem { Name = "default", Priority = PacketActionManager.Process_Priority_DEFAULT, Calls = calls });
+            PacketActionManager.Instance.Register(Record("low", PacketActionManager.Process_Priority_LOW, calls));
+            PacketActionManager.Instance.Register(Record("high", PacketActionManager.Process_Priority_HIGH, calls));
+            PacketActionManager.Instance.Register(Record("default", PacketActionManager.Process_Priority_DEFAULT, calls));
 
             Assert.Equal(ClientRequester.Status.Success, TestServer.Send(new RequestCreateNewAccount("Orderly")));
             Assert.Equal(new[] { "high", "default", "low" }, calls);
