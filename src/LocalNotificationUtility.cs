@@ -47,19 +47,42 @@ namespace GalriVo.Inverse
         }
         private void OnApplicationPause(bool pause)
         {
+            if (!pause)
+            {
+                foreach (LocalNotification notification in LocalNotificationService.received)
+                {
+                    m_HandlerMap[notification.userInfo[m_NotificationIDKey]].HandleReceivedNotification(notification.userInfo[m_NotificationDataKey]);
+                }
+                LocalNotificationService.ClearReceived();
+            }
         }
 
         public void PostLocalNotification(LocalNotificationHandler handler, string message, DateTime fireDate, string data)
         {
+            string id = handler.GetType().Name;
+            m_HandlerMap[id] = handler;
+            m_UserInfo.Clear();
+            m_UserInfo[m_NotificationIDKey] = id;
+            m_UserInfo[m_NotificationDataKey] = data;
+            LocalNotificationService.Schedule(new LocalNotification { message = message, fireDate = fireDate, userInfo = new Dictionary<string, string>(m_UserInfo) });
         }
 
         // 取消本地推送事件
         public void CancelAllNotification()
         {
+            LocalNotificationService.CancelAll();
+            m_HandlerMap.Clear();
         }
 
         public void CancelNotificationByKeyValue(string key, string value)
         {
+            foreach (LocalNotification notification in LocalNotificationService.scheduled)
+            {
+                if (notification.userInfo[key] == value)
+                {
+                    LocalNotificationService.Cancel(notification);
+                }
+            }
         }
     }
 }
