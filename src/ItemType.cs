@@ -1,19 +1,20 @@
 namespace GalriVo.Inverse
 {
     /// <summary>
-    /// Kinds of items and rewards as the data numbers them: equipment kinds (1 weapon, 2 armor), the
-    /// hero content type of bag items (25), and the reward kinds the achievement rewards use.
+    /// Kinds of items and rewards as the data numbers them: equipment kinds (weapon, armor), the
+    /// hero content type of bag items, and the reward kinds the achievement rewards use, each taken
+    /// from ContentValueDefine.
     /// </summary>
     public enum ItemType
     {
-        ITEM_TYPE_WEAPON = 1,
-        ITEM_TYPE_ARMOR = 2,
-        REWARD_ITEM_ITEM = 1,
-        REWARD_ITEM_ENERGY = 3,
-        REWARD_ITEM_COINS = 4,
-        REWARD_ITEM_PLAYER = 5,
-        REWARD_ITEM_HERO = 25,
-        REWARD_ITEM_HEROTYPE = 26,
-        ITEMDATA_ITEMTYPE_HERO = 25,
+        ITEM_TYPE_WEAPON = ContentValueDefine.ContentItemTypeWeapon,
+        ITEM_TYPE_ARMOR = ContentValueDefine.ContentItemTypeArmor,
+        REWARD_ITEM_ITEM = ContentValueDefine.ContentRewardTypeEquipment,
+        REWARD_ITEM_ENERGY = ContentValueDefine.ContentRewardTypeCrystal,
+        REWARD_ITEM_COINS = ContentValueDefine.ContentRewardTypeCoin,
+        REWARD_ITEM_PLAYER = ContentValueDefine.ContentRewardTypeHero,
+        REWARD_ITEM_HERO = ContentValueDefine.ContentRewardTypeHero,
+        REWARD_ITEM_HEROTYPE = ContentValueDefine.ContentRewardTypeHeroClass,
+        ITEMDATA_ITEMTYPE_HERO = ContentValueDefine.ContentTypeHero,
     }
 }
