@@ -96,7 +96,7 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// The attack bonus of the combo as a fraction, e.g. 0.25 for 25%.
+        /// The attack multiplier of the combo's table row (AtkRate), e.g. 1.2 for 120% of the attack.
         /// </summary>
         public float GetAttackRate(int comboCount)
         {

@@ -14,7 +14,8 @@ namespace GalriVo.Inverse
     public class ItemContent : global::ProtoBuf.IExtensible
     {
         /// <summary>
-        /// The kinds itemType holds (ContentValueDefine's weapon, armor, trinket, augmentation).
+        /// The item kinds itemType holds, as ItemInfo.CreateItemInfo reads them: 1 equipment, 2 pet
+        /// food, 3 pet experience potion, 4 consumable.
         /// </summary>
         public enum ItemType
         {
