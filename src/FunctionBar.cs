@@ -13,37 +13,15 @@ namespace GalriVo.Inverse
     {
         private const int ButtonCount = 3;
 
+        /// <summary>
+        /// The bar's three buttons, serialized in the bar's view; each has an Image and a Text child,
+        /// and gets a UIButtonHelper for its sound on first use.
+        /// </summary>
         [SerializeField]
         private Button[] m_Buttons;
 
         private string[] m_SpriteNames = new string[ButtonCount];
         private string[] m_GraySpriteNames = new string[ButtonCount];
-
-        /// <summary>
-        /// The bar's buttons; a bar built without them makes its own, each a Button with an Image,
-        /// a Text child, and a UIButtonHelper for its sound added on first use.
-        /// </summary>
-        private Button[] Buttons
-        {
-            get
-            {
-                if (m_Buttons == null || m_Buttons.Length < ButtonCount)
-                {
-                    m_Buttons = new Button[ButtonCount];
-                    for (int i = 0; i < ButtonCount; ++i)
-                    {
-                        GameObject buttonObject = new GameObject("Button" + i);
-                        buttonObject.transform.SetParent(transform, false);
-                        buttonObject.AddComponent<Image>();
-                        m_Buttons[i] = buttonObject.AddComponent<Button>();
-                        GameObject textObject = new GameObject("Text");
-                        textObject.transform.SetParent(buttonObject.transform, false);
-                        textObject.AddComponent<Text>();
-                    }
-                }
-                return m_Buttons;
-            }
-        }
 
         public void SetOneButtonLayout()
         {
@@ -74,14 +52,14 @@ namespace GalriVo.Inverse
             {
                 return;
             }
-            Text text = Buttons[index].GetComponentInChildren<Text>(true);
+            Text text = m_Buttons[index].GetComponentInChildren<Text>(true);
             if (text != null)
             {
                 text.text = SSLocalization.Instance.GetString(textKey);
             }
             m_SpriteNames[index] = spriteName;
             m_GraySpriteNames[index] = graySpriteName;
-            SetInteractableByIndex(index, Buttons[index].interactable);
+            SetInteractableByIndex(index, m_Buttons[index].interactable);
             SetButtonCallbackByIndex(index, callback);
         }
 
@@ -118,8 +96,8 @@ namespace GalriVo.Inverse
             {
                 return;
             }
-            Buttons[index].interactable = interactable;
-            Image image = Buttons[index].GetComponent<Image>();
+            m_Buttons[index].interactable = interactable;
+            Image image = m_Buttons[index].GetComponent<Image>();
             string spriteName = interactable ? m_SpriteNames[index] : m_GraySpriteNames[index];
             if (image != null && !string.IsNullOrEmpty(spriteName))
             {
@@ -131,19 +109,19 @@ namespace GalriVo.Inverse
         {
             for (int i = 0; i < ButtonCount; ++i)
             {
-                Buttons[i].gameObject.SetActive(visible[i]);
+                m_Buttons[i].gameObject.SetActive(visible[i]);
             }
         }
 
         private UIButtonHelper Helper(int index)
         {
-            UIButtonHelper helper = Buttons[index].GetComponent<UIButtonHelper>();
-            return helper != null ? helper : Buttons[index].gameObject.AddComponent<UIButtonHelper>();
+            UIButtonHelper helper = m_Buttons[index].GetComponent<UIButtonHelper>();
+            return helper != null ? helper : m_Buttons[index].gameObject.AddComponent<UIButtonHelper>();
         }
 
         private bool IsValidIndex(int index)
         {
-            return index >= 0 && index < Buttons.Length && Buttons[index] != null;
+            return index >= 0 && index < m_Buttons.Length && m_Buttons[index] != null;
         }
     }
 }
