@@ -9,12 +9,12 @@ namespace GalriVo.Inverse
 public class IAPAppStore : MonoBehaviour
 {
 
-    private static int _GetIAPState()
+    internal static int _GetIAPState()
     {
         return 0;
     }
 
-    private static int _GetIAPResult()
+    internal static int _GetIAPResult()
     {
         return 0;
     }
@@ -22,7 +22,7 @@ public class IAPAppStore : MonoBehaviour
     /// <summary>
     /// Always false here, so callers waiting on readiness never see the store as ready.
     /// </summary>
-    private static bool _ReadyState()
+    internal static bool _ReadyState()
     {
         return false;
     }
@@ -32,21 +32,21 @@ public class IAPAppStore : MonoBehaviour
         return string.Empty;
     }
 
-    private static string _GetLastUnverifiedPurchaseData()
+    internal static string _GetLastUnverifiedPurchaseData()
     {
         return string.Empty;
     }
 
-    private static void _InitWithProductIdentifiers(string skus)
+    internal static void _InitWithProductIdentifiers(string skus)
     {
     }
 
-    private static string _RequestIAPItems(string skus)
+    internal static string _RequestIAPItems(string skus)
     {
         return string.Empty;
     }
 
-    private static bool _BuyProduct(string sku)
+    internal static bool _BuyProduct(string sku)
     {
         return false;
     }
@@ -64,7 +64,7 @@ public class IAPAppStore : MonoBehaviour
         return true;
     }
 
-    private static string _GetReceipt()
+    internal static string _GetReceipt()
     {
         return string.Empty;
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 namespace GalriVo.Inverse
@@ -107,11 +106,11 @@ namespace GalriVo.Inverse
 
             // A native purchase runs until the bridge leaves its busy state; a bought product's
             // receipt then goes to the server.
-            if (IAPState == InAPPPurchaseState.PURCHASING && NativeStore<int>("_GetIAPState") == 0)
+            if (IAPState == InAPPPurchaseState.PURCHASING && IAPAppStore._GetIAPState() == 0)
             {
-                if (NativeStore<int>("_GetIAPResult") == 1)
+                if (IAPAppStore._GetIAPResult() == 1)
                 {
-                    VerifyReceipt(NativeStore<string>("_GetReceipt"));
+                    VerifyReceipt(IAPAppStore._GetReceipt());
                 }
                 else
                 {
@@ -390,7 +389,7 @@ namespace GalriVo.Inverse
                 return;
             }
             IAPState = InAPPPurchaseState.PURCHASING;
-            if (!NativeStore<bool>("_ReadyState") || !NativeStore<bool>("_BuyProduct", product.ProductID))
+            if (!IAPAppStore._ReadyState() || !IAPAppStore._BuyProduct(product.ProductID))
             {
                 IAPState = InAPPPurchaseState.IDLE;
                 UIUtility.ShowOKPage("id_purchase_failed_title", "id_purchase_failed_content", null, MessageBoxComponent.MessageAlertType.MESSAGE_BOX_ALERT_ERROR);
@@ -416,14 +415,14 @@ namespace GalriVo.Inverse
                                 productIDs.Add(item.costProduct.android);
             }
             string skus = string.Join(",", productIDs.ToArray());
-            NativeStore<object>("_InitWithProductIdentifiers", skus);
-            if (!NativeStore<bool>("_ReadyState"))
+            IAPAppStore._InitWithProductIdentifiers(skus);
+            if (!IAPAppStore._ReadyState())
             {
                 Debug.Log("StoreSystem: the native store is not ready, no purchase to verify.");
                 IAPState = InAPPPurchaseState.IDLE;
                 return;
             }
-            string itemsJson = NativeStore<string>("_RequestIAPItems", skus);
+            string itemsJson = IAPAppStore._RequestIAPItems(skus);
             List<ProductInfo> infos = string.IsNullOrEmpty(itemsJson) ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<List<ProductInfo>>(itemsJson);
             if (infos != null)
             {
@@ -440,7 +439,7 @@ namespace GalriVo.Inverse
                 }
                 IsStoreItemsDirty = true;
             }
-            VerifyReceipt(NativeStore<string>("_GetLastUnverifiedPurchaseData"));
+            VerifyReceipt(IAPAppStore._GetLastUnverifiedPurchaseData());
         }
 
         private void VerifyReceipt(string receipt)
@@ -462,15 +461,6 @@ namespace GalriVo.Inverse
             }
             sc.ConnectionFailedHandler = delegate (int errorID, string errorMessage) { IAPState = InAPPPurchaseState.IDLE; };
             sc.ConnectionTimeOutHandler = delegate () { IAPState = InAPPPurchaseState.IDLE; };
-        }
-
-        /// <summary>
-        /// Calls an entry point of the native store bridge in NativeInterface.cs.
-        /// </summary>
-        private static T NativeStore<T>(string name, params object[] args)
-        {
-            MethodInfo method = typeof(IAPAppStore).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
-            return (T)method.Invoke(null, args);
         }
 
         private static ServerConnection SendRequest(ClientRequester request, ServerConnection.ConnectionSucceededDelegate succeeded)
