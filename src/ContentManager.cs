@@ -63,12 +63,15 @@ namespace GalriVo.Inverse
 
         public static ContentManager Instance
         {
-            get {
-                if( null == m_Instance ){
+            get
+            {
+                if (m_Instance == null)
+                {
                     m_Instance = (ContentManager)GameObject.FindObjectOfType(typeof(ContentManager));
                 }
-                if( null == m_Instance ){
-                    var obj = new GameObject( "ContentManager" );
+                if (m_Instance == null)
+                {
+                    var obj = new GameObject("ContentManager");
                     m_Instance = obj.AddComponent<ContentManager>();
                     DontDestroyOnLoad(m_Instance);
                 }
