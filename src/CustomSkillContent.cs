@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace GalriVo.Inverse
 {
@@ -7,103 +6,456 @@ namespace GalriVo.Inverse
     /// One skill (type 22): the basic skills it runs with their overrides, how it is cast and
     /// triggered, its prefabs, and its timing pattern.
     /// </summary>
-    [ProtoContract(Name = "CustomSkillContent")]
-    public class CustomSkillContent
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CustomSkillContent")]
+    public class CustomSkillContent : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, IsRequired = true, Name = "baseContent")] public BaseContent baseContent { get; set; }
-        [ProtoMember(2, Name = "description")] public string description { get; set; } = string.Empty;
-        [ProtoMember(3, Name = "imageID")] public int imageID { get; set; }
-        [ProtoMember(4, Name = "atb")] public float atb { get; set; }
-        [ProtoMember(5, Name = "castTime")] public float castTime { get; set; }
-        [ProtoMember(6, Name = "attackTime")] public float attackTime { get; set; }
-        [ProtoMember(7, Name = "isBuff")] public bool isBuff { get; set; }
-        [ProtoMember(8, Name = "castToBuff")] public bool castToBuff { get; set; }
-        [ProtoMember(9, Name = "castType")] public int castType { get; set; }
-        [ProtoMember(10, Name = "castParameters")] public List<string> castParameters { get; } = new List<string>();
-        [ProtoMember(11, Name = "targetType")] public int targetType { get; set; }
-        [ProtoMember(12, Name = "basicSkillList")] public List<BasicSkill> basicSkillList { get; } = new List<BasicSkill>();
-        [ProtoMember(13, Name = "buffEffect")] public BuffEffect buffEffect { get; set; }
-        [ProtoMember(14, Name = "activeTrigger")] public SkillTrigger activeTrigger { get; set; }
-        [ProtoMember(15, Name = "activeTriggerFailSkill")] public int activeTriggerFailSkill { get; set; }
-        [ProtoMember(16, Name = "buffActiveTrigger")] public SkillTrigger buffActiveTrigger { get; set; }
-        [ProtoMember(17, Name = "buffSubActiveTrigger")] public SkillTrigger buffSubActiveTrigger { get; set; }
-        [ProtoMember(18, Name = "buffFinishTrigger")] public SkillTrigger buffFinishTrigger { get; set; }
-        [ProtoMember(19, Name = "interruptWhenCasterDied")] public bool interruptWhenCasterDied { get; set; }
-        [ProtoMember(20, Name = "interruptWhenPhaseChanged")] public bool interruptWhenPhaseChanged { get; set; }
-        [ProtoMember(21, Name = "pattern")] public Pattern pattern { get; set; }
-        [ProtoMember(22, Name = "objectPrefab")] public string objectPrefab { get; set; } = string.Empty;
-        [ProtoMember(23, Name = "indicatorPrefab")] public string indicatorPrefab { get; set; } = string.Empty;
-        [ProtoMember(24, Name = "basicSkillPrefab")] public string basicSkillPrefab { get; set; } = string.Empty;
-        [ProtoMember(25, Name = "skillPrefab")] public string skillPrefab { get; set; } = string.Empty;
-        [ProtoMember(26, Name = "skillPrefabList")] public List<SkillPrefab> skillPrefabList { get; } = new List<SkillPrefab>();
+        public CustomSkillContent() {}
+
+        private BaseContent _baseContent;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"baseContent", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public BaseContent baseContent
+        {
+            get { return _baseContent; }
+            set { _baseContent = value; }
+        }
+        private string _description = "";
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"description", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public string description
+        {
+            get { return _description; }
+            set { _description = value; }
+        }
+        private int _imageID;
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"imageID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int imageID
+        {
+            get { return _imageID; }
+            set { _imageID = value; }
+        }
+        private float _atb;
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"atb", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+        [global::System.ComponentModel.DefaultValue(default(float))]
+        public float atb
+        {
+            get { return _atb; }
+            set { _atb = value; }
+        }
+        private float _castTime;
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"castTime", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+        [global::System.ComponentModel.DefaultValue(default(float))]
+        public float castTime
+        {
+            get { return _castTime; }
+            set { _castTime = value; }
+        }
+        private float _attackTime;
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"attackTime", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+        [global::System.ComponentModel.DefaultValue(default(float))]
+        public float attackTime
+        {
+            get { return _attackTime; }
+            set { _attackTime = value; }
+        }
+        private bool _isBuff;
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"isBuff", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(bool))]
+        public bool isBuff
+        {
+            get { return _isBuff; }
+            set { _isBuff = value; }
+        }
+        private bool _castToBuff;
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"castToBuff", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(bool))]
+        public bool castToBuff
+        {
+            get { return _castToBuff; }
+            set { _castToBuff = value; }
+        }
+        private int _castType;
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"castType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int castType
+        {
+            get { return _castType; }
+            set { _castType = value; }
+        }
+        private readonly List<string> _castParameters = new List<string>();
+        [global::ProtoBuf.ProtoMember(10, Name=@"castParameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<string> castParameters
+        {
+            get { return _castParameters; }
+        }
+        private int _targetType;
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"targetType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int targetType
+        {
+            get { return _targetType; }
+            set { _targetType = value; }
+        }
+        private readonly List<BasicSkill> _basicSkillList = new List<BasicSkill>();
+        [global::ProtoBuf.ProtoMember(12, Name=@"basicSkillList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<BasicSkill> basicSkillList
+        {
+            get { return _basicSkillList; }
+        }
+        private BuffEffect _buffEffect = null;
+        [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name=@"buffEffect", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public BuffEffect buffEffect
+        {
+            get { return _buffEffect; }
+            set { _buffEffect = value; }
+        }
+        private SkillTrigger _activeTrigger = null;
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"activeTrigger", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public SkillTrigger activeTrigger
+        {
+            get { return _activeTrigger; }
+            set { _activeTrigger = value; }
+        }
+        private int _activeTriggerFailSkill;
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name=@"activeTriggerFailSkill", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int activeTriggerFailSkill
+        {
+            get { return _activeTriggerFailSkill; }
+            set { _activeTriggerFailSkill = value; }
+        }
+        private SkillTrigger _buffActiveTrigger = null;
+        [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name=@"buffActiveTrigger", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public SkillTrigger buffActiveTrigger
+        {
+            get { return _buffActiveTrigger; }
+            set { _buffActiveTrigger = value; }
+        }
+        private SkillTrigger _buffSubActiveTrigger = null;
+        [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name=@"buffSubActiveTrigger", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public SkillTrigger buffSubActiveTrigger
+        {
+            get { return _buffSubActiveTrigger; }
+            set { _buffSubActiveTrigger = value; }
+        }
+        private SkillTrigger _buffFinishTrigger = null;
+        [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name=@"buffFinishTrigger", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public SkillTrigger buffFinishTrigger
+        {
+            get { return _buffFinishTrigger; }
+            set { _buffFinishTrigger = value; }
+        }
+        private bool _interruptWhenCasterDied;
+        [global::ProtoBuf.ProtoMember(19, IsRequired = false, Name=@"interruptWhenCasterDied", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(bool))]
+        public bool interruptWhenCasterDied
+        {
+            get { return _interruptWhenCasterDied; }
+            set { _interruptWhenCasterDied = value; }
+        }
+        private bool _interruptWhenPhaseChanged;
+        [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name=@"interruptWhenPhaseChanged", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(bool))]
+        public bool interruptWhenPhaseChanged
+        {
+            get { return _interruptWhenPhaseChanged; }
+            set { _interruptWhenPhaseChanged = value; }
+        }
+        private Pattern _pattern = null;
+        [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name=@"pattern", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public Pattern pattern
+        {
+            get { return _pattern; }
+            set { _pattern = value; }
+        }
+        private string _objectPrefab = "";
+        [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name=@"objectPrefab", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public string objectPrefab
+        {
+            get { return _objectPrefab; }
+            set { _objectPrefab = value; }
+        }
+        private string _indicatorPrefab = "";
+        [global::ProtoBuf.ProtoMember(23, IsRequired = false, Name=@"indicatorPrefab", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public string indicatorPrefab
+        {
+            get { return _indicatorPrefab; }
+            set { _indicatorPrefab = value; }
+        }
+        private string _basicSkillPrefab = "";
+        [global::ProtoBuf.ProtoMember(24, IsRequired = false, Name=@"basicSkillPrefab", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public string basicSkillPrefab
+        {
+            get { return _basicSkillPrefab; }
+            set { _basicSkillPrefab = value; }
+        }
+        private string _skillPrefab = "";
+        [global::ProtoBuf.ProtoMember(25, IsRequired = false, Name=@"skillPrefab", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public string skillPrefab
+        {
+            get { return _skillPrefab; }
+            set { _skillPrefab = value; }
+        }
+        private readonly List<SkillPrefab> _skillPrefabList = new List<SkillPrefab>();
+        [global::ProtoBuf.ProtoMember(26, Name=@"skillPrefabList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<SkillPrefab> skillPrefabList
+        {
+            get { return _skillPrefabList; }
+        }
 
         /// <summary>
         /// A basic skill of the base table (by id), with the parameters this skill overrides by
         /// position: an entry counts only when isOverride is set.
         /// </summary>
-        [ProtoContract(Name = "BasicSkill")]
-        public class BasicSkill
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BasicSkill")]
+        public class BasicSkill : global::ProtoBuf.IExtensible
         {
-            [ProtoMember(1, Name = "id")] public int id { get; set; }
-            [ProtoMember(2, Name = "buffEffect")] public BuffEffect buffEffect { get; set; }
-            [ProtoMember(3, Name = "commandParameters")] public List<CommandOverride> commandParameters { get; } = new List<CommandOverride>();
-            [ProtoMember(4, Name = "formulaParameters")] public List<FormulaOverride> formulaParameters { get; } = new List<FormulaOverride>();
+            public BasicSkill() {}
 
-            [ProtoContract(Name = "CommandOverride")]
-            public class CommandOverride
+            private int _id;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int id
             {
-                [ProtoMember(1, Name = "isOverride")] public bool isOverride { get; set; }
-                [ProtoMember(2, Name = "value")] public string value { get; set; } = string.Empty;
+                get { return _id; }
+                set { _id = value; }
+            }
+            private BuffEffect _buffEffect = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"buffEffect", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(null)]
+            public BuffEffect buffEffect
+            {
+                get { return _buffEffect; }
+                set { _buffEffect = value; }
+            }
+            private readonly List<CommandOverride> _commandParameters = new List<CommandOverride>();
+            [global::ProtoBuf.ProtoMember(3, Name=@"commandParameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public List<CommandOverride> commandParameters
+            {
+                get { return _commandParameters; }
+            }
+            private readonly List<FormulaOverride> _formulaParameters = new List<FormulaOverride>();
+            [global::ProtoBuf.ProtoMember(4, Name=@"formulaParameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public List<FormulaOverride> formulaParameters
+            {
+                get { return _formulaParameters; }
             }
 
-            [ProtoContract(Name = "FormulaOverride")]
-            public class FormulaOverride
+            [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CommandOverride")]
+            public class CommandOverride : global::ProtoBuf.IExtensible
             {
-                [ProtoMember(1, Name = "isOverride")] public bool isOverride { get; set; }
-                [ProtoMember(2, Name = "value")] public float value { get; set; }
+                public CommandOverride() {}
+
+                private bool _isOverride;
+                [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"isOverride", DataFormat = global::ProtoBuf.DataFormat.Default)]
+                [global::System.ComponentModel.DefaultValue(default(bool))]
+                public bool isOverride
+                {
+                    get { return _isOverride; }
+                    set { _isOverride = value; }
+                }
+                private string _value = "";
+                [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.Default)]
+                public string value
+                {
+                    get { return _value; }
+                    set { _value = value; }
+                }
+                private global::ProtoBuf.IExtension extensionObject;
+                global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                    => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
+
+            [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"FormulaOverride")]
+            public class FormulaOverride : global::ProtoBuf.IExtensible
+            {
+                public FormulaOverride() {}
+
+                private bool _isOverride;
+                [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"isOverride", DataFormat = global::ProtoBuf.DataFormat.Default)]
+                [global::System.ComponentModel.DefaultValue(default(bool))]
+                public bool isOverride
+                {
+                    get { return _isOverride; }
+                    set { _isOverride = value; }
+                }
+                private float _value;
+                [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+                [global::System.ComponentModel.DefaultValue(default(float))]
+                public float value
+                {
+                    get { return _value; }
+                    set { _value = value; }
+                }
+                private global::ProtoBuf.IExtension extensionObject;
+                global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                    => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            }
+
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         /// <summary>A buff effect id that replaces the base table's when isOverride is set.</summary>
-        [ProtoContract(Name = "BuffEffect")]
-        public class BuffEffect
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BuffEffect")]
+        public class BuffEffect : global::ProtoBuf.IExtensible
         {
-            [ProtoMember(1, Name = "id")] public int id { get; set; }
-            [ProtoMember(2, Name = "isOverride")] public bool isOverride { get; set; }
+            public BuffEffect() {}
+
+            private int _id;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int id
+            {
+                get { return _id; }
+                set { _id = value; }
+            }
+            private bool _isOverride;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"isOverride", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool isOverride
+            {
+                get { return _isOverride; }
+                set { _isOverride = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         /// <summary>A trigger kind (an id of the base table's trigger lists) and its parameter texts.</summary>
-        [ProtoContract(Name = "SkillTrigger")]
-        public class SkillTrigger
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SkillTrigger")]
+        public class SkillTrigger : global::ProtoBuf.IExtensible
         {
-            [ProtoMember(1, Name = "type")] public int type { get; set; }
-            [ProtoMember(2, Name = "parameters")] public List<string> parameters { get; } = new List<string>();
+            public SkillTrigger() {}
+
+            private int _type;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int type
+            {
+                get { return _type; }
+                set { _type = value; }
+            }
+            private readonly List<string> _parameters = new List<string>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"parameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public List<string> parameters
+            {
+                get { return _parameters; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         /// <summary>A behaviour prefab and the script id (SkillBehaviorID) that runs it.</summary>
-        [ProtoContract(Name = "SkillPrefab")]
-        public class SkillPrefab
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SkillPrefab")]
+        public class SkillPrefab : global::ProtoBuf.IExtensible
         {
-            [ProtoMember(1, Name = "prefab")] public string prefab { get; set; } = string.Empty;
-            [ProtoMember(2, Name = "script")] public int script { get; set; }
-            [ProtoMember(3, Name = "parameters")] public List<string> parameters { get; } = new List<string>();
+            public SkillPrefab() {}
+
+            private string _prefab = "";
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"prefab", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public string prefab
+            {
+                get { return _prefab; }
+                set { _prefab = value; }
+            }
+            private int _script;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"script", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int script
+            {
+                get { return _script; }
+                set { _script = value; }
+            }
+            private readonly List<string> _parameters = new List<string>();
+            [global::ProtoBuf.ProtoMember(3, Name=@"parameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public List<string> parameters
+            {
+                get { return _parameters; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         /// <summary>Timed notes over total seconds, each at a caster slot.</summary>
-        [ProtoContract(Name = "Pattern")]
-        public class Pattern
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Pattern")]
+        public class Pattern : global::ProtoBuf.IExtensible
         {
-            [ProtoMember(1, Name = "total")] public float total { get; set; }
-            [ProtoMember(2, Name = "randomRotate")] public bool randomRotate { get; set; }
-            [ProtoMember(3, Name = "data")] public List<Note> data { get; } = new List<Note>();
+            public Pattern() {}
 
-            [ProtoContract(Name = "Note")]
-            public class Note
+            private float _total;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"total", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+            [global::System.ComponentModel.DefaultValue(default(float))]
+            public float total
             {
-                [ProtoMember(1, Name = "time")] public float time { get; set; }
-                [ProtoMember(2, Name = "slot")] public int slot { get; set; }
-                [ProtoMember(3, Name = "countDown")] public float countDown { get; set; }
+                get { return _total; }
+                set { _total = value; }
             }
+            private bool _randomRotate;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"randomRotate", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool randomRotate
+            {
+                get { return _randomRotate; }
+                set { _randomRotate = value; }
+            }
+            private readonly List<Note> _data = new List<Note>();
+            [global::ProtoBuf.ProtoMember(3, Name=@"data", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public List<Note> data
+            {
+                get { return _data; }
+            }
+
+            [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Note")]
+            public class Note : global::ProtoBuf.IExtensible
+            {
+                public Note() {}
+
+                private float _time;
+                [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"time", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+                [global::System.ComponentModel.DefaultValue(default(float))]
+                public float time
+                {
+                    get { return _time; }
+                    set { _time = value; }
+                }
+                private int _slot;
+                [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"slot", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+                [global::System.ComponentModel.DefaultValue(default(int))]
+                public int slot
+                {
+                    get { return _slot; }
+                    set { _slot = value; }
+                }
+                private float _countDown;
+                [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"countDown", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+                [global::System.ComponentModel.DefaultValue(default(float))]
+                public float countDown
+                {
+                    get { return _countDown; }
+                    set { _countDown = value; }
+                }
+                private global::ProtoBuf.IExtension extensionObject;
+                global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                    => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            }
+
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
+
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

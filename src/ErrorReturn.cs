@@ -3,13 +3,29 @@ namespace GalriVo.Inverse
     /// <summary>
     /// The server's reply to a request it refuses: an error code and its message.
     /// </summary>
-    [global::ProtoBuf.ProtoContract(Name = @"ErrorReturn")]
-    public class ErrorReturn
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ErrorReturn")]
+    public class ErrorReturn : global::ProtoBuf.IExtensible
     {
-        [global::ProtoBuf.ProtoMember(1, Name = @"ErrorID")]
-        public int ErrorID { get; set; }
+        public ErrorReturn() {}
 
-        [global::ProtoBuf.ProtoMember(2, Name = @"ErrorMsg"), global::System.ComponentModel.DefaultValue("")]
-        public string ErrorMsg { get; set; } = "";
+        private int _ErrorID;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ErrorID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int ErrorID
+        {
+            get { return _ErrorID; }
+            set { _ErrorID = value; }
+        }
+        private string _ErrorMsg = "";
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"ErrorMsg", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string ErrorMsg
+        {
+            get { return _ErrorMsg; }
+            set { _ErrorMsg = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

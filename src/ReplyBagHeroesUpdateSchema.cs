@@ -1,12 +1,20 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"ReplyBagHeroesUpdateSchema")]
-    public class ReplyBagHeroesUpdateSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReplyBagHeroesUpdateSchema")]
+    public class ReplyBagHeroesUpdateSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"HeroList")]
-        public List<BagItemSchema> HeroList { get; } = new List<BagItemSchema>();
+        public ReplyBagHeroesUpdateSchema() {}
+
+        private readonly List<BagItemSchema> _HeroList = new List<BagItemSchema>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"HeroList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<BagItemSchema> HeroList
+        {
+            get { return _HeroList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

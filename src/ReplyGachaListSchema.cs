@@ -1,15 +1,28 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"ReplyGachaListSchema")]
-    public class ReplyGachaListSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReplyGachaListSchema")]
+    public class ReplyGachaListSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"ActiveID")]
-        public int ActiveID { get; set; }
+        public ReplyGachaListSchema() {}
 
-        [ProtoMember(2, Name = @"GachaList")]
-        public List<GachaSchema> GachaList { get; } = new List<GachaSchema>();
+        private int _ActiveID;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ActiveID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int ActiveID
+        {
+            get { return _ActiveID; }
+            set { _ActiveID = value; }
+        }
+        private readonly List<GachaSchema> _GachaList = new List<GachaSchema>();
+        [global::ProtoBuf.ProtoMember(2, Name=@"GachaList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<GachaSchema> GachaList
+        {
+            get { return _GachaList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

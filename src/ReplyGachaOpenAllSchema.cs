@@ -1,12 +1,20 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"ReplyGachaOpenAllSchema")]
-    public class ReplyGachaOpenAllSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReplyGachaOpenAllSchema")]
+    public class ReplyGachaOpenAllSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"ItemList")]
-        public List<BagItemSchema> ItemList { get; } = new List<BagItemSchema>();
+        public ReplyGachaOpenAllSchema() {}
+
+        private readonly List<BagItemSchema> _ItemList = new List<BagItemSchema>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"ItemList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<BagItemSchema> ItemList
+        {
+            get { return _ItemList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,15 +1,28 @@
 namespace GalriVo.Inverse
 {
-    using System.ComponentModel;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"ReplyInheritCodeSchema")]
-    public class ReplyInheritCodeSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReplyInheritCodeSchema")]
+    public class ReplyInheritCodeSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"InheritCode"), DefaultValue("")]
-        public string InheritCode { get; set; } = "";
+        public ReplyInheritCodeSchema() {}
 
-        [ProtoMember(2, Name = @"RemainTime")]
-        public uint RemainTime { get; set; }
+        private string _InheritCode = "";
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"InheritCode", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string InheritCode
+        {
+            get { return _InheritCode; }
+            set { _InheritCode = value; }
+        }
+        private uint _RemainTime;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"RemainTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint RemainTime
+        {
+            get { return _RemainTime; }
+            set { _RemainTime = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,12 +1,20 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"ReplyMailSchema")]
-    public class ReplyMailSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReplyMailSchema")]
+    public class ReplyMailSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"Content")]
-        public List<MailContentSchema> Content { get; } = new List<MailContentSchema>();
+        public ReplyMailSchema() {}
+
+        private readonly List<MailContentSchema> _Content = new List<MailContentSchema>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"Content", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<MailContentSchema> Content
+        {
+            get { return _Content; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,21 +1,44 @@
 namespace GalriVo.Inverse
 {
-    using System.ComponentModel;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"ReplyPrivateCodeSchema")]
-    public class ReplyPrivateCodeSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReplyPrivateCodeSchema")]
+    public class ReplyPrivateCodeSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"PrivateCode"), DefaultValue("")]
-        public string PrivateCode { get; set; } = "";
+        public ReplyPrivateCodeSchema() {}
 
-        [ProtoMember(2, Name = @"PrivateID"), DefaultValue("")]
-        public string PrivateID { get; set; } = "";
-
-        [ProtoMember(3, Name = @"AccountID"), DefaultValue("")]
-        public string AccountID { get; set; } = "";
-
-        [ProtoMember(4, Name = @"AccPrivateID"), DefaultValue("")]
-        public string AccPrivateID { get; set; } = "";
+        private string _PrivateCode = "";
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"PrivateCode", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string PrivateCode
+        {
+            get { return _PrivateCode; }
+            set { _PrivateCode = value; }
+        }
+        private string _PrivateID = "";
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"PrivateID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string PrivateID
+        {
+            get { return _PrivateID; }
+            set { _PrivateID = value; }
+        }
+        private string _AccountID = "";
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"AccountID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string AccountID
+        {
+            get { return _AccountID; }
+            set { _AccountID = value; }
+        }
+        private string _AccPrivateID = "";
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"AccPrivateID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string AccPrivateID
+        {
+            get { return _AccPrivateID; }
+            set { _AccPrivateID = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,22 +1,42 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestExitLevelSchema")]
-    public class RequestExitLevelSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestExitLevelSchema")]
+    public class RequestExitLevelSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"ID"), DefaultValue("")]
-        public string ID { get; set; } = "";
+        public RequestExitLevelSchema() {}
 
-        [ProtoMember(2, Name = @"Status")]
-        public bool Status { get; set; }
-
-        [ProtoMember(3, Name = @"Heroes")]
-        public List<ulong> Heroes { get; } = new List<ulong>();
-
-        [ProtoMember(4, Name = @"UnlockIDList")]
-        public List<int> UnlockIDList { get; } = new List<int>();
+        private string _ID = "";
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string ID
+        {
+            get { return _ID; }
+            set { _ID = value; }
+        }
+        private bool _Status;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"Status", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(bool))]
+        public bool Status
+        {
+            get { return _Status; }
+            set { _Status = value; }
+        }
+        private readonly List<ulong> _Heroes = new List<ulong>();
+        [global::ProtoBuf.ProtoMember(3, Name=@"Heroes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<ulong> Heroes
+        {
+            get { return _Heroes; }
+        }
+        private readonly List<int> _UnlockIDList = new List<int>();
+        [global::ProtoBuf.ProtoMember(4, Name=@"UnlockIDList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<int> UnlockIDList
+        {
+            get { return _UnlockIDList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

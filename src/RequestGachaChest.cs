@@ -1,11 +1,20 @@
 namespace GalriVo.Inverse
 {
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestGachaChest")]
-    public class RequestGachaChest
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestGachaChest")]
+    public class RequestGachaChest : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"GachaID")]
-        public int GachaID { get; set; }
+        public RequestGachaChest() {}
+
+        private int _GachaID;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"GachaID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int GachaID
+        {
+            get { return _GachaID; }
+            set { _GachaID = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,17 +1,36 @@
 namespace GalriVo.Inverse
 {
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestGachaOpenSchema")]
-    public class RequestGachaOpenSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestGachaOpenSchema")]
+    public class RequestGachaOpenSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"GachaID")]
-        public int GachaID { get; set; }
+        public RequestGachaOpenSchema() {}
 
-        [ProtoMember(2, Name = @"ChestIdx")]
-        public uint ChestIdx { get; set; }
-
-        [ProtoMember(3, Name = @"GachaTicketID")]
-        public int GachaTicketID { get; set; }
+        private int _GachaID;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"GachaID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int GachaID
+        {
+            get { return _GachaID; }
+            set { _GachaID = value; }
+        }
+        private uint _ChestIdx;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"ChestIdx", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(uint))]
+        public uint ChestIdx
+        {
+            get { return _ChestIdx; }
+            set { _ChestIdx = value; }
+        }
+        private int _GachaTicketID;
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"GachaTicketID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int GachaTicketID
+        {
+            get { return _GachaTicketID; }
+            set { _GachaTicketID = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

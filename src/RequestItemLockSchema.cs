@@ -1,12 +1,20 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestItemLockSchema")]
-    public class RequestItemLockSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestItemLockSchema")]
+    public class RequestItemLockSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"StatusList")]
-        public List<ItemLockStatus> StatusList { get; } = new List<ItemLockStatus>();
+        public RequestItemLockSchema() {}
+
+        private readonly List<ItemLockStatus> _StatusList = new List<ItemLockStatus>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"StatusList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<ItemLockStatus> StatusList
+        {
+            get { return _StatusList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,15 +1,28 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestItemPowerUpSchema")]
-    public class RequestItemPowerUpSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestItemPowerUpSchema")]
+    public class RequestItemPowerUpSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"TargetItem")]
-        public ulong TargetItem { get; set; }
+        public RequestItemPowerUpSchema() {}
 
-        [ProtoMember(2, Name = @"UseItemList")]
-        public List<ulong> UseItemList { get; } = new List<ulong>();
+        private ulong _TargetItem;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"TargetItem", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(ulong))]
+        public ulong TargetItem
+        {
+            get { return _TargetItem; }
+            set { _TargetItem = value; }
+        }
+        private readonly List<ulong> _UseItemList = new List<ulong>();
+        [global::ProtoBuf.ProtoMember(2, Name=@"UseItemList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<ulong> UseItemList
+        {
+            get { return _UseItemList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

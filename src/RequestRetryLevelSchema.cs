@@ -1,12 +1,20 @@
 namespace GalriVo.Inverse
 {
-    using System.ComponentModel;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestRetryLevelSchema")]
-    public class RequestRetryLevelSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestRetryLevelSchema")]
+    public class RequestRetryLevelSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"ID"), DefaultValue("")]
-        public string ID { get; set; } = "";
+        public RequestRetryLevelSchema() {}
+
+        private string _ID = "";
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue("")]
+        public string ID
+        {
+            get { return _ID; }
+            set { _ID = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,12 +1,20 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestSellItemSchema")]
-    public class RequestSellItemSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestSellItemSchema")]
+    public class RequestSellItemSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"ItemList")]
-        public List<ulong> ItemList { get; } = new List<ulong>();
+        public RequestSellItemSchema() {}
+
+        private readonly List<ulong> _ItemList = new List<ulong>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"ItemList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<ulong> ItemList
+        {
+            get { return _ItemList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,15 +1,26 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestTeamCollectionSchema")]
-    public class RequestTeamCollectionSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestTeamCollectionSchema")]
+    public class RequestTeamCollectionSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"ModifiedIndexList")]
-        public List<int> ModifiedIndexList { get; } = new List<int>();
+        public RequestTeamCollectionSchema() {}
 
-        [ProtoMember(2, Name = @"TeamList")]
-        public List<TeamListSchema> TeamList { get; } = new List<TeamListSchema>();
+        private readonly List<int> _ModifiedIndexList = new List<int>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"ModifiedIndexList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<int> ModifiedIndexList
+        {
+            get { return _ModifiedIndexList; }
+        }
+        private readonly List<TeamListSchema> _TeamList = new List<TeamListSchema>();
+        [global::ProtoBuf.ProtoMember(2, Name=@"TeamList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<TeamListSchema> TeamList
+        {
+            get { return _TeamList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,21 +1,44 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"RequestTeamHeroStateSchema")]
-    public class RequestTeamHeroStateSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestTeamHeroStateSchema")]
+    public class RequestTeamHeroStateSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"TeamID")]
-        public int TeamID { get; set; }
+        public RequestTeamHeroStateSchema() {}
 
-        [ProtoMember(2, Name = @"ClassItemID")]
-        public int ClassItemID { get; set; }
-
-        [ProtoMember(3, Name = @"HeroItemID")]
-        public int HeroItemID { get; set; }
-
-        [ProtoMember(4, Name = @"EquipmentGUIDList")]
-        public List<ulong> EquipmentGUIDList { get; } = new List<ulong>();
+        private int _TeamID;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"TeamID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int TeamID
+        {
+            get { return _TeamID; }
+            set { _TeamID = value; }
+        }
+        private int _ClassItemID;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"ClassItemID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int ClassItemID
+        {
+            get { return _ClassItemID; }
+            set { _ClassItemID = value; }
+        }
+        private int _HeroItemID;
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"HeroItemID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int HeroItemID
+        {
+            get { return _HeroItemID; }
+            set { _HeroItemID = value; }
+        }
+        private readonly List<ulong> _EquipmentGUIDList = new List<ulong>();
+        [global::ProtoBuf.ProtoMember(4, Name=@"EquipmentGUIDList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<ulong> EquipmentGUIDList
+        {
+            get { return _EquipmentGUIDList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,15 +1,26 @@
+using System.Collections.Generic;
+
 namespace GalriVo.Inverse
 {
-    using System.Collections.Generic;
-    using ProtoBuf;
-
-    [ProtoContract(Name = @"TeamSchema")]
-    public class TeamSchema
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"TeamSchema")]
+    public class TeamSchema : global::ProtoBuf.IExtensible
     {
-        [ProtoMember(1, Name = @"HeroStateList")]
-        public List<HeroStateSchema> HeroStateList { get; } = new List<HeroStateSchema>();
+        public TeamSchema() {}
 
-        [ProtoMember(2, Name = @"MemberList")]
-        public List<ulong> MemberList { get; } = new List<ulong>();
+        private readonly List<HeroStateSchema> _HeroStateList = new List<HeroStateSchema>();
+        [global::ProtoBuf.ProtoMember(1, Name=@"HeroStateList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public List<HeroStateSchema> HeroStateList
+        {
+            get { return _HeroStateList; }
+        }
+        private readonly List<ulong> _MemberList = new List<ulong>();
+        [global::ProtoBuf.ProtoMember(2, Name=@"MemberList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public List<ulong> MemberList
+        {
+            get { return _MemberList; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
