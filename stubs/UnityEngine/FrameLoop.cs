@@ -37,11 +37,11 @@ namespace UnityEngine
 			for (int i = 0; i < maxFrames; i++) { if (condition()) return true; RunFrame(); }
 			return condition();
 		}
-		/// <summary>Destroys every object, stops every coroutine and resets Time, Input and the scene (test isolation).</summary>
+		/// <summary>Destroys every object, stops every coroutine, forgets the provided prefabs and resets Time, Input and the scene (test isolation).</summary>
 		public static void Reset()
 		{
 			foreach (var go in objects.Where(g => g.transform.m_Parent is null).ToList()) DestroyNow(go);
-			objects.Clear(); routines.Clear(); doomed.Clear();
+			objects.Clear(); routines.Clear(); doomed.Clear(); Resources.ClearProvided();
 			Time.Reset(); Input.Reset();
 			SceneManagement.SceneManager.active = new SceneManagement.Scene();
 			Application.quitRequested = false;

@@ -1,5 +1,6 @@
-// Engine stand-in: Resources (TextAssets and .asset settings from the Resources folder, blank placeholders for art, no prefabs yet), TextAsset, ResourceRequest.
+// Engine stand-in: Resources (TextAssets and .asset settings from the Resources folder, blank placeholders for art, prefabs the host's part provides), TextAsset, ResourceRequest.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,13 +25,31 @@ namespace UnityEngine
 			return Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name && !f.EndsWith(".meta")) : null;
 		}
 
+		static readonly Dictionary<string, GameObject> provided = new Dictionary<string, GameObject>();
+		/// <summary>The host's part (a test, a harness): makes prefab the asset at path. It leaves the scene, as an asset is in none.</summary>
+		public static void Provide(string path, GameObject prefab)
+		{
+			foreach (var g in prefab.Tree(true).ToList()) FrameLoop.objects.Remove(g);
+			provided[path.Replace('\\', '/')] = prefab;
+		}
+		internal static void ClearProvided() => provided.Clear();
+
+		// A blank file in Resources/ named by its extension gives that art to an untyped load.
+		static readonly Dictionary<string, Type> artFiles = new Dictionary<string, Type> { { ".wav", typeof(AudioClip) }, { ".ogg", typeof(AudioClip) }, { ".mp3", typeof(AudioClip) } };
+
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		public static Object Load(string path) => Load(path, typeof(Object));
-		/// <summary>A TextAsset when a file has that name; null for prefabs/components; else a blank placeholder of the type.</summary>
+		/// <summary>A provided prefab (or its component); a TextAsset when a file has that name; null for other prefabs/components; else a blank placeholder of the type.</summary>
 		public static Object Load(string path, Type type)
 		{
+			if (provided.TryGetValue(path.Replace('\\', '/'), out var prefab))
+			{
+				if (type.IsInstanceOfType(prefab)) return prefab;
+				if (typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
+			}
 			var file = FindFile(path);
 			if (file != null && file.EndsWith(".asset")) return LoadAsset(file, type);
+			if (file != null && artFiles.TryGetValue(Path.GetExtension(file), out var art) && type.IsAssignableFrom(art)) return Placeholder(art, path);
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset { bytes = File.ReadAllBytes(file), name = Path.GetFileName(path) };
 			if (type.IsAbstract || type == typeof(Object) || type == typeof(TextAsset) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return null;
 			return Placeholder(type, path);

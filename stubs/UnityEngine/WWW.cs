@@ -1,4 +1,4 @@
-// Engine stand-in: WWW - real HTTP(S) on a background task, file reads for file:// and plain paths.
+// Engine stand-in: WWW - real HTTP(S) on a background task, file reads for file:// and plain paths; downloaded bytes as an asset bundle of placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,7 +53,9 @@ namespace UnityEngine
 		public string text => Encoding.UTF8.GetString(bytes);
 		public int size => bytes.Length;
 		public Texture2D texture => new Texture2D(2, 2) { name = url };
-		public AssetBundle assetBundle => null;
+		AssetBundle m_Bundle;
+		/// <summary>Downloaded bytes as a bundle named after the file (the last part of the path or query, before its first dot).</summary>
+		public AssetBundle assetBundle => !isDone || m_Error != null ? null : m_Bundle ??= new AssetBundle { name = url.Substring(url.LastIndexOfAny(new[] { '/', '\\', '=' }) + 1).Split('.')[0] };
 		public void Dispose() { }
 		public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
 		internal override bool KeepWaiting => !isDone;

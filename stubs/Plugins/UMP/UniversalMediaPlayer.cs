@@ -1,5 +1,5 @@
-// Plug-in stand-in (UMP media player): nothing can be decoded here, so a played file is never prepared and reaches its
-// end on the next frame.
+// Plug-in stand-in (UMP media player): nothing can be decoded here, so a played file is prepared on the next frame (a
+// blank texture of the video's size) and reaches its end on the frame after.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,19 +9,26 @@ public class UniversalMediaPlayer : MonoBehaviour
 	public string Path;
 	public bool Loop;
 	public int VideoWidth, VideoHeight;
+	readonly List<Action<Texture2D>> prepared = new List<Action<Texture2D>>();
 	readonly List<Action> endReached = new List<Action>();
-	bool playing;
+	bool playing, isPrepared;
 
-	public void AddPreparedEvent(Action<Texture2D> handler) { }
+	public void AddPreparedEvent(Action<Texture2D> handler) => prepared.Add(handler);
 	public void AddEndReachedEvent(Action handler) => endReached.Add(handler);
 	public void Play() => playing = true;
 	public void Pause() => playing = false;
-	public void Stop() => playing = false;
+	public void Stop() => playing = isPrepared = false;
 
 	void Update()
 	{
 		if (!playing) return;
-		playing = false;
+		if (!isPrepared)
+		{
+			isPrepared = true;
+			foreach (Action<Texture2D> handler in prepared.ToArray()) handler(new Texture2D(VideoWidth, VideoHeight));
+			return;
+		}
+		playing = isPrepared = false;
 		foreach (Action handler in endReached.ToArray()) handler();
 	}
 }

@@ -45,9 +45,10 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object { }
 
+	/// <summary>A downloaded bundle: its assets are blank placeholders of the art types the callers ask for, named after the bundle's file.</summary>
 	public class AssetBundle : Object
 	{
-		public Object[] LoadAllAssets() { return new Object[0]; }
+		public Object[] LoadAllAssets() { return new Object[] { new Sprite { name = name }, new Texture2D { name = name }, new AudioClip { name = name } }; }
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
