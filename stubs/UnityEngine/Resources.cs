@@ -39,7 +39,7 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		public static Object Load(string path) => Load(path, typeof(Object));
-		/// <summary>A provided prefab (or its component); a TextAsset when a file has that name; null for other prefabs/components; else a blank placeholder of the type.</summary>
+		/// <summary>A provided prefab (or its component); the art a blank .wav/.ogg/.mp3 file names; a TextAsset when a file has that name; null for other prefabs/components; else a blank placeholder of the type.</summary>
 		public static Object Load(string path, Type type)
 		{
 			if (provided.TryGetValue(path.Replace('\\', '/'), out var prefab))
