@@ -1,16 +1,85 @@
 // Game-server stand-in: the content patch service (the manifest and packs the client downloads).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
+using GalriVo.Inverse;
+using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
 	public partial class GameServer
 	{
 		/// <summary>
+		/// The content class of each pack type, as ContentResource decodes a df.pb.
+		/// </summary>
+		static readonly Dictionary<int, Type> ContentClasses = new Dictionary<int, Type> {
+			{ 1, typeof(ConfigContent) }, { 2, typeof(BasicSkillContent) }, { 4, typeof(LocalizationContent) },
+			{ 5, typeof(StoreContent) }, { 6, typeof(WorldContent) }, { 22, typeof(CustomSkillContent) },
+			{ 23, typeof(SceneContent) }, { 24, typeof(StageContent) }, { 25, typeof(HeroContent) },
+			{ 26, typeof(HeroClassContent) }, { 27, typeof(EnemyContent) }, { 28, typeof(ItemContent) },
+			{ 51, typeof(ImageContent) }, { 52, typeof(SoundContent) }, { 53, typeof(SpineContent) },
+			{ 54, typeof(TextureAtlasContent) } };
+
+		/// <summary>
+		/// Image, sound, spine and atlas packs carry a blank asset bundle beside their data.
+		/// </summary>
+		static readonly Dictionary<int, string> BundleNames = new Dictionary<int, string> {
+			{ 51, "image" }, { 52, "sound" }, { 53, "spine" }, { 54, "atlas" } };
+
+		Dictionary<string, byte[]> m_ContentFiles;
+
+		/// <summary>
 		/// The body answering the request, or null when the request is not for this service.
+		/// GET Request.php?id=..&amp;type=..&amp;file=..: the file's raw bytes (id 0, type 0 is the
+		/// manifest patch.pb); a file the content does not hold gives an empty body.
 		/// </summary>
 		byte[] AnswerContent(HttpListenerRequest request)
 		{
-			return null;
+			if (!request.Url.AbsolutePath.EndsWith("/Request.php"))
+				return null;
+			if (m_ContentFiles == null)
+				m_ContentFiles = BuildContentFiles(Path.Combine(AppContext.BaseDirectory, "Content"));
+			byte[] body;
+			string key = ContentHelper.GetResourceKey(int.Parse(request.QueryString["id"]), int.Parse(request.QueryString["type"]), request.QueryString["file"]);
+			return m_ContentFiles.TryGetValue(key, out body) ? body : new byte[0];
+		}
+
+		/// <summary>
+		/// Builds every pack from the JSON files of the folder (each an array of content records,
+		/// a record's "links" naming the packs it brings along) and the manifest listing them.
+		/// </summary>
+		static Dictionary<string, byte[]> BuildContentFiles(string folder)
+		{
+			Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+			PatchInfo manifest = new PatchInfo { version = 1 };
+			foreach (string file in Directory.GetFiles(folder, "*.json").OrderBy(f => f))
+			{
+				foreach (JObject record in JArray.Parse(File.ReadAllText(file)))
+				{
+					int id = (int)record["baseContent"]["id"];
+					int type = (int)record["baseContent"]["type"];
+					PatchContent pack = new PatchContent { id = id, type = type, version = 1 };
+					if (record["links"] != null)
+						pack.links.AddRange(record["links"].ToObject<List<ContentDef>>());
+					record.Remove("links");
+					AddPackFile(files, manifest, pack, "df.pb", ContentHelper.EncodeContentToBytes(record.ToObject(ContentClasses[type])));
+					if (BundleNames.ContainsKey(type))
+						AddPackFile(files, manifest, pack, string.Format("{0}{1}.android.assetbundle", BundleNames[type], id), new byte[0]);
+					manifest.contents.Add(pack);
+				}
+			}
+			files[ContentHelper.GetResourceKey(0, 0, "patch.pb")] = ContentHelper.EncodeContentToBytes(manifest);
+			return files;
+		}
+
+		static void AddPackFile(Dictionary<string, byte[]> files, PatchInfo manifest, PatchContent pack, string name, byte[] bytes)
+		{
+			string md5 = ContentHelper.GetMD5(bytes);
+			files[ContentHelper.GetResourceKey(pack.id, pack.type, name)] = bytes;
+			pack.resources.Add(new PatchContent.PatchContentResource { resourceName = name, size = bytes.Length, md5 = md5 });
+			manifest.patchResourceList.Add(new PatchInfo.PatchResource { contentID = pack.id, contentType = pack.type, resourceName = name, size = bytes.Length, md5 = md5 });
 		}
 	}
 }

@@ -1,0 +1,40 @@
+using GalriVo.Inverse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The content set of the server stand-in, through the client's own patch path.
+    /// </summary>
+    [Collection("FrameLoop")]
+    public class ContentPatchJobTests
+    {
+        [Fact]
+        public void PatchFromTheServerLoadsTheContentSet()
+        {
+            FrameLoop.Reset();
+            TestContent.Load();
+
+            Assert.Equal("Bronze Sword", ContentManager.Instance.GetItemContent(1).baseContent.name);
+            Assert.Equal(101, ContentManager.Instance.GetLevel(1, 1, 1, 1).stageList[0].stageID);
+            Assert.Equal(2, LevelSystem.Instance.GetEventLevelContentByID(1, out int order).stageList.Count);
+
+            string language = SSLocalization.Instance.GetLocale();
+            try
+            {
+                SSLocalization.Instance.CurrentLanguage = "en-us";
+                Assert.True(SSLocalization.Instance.Load());
+                Assert.Equal("Knight", ContentLocaleTable.GetHeroName(1));
+                SSLocalization.Instance.CurrentLanguage = "zh-tw";
+                Assert.True(SSLocalization.Instance.Load());
+                Assert.Equal("騎士", ContentLocaleTable.GetHeroName(1));
+            }
+            finally
+            {
+                SSLocalization.Instance.CurrentLanguage = language;
+                SSLocalization.Instance.Load();
+            }
+        }
+    }
+}
