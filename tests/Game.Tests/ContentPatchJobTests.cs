@@ -1,5 +1,6 @@
 using GalriVo.Inverse;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -14,6 +15,7 @@ namespace Game.Tests
         public void PatchFromTheServerLoadsTheContentSet()
         {
             FrameLoop.Reset();
+            ContentHelper.ClearPatchContent();
             TestContent.Load();
 
             Assert.Equal("Bronze Sword", ContentManager.Instance.GetItemContent(1).baseContent.name);
@@ -35,6 +37,25 @@ namespace Game.Tests
                 SSLocalization.Instance.CurrentLanguage = language;
                 SSLocalization.Instance.Load();
             }
+        }
+
+        [Fact]
+        public void ContentImageAndSoundsLoadAsPlaceholders()
+        {
+            FrameLoop.Reset();
+            TestContent.Load();
+
+            Image icon = new GameObject("Icon").AddComponent<Image>();
+            ContentResLoadManager.Instance.LoadImage(ContentManager.Instance.GetHeroClassIconImageName(11), icon);
+            AudioSource contentSound = null, clientSound = null;
+            AudioManager.Instance.PlaySoundByID(1, 1f, false, false, source => contentSound = source);
+            AudioManager.Instance.PlaySoundByID(1017, 1f, false, false, source => clientSound = source);
+            Assert.True(FrameLoop.RunUntil(() => icon.sprite != null && contentSound != null, 100));
+
+            Assert.True(icon.enabled);
+            Assert.Equal("image11", icon.sprite.name);
+            Assert.Equal("sound1", contentSound.clip.name);
+            Assert.Equal("MessageBox_General", clientSound.clip.name);
         }
     }
 }
