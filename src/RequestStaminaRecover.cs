@@ -14,9 +14,7 @@ namespace GalriVo.Inverse
 
         protected override byte[] GetPacketData()
         {
-            // The stored quantity is not serialized here; the packet body comes from the base
-            // class.
-            return base.GetPacketData();
+            return GalriVo.Utility.Serializer.Serialize<RequestStaminaRecoverSchema>(m_Data);
         }
 
         protected override uint GetPacketID()

@@ -179,7 +179,7 @@ namespace GameServerStandIn
 				player.InheritCode = NewCode(8);
 				return Packets(player, Packet(0x10000104, new ReplyInheritCodeSchema { InheritCode = player.InheritCode, RemainTime = 86400 }));
 			case 0x0400: // bag info
-				return Packets(player, Packet(0x10000400, new ReplyBagSchema()));
+				return Packets(player, BagPacket(player));
 			}
 			PacketDataSchema request = envelope.ServerPackets[0];
 			return AnswerBagPacket(player, request) ?? AnswerWorldPacket(player, request) ?? Error(ERR_UNKNOWN, "unhandled packet");
