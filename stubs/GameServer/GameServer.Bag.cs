@@ -2,9 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using GalriVo.Inverse;
 using GalriVo.Utility;
+using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
@@ -37,17 +39,18 @@ namespace GameServerStandIn
 			/// <summary>Each team lists every hero's class and equipment, and the hero GUIDs in its four slots (0 for none).</summary>
 			public readonly List<TeamSchema> Teams = StartingTeams();
 
-			/// <summary>Two heroes with the class of their first rank, and three pieces of equipment.</summary>
+			/// <summary>Heroes 1 and 2 with the classes of their first rank (11, 21), hero 2 with a spare
+			/// copy, and three pieces of equipment: two swords (item 1) and an armour (item 2).</summary>
 			static List<BagItemSchema> StartingItems()
 			{
 				return new List<BagItemSchema> {
 					new BagItemSchema { GUID = 1, ItemID = 1, ItemType = HERO, Level = 1, Rank = 1 },
-					new BagItemSchema { GUID = 2, ItemID = 101, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
+					new BagItemSchema { GUID = 2, ItemID = 11, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
 					new BagItemSchema { GUID = 3, ItemID = 2, ItemType = HERO, Level = 1, Rank = 1, Count = 1 },
-					new BagItemSchema { GUID = 4, ItemID = 201, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
-					NewEquipment(5, 1001, 1),
-					NewEquipment(6, 1001, 1),
-					NewEquipment(7, 1002, 1) };
+					new BagItemSchema { GUID = 4, ItemID = 21, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
+					NewEquipment(5, 1),
+					NewEquipment(6, 1),
+					NewEquipment(7, 2) };
 			}
 
 			/// <summary>Three teams of the two starting heroes, the first wearing the first piece of equipment.</summary>
@@ -57,8 +60,8 @@ namespace GameServerStandIn
 				for (int i = 0; i < 3; i++)
 				{
 					TeamSchema team = new TeamSchema();
-					team.HeroStateList.Add(new HeroStateSchema { HeroItemID = 1, ClassItemID = 101 });
-					team.HeroStateList.Add(new HeroStateSchema { HeroItemID = 2, ClassItemID = 201 });
+					team.HeroStateList.Add(new HeroStateSchema { HeroItemID = 1, ClassItemID = 11 });
+					team.HeroStateList.Add(new HeroStateSchema { HeroItemID = 2, ClassItemID = 21 });
 					team.HeroStateList[0].EquipmentGUIDList.Add(5);
 					team.MemberList.AddRange(new ulong[] { 1, 3, 0, 0 });
 					teams.Add(team);
@@ -68,23 +71,36 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// New equipment of an item, its main attribute the custom skill with the item's ID.
+		/// New equipment of an item, its main attribute the content set's equipment attribute skill (5).
 		/// </summary>
-		static BagItemSchema NewEquipment(ulong guid, int itemID, int mainSkillID)
+		static BagItemSchema NewEquipment(ulong guid, int itemID)
 		{
 			BagItemSchema item = new BagItemSchema { GUID = guid, ItemID = itemID, ItemType = EQUIPMENT, Level = 1, Count = 1 };
-			item.EquipmentData = new EquipmentDataSchema { MainAttribute = new EquipmentAttributeSchema { CustomSkillID = mainSkillID, ParameterValue = 10 } };
+			item.EquipmentData = new EquipmentDataSchema { MainAttribute = new EquipmentAttributeSchema { CustomSkillID = 5, ParameterValue = 10 } };
 			return item;
 		}
 
 		// ---- content the replies read ----
 
+		Dictionary<string, object> m_ServerContent;
+
 		/// <summary>
-		/// The content set's content of an ID and type (until the content set is there: none).
+		/// The content set's record of an ID and type, read from the same files as the content patch.
 		/// </summary>
 		T ServerContent<T>(int id, int type)
 		{
-			return default(T);
+			if (m_ServerContent == null)
+			{
+				m_ServerContent = new Dictionary<string, object>();
+				foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Content"), "*.json"))
+					foreach (JObject record in JArray.Parse(File.ReadAllText(file)))
+					{
+						int recordType = (int)record["baseContent"]["type"];
+						m_ServerContent[ContentHelper.GetContentKey((int)record["baseContent"]["id"], recordType)] = record.ToObject(ContentClasses[recordType]);
+					}
+			}
+			object content;
+			return m_ServerContent.TryGetValue(ContentHelper.GetContentKey(id, type), out content) && content is T ? (T)content : default(T);
 		}
 
 		ConfigContent Config
@@ -237,7 +253,7 @@ namespace GameServerStandIn
 		BagItemSchema AddUnit(Player player, int itemType, int itemID, List<BagItemSchema> added)
 		{
 			ulong guid = ++player.LastGUID;
-			BagItemSchema item = itemType == EQUIPMENT ? NewEquipment(guid, itemID, itemID) : new BagItemSchema { GUID = guid, ItemID = itemID, ItemType = itemType, Level = 1, Rank = 1, Count = 1 };
+			BagItemSchema item = itemType == EQUIPMENT ? NewEquipment(guid, itemID) : new BagItemSchema { GUID = guid, ItemID = itemID, ItemType = itemType, Level = 1, Rank = 1, Count = 1 };
 			if (itemType == HERO)
 				item.Count = 0;
 			player.Items.Add(item);

@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+using System.Linq;
+using GalriVo.Inverse;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Bag, team, store, stamina and rename jobs through the game's own requests and systems against
+    /// the game-server stand-in, each checked by what the systems show afterwards.
+    /// </summary>
+    [Collection("FrameLoop")]
+    public class BagServerJobTests
+    {
+        static BagInfo Bag { get { return BagSystem.Instance.BagInfoObject; } }
+
+        public BagServerJobTests()
+        {
+            FrameLoop.Reset();
+            TestContent.Load();
+            ServerTimeSystem.Initialize();
+            // the systems register for replies when first used, as ManagerList starts them
+            Assert.NotNull(BagSystem.Instance);
+            Assert.NotNull(TeamSystem.Instance);
+            Assert.NotNull(PlayerSystem.Instance);
+            Assert.NotNull(StoreSystem.Instance);
+            Send(new RequestCreateNewAccount("Bagger"));
+        }
+
+        /// <summary>Sends a request and runs frames until the bag and teams have taken the reply.</summary>
+        static void Send(ClientRequester request)
+        {
+            Assert.Equal(ClientRequester.Status.Success, TestServer.Send(request));
+            Assert.True(FrameLoop.RunUntil(() => BagSystem.Instance.IsReady && TeamSystem.Instance.IsReady, 1000));
+        }
+
+        /// <summary>Sends a request the server refuses; the client gets the error it handles.</summary>
+        static void Refused(ClientRequester request)
+        {
+            int errorID = 0;
+            request.OnFailure += (id, message) => errorID = id;
+            Assert.Equal(ClientRequester.Status.Failure, TestServer.Send(request));
+            Assert.Equal(GameServer.ERR_ITEM_NOT_ENOUGH, errorID);
+        }
+
+        static EquipmentInfo[] Equipment { get { return Bag.EquipmentList.OrderBy(e => e.GUID).ToArray(); } }
+
+        [Fact]
+        public void NewAccountStartsWithAUsableState()
+        {
+            Assert.True(PlayerSystem.Instance.Stamina > 0);
+            Assert.True(PlayerSystem.Instance.StaminaRecoveryTime > 0);
+            Assert.True(BagSystem.Instance.CurrentBagCapacity > 0);
+            Assert.False(BagSystem.Instance.IsBagFull());
+            Assert.True(BagSystem.Instance.Gold > 0 && BagSystem.Instance.Crystal > 0);
+            Assert.True(BagSystem.Instance.HeroCount >= 2);
+            Assert.True(BagSystem.Instance.EquipmentCount > 0);
+            Assert.Contains(Bag.StaminaPackageList, p => p.Quantity > 0);
+            Assert.Contains(Bag.ExperiencePackageList, p => p.Quantity > 0);
+            TeamInfo team = TeamSystem.Instance.GetActiveTeam();
+            Assert.True(team.TeamMemberArray.Count(m => m != null && m.CurrentClassInfo != null) >= 2);
+            Assert.Contains(StoreSystem.Instance.StoreAreas, a => a.Items.Count > 0);
+        }
+
+        [Fact]
+        public void TeamSyncHeroStateAndUnequipReachTheTeams()
+        {
+            TeamInfo team = TeamSystem.Instance.GetActiveTeam();
+            TeamInfo.MemberInfo first = team.TeamMemberArray[0], second = team.TeamMemberArray[1];
+            team.TeamMemberArray[0] = second;
+            team.TeamMemberArray[1] = first;
+            Send(new RequestSyncTeam(0));
+            team = TeamSystem.Instance.GetActiveTeam();
+            Assert.Equal(second.GUID, team.TeamMemberArray[0].GUID);
+            Assert.Equal(first.GUID, team.TeamMemberArray[1].GUID);
+
+            TeamInfo.MemberInfo member = team.TeamMemberArray[0];
+            EquipmentInfo worn = Equipment.First(e => member.CurrentClassInfo.CanEquip(e));
+            Send(new RequestTeamHeroState(0, member, new List<ulong> { worn.GUID }));
+            Assert.Same(worn, TeamSystem.Instance.GetActiveTeam().TeamMemberArray[0].GetEquipment(0));
+
+            Send(new RequestUnequipment(worn.GUID));
+            Send(new RequestSyncTeam(0));
+            Assert.Null(TeamSystem.Instance.GetActiveTeam().TeamMemberArray[0].GetEquipment(0));
+        }
+
+        [Fact]
+        public void ExperiencePackageThenHeroUpgrade()
+        {
+            HeroInfo hero = Bag.HeroList.First(h => h.Count > 0);
+            ConsumptiveItemInfo package = Bag.ExperiencePackageList.First(p => p.Quantity > 0);
+            int packages = package.Quantity;
+            uint gold = BagSystem.Instance.Gold;
+
+            Refused(new RequestTeamHeroUpgrade(hero.ItemID));
+            Send(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = packages } }));
+            Assert.Equal(0, package.Quantity);
+            Assert.Equal(hero.MaxLevel, hero.Level);
+
+            Send(new RequestTeamHeroUpgrade(hero.ItemID));
+            Assert.Equal(2, hero.Rank);
+            Assert.True(BagSystem.Instance.Gold < gold);
+            Assert.NotEmpty(hero.AvailableClassList);
+        }
+
+        [Fact]
+        public void EquipmentLockSellAndUpgrade()
+        {
+            EquipmentInfo[] equipment = Equipment;
+            EquipmentInfo kept = equipment[0], locked = equipment[1], sold = equipment[2];
+            uint gold = BagSystem.Instance.Gold;
+
+            Send(new RequestLockItem(new List<ItemLockStatus> { new ItemLockStatus { GUID = locked.GUID, Lock = true } }));
+            Refused(new RequestSellItems(new List<ulong> { locked.GUID }));
+            Refused(new RequestUpgradeEquipment(kept.GUID, new List<ulong> { locked.GUID }));
+            Assert.True(Bag.IsEquipmentExisted(locked.GUID));
+
+            int hp = kept.GetMaxHp();
+            Send(new RequestUpgradeEquipment(kept.GUID, new List<ulong> { sold.GUID }));
+            Assert.True(kept.GetMaxHp() > hp);
+            Assert.Equal(kept.Level + 1, kept.TotalLevel);
+            Assert.False(Bag.IsEquipmentExisted(sold.GUID));
+            Assert.True(BagSystem.Instance.Gold < gold);
+
+            gold = BagSystem.Instance.Gold;
+            Send(new RequestLockItem(new List<ItemLockStatus> { new ItemLockStatus { GUID = locked.GUID, Lock = false } }));
+            Send(new RequestSellItems(new List<ulong> { locked.GUID }));
+            Assert.False(Bag.IsEquipmentExisted(locked.GUID));
+            Assert.True(BagSystem.Instance.Gold > gold);
+        }
+
+        [Fact]
+        public void CrystalBuysBagSlotsStaminaAndStoreItems()
+        {
+            uint capacity = BagSystem.Instance.CurrentBagCapacity, crystal = BagSystem.Instance.Crystal;
+            Send(new RequestBagExpand());
+            Assert.Equal(capacity + (uint)Bag.BagSlotSize, BagSystem.Instance.CurrentBagCapacity);
+            Assert.True(BagSystem.Instance.Crystal < crystal);
+
+            crystal = BagSystem.Instance.Crystal;
+            int stamina = PlayerSystem.Instance.Stamina;
+            Send(new RequestStaminaRecover(2));
+            Assert.Equal(stamina + 2 * PlayerSystem.Instance.MaxStamina, PlayerSystem.Instance.Stamina);
+            Assert.True(BagSystem.Instance.Crystal < crystal);
+
+            StoreProduct[] products = StoreSystem.Instance.StoreAreas.SelectMany(a => a.Items).Where(p => p.ChargeType == ChargeType.Crystal).OrderBy(p => p.ChargePrice).ToArray();
+            int equipmentCount = BagSystem.Instance.EquipmentCount;
+            crystal = BagSystem.Instance.Crystal;
+            Send(new RequestStoreBuyItem(products[0].StoreItemID));
+            Assert.Equal(crystal - products[0].ChargePrice, BagSystem.Instance.Crystal);
+            Assert.True(StoreSystem.Instance.IsStoreItemsDirty);
+
+            crystal = BagSystem.Instance.Crystal;
+            StoreProduct dear = products.Last();
+            Assert.True(dear.ChargePrice > crystal);
+            Refused(new RequestStoreBuyItem(dear.StoreItemID));
+            Assert.Equal(crystal, BagSystem.Instance.Crystal);
+        }
+
+        [Fact]
+        public void StaminaPackageRaisesStamina()
+        {
+            ConsumptiveItemInfo package = Bag.StaminaPackageList.First(p => p.Quantity > 0);
+            int packages = package.Quantity, stamina = PlayerSystem.Instance.Stamina;
+
+            Send(new RequestUseStaminaPackage(new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = 1 } }));
+
+            Assert.Equal(packages - 1, package.Quantity);
+            Assert.Equal(stamina + package.ItemValue, PlayerSystem.Instance.Stamina);
+        }
+
+        [Fact]
+        public void RenameShowsAtTheNextLogin()
+        {
+            RequestChangeName rename = new RequestChangeName("Renamed");
+            Send(rename);
+            // SettingPage shows the new name when the reply carries this packet
+            Assert.Contains(rename.RepliedPacketGroup.ReplyPacketSchema.ServerPackets, p => p.PacketID == 0x10000106);
+
+            Send(new RequestLogin());
+            Assert.Equal("Renamed", PlayerSystem.Instance.PlayerInfo.Name);
+        }
+    }
+}
