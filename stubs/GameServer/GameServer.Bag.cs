@@ -25,7 +25,7 @@ namespace GameServerStandIn
 		partial class Player
 		{
 			public uint Gold = 5000;
-			public uint Crystal = 300;
+			public uint Crystal = 30;
 			public uint BaseBagSize = 30;
 			public uint ExpandCount;
 			/// <summary>Heroes, hero classes and equipment, each with its GUID.</summary>
@@ -39,14 +39,15 @@ namespace GameServerStandIn
 			/// <summary>Each team lists every hero's class and equipment, and the hero GUIDs in its four slots (0 for none).</summary>
 			public readonly List<TeamSchema> Teams = StartingTeams();
 
-			/// <summary>Heroes 1 and 2 with the classes of their first rank (11, 21), hero 2 with a spare
-			/// copy, and three pieces of equipment: two swords (item 1) and an armour (item 2).</summary>
+			/// <summary>Heroes 1 and 2 with the classes of their first rank (11, 21), hero 2 at the
+			/// highest level of its rank with a spare copy, ready to rank up, and three pieces of
+			/// equipment: two swords (item 1) and an armour (item 2).</summary>
 			static List<BagItemSchema> StartingItems()
 			{
 				return new List<BagItemSchema> {
 					new BagItemSchema { GUID = 1, ItemID = 1, ItemType = HERO, Level = 1, Rank = 1 },
 					new BagItemSchema { GUID = 2, ItemID = 11, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
-					new BagItemSchema { GUID = 3, ItemID = 2, ItemType = HERO, Level = 1, Rank = 1, Count = 1 },
+					new BagItemSchema { GUID = 3, ItemID = 2, ItemType = HERO, Level = 20, Experience = 3610, Rank = 1, Count = 1 },
 					new BagItemSchema { GUID = 4, ItemID = 21, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
 					NewEquipment(5, 1),
 					NewEquipment(6, 1),

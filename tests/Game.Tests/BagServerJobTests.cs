@@ -87,22 +87,36 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ExperiencePackageThenHeroUpgrade()
+        public void ExperiencePackageRaisesTheHerosLevel()
         {
-            HeroInfo hero = Bag.HeroList.First(h => h.Count > 0);
+            HeroInfo hero = Bag.HeroList.OrderBy(h => h.Level).First();
             ConsumptiveItemInfo package = Bag.ExperiencePackageList.First(p => p.Quantity > 0);
-            int packages = package.Quantity;
+            int packages = package.Quantity, level = hero.Level;
+            uint experience = hero.Experience;
+
+            Send(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = packages } }));
+
+            Assert.Equal(0, package.Quantity);
+            Assert.Equal(experience + (uint)(packages * package.ItemValue), hero.Experience);
+            Assert.True(hero.Level > level);
+            Refused(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = 1 } }));
+        }
+
+        [Fact]
+        public void HeroUpgradeRaisesTheRankForCopiesAndGold()
+        {
+            HeroInfo ready = Bag.HeroList.First(h => h.Count > 0 && h.Level == h.MaxLevel);
+            HeroInfo notReady = Bag.HeroList.First(h => h != ready);
             uint gold = BagSystem.Instance.Gold;
 
-            Refused(new RequestTeamHeroUpgrade(hero.ItemID));
-            Send(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = packages } }));
-            Assert.Equal(0, package.Quantity);
-            Assert.Equal(hero.MaxLevel, hero.Level);
+            Refused(new RequestTeamHeroUpgrade(notReady.ItemID));
+            Send(new RequestTeamHeroUpgrade(ready.ItemID));
 
-            Send(new RequestTeamHeroUpgrade(hero.ItemID));
-            Assert.Equal(2, hero.Rank);
-            Assert.True(BagSystem.Instance.Gold < gold);
-            Assert.NotEmpty(hero.AvailableClassList);
+            Assert.Equal(2, ready.Rank);
+            Assert.Equal(0u, ready.Count);
+            Assert.Equal(gold - (uint)ContentManager.Instance.ConfigContent.rankList[0].costGold, BagSystem.Instance.Gold);
+            Assert.Equal(new List<int> { ready.ClassList[1] }, ready.AvailableClassList);
+            Assert.Equal(ready.ClassList[1], TeamSystem.Instance.GetActiveTeam().MemberList.First(m => m.Info == ready).CurrentClassInfo.ItemID);
         }
 
         [Fact]
@@ -145,18 +159,22 @@ namespace Game.Tests
             Assert.Equal(stamina + 2 * PlayerSystem.Instance.MaxStamina, PlayerSystem.Instance.Stamina);
             Assert.True(BagSystem.Instance.Crystal < crystal);
 
-            StoreProduct[] products = StoreSystem.Instance.StoreAreas.SelectMany(a => a.Items).Where(p => p.ChargeType == ChargeType.Crystal).OrderBy(p => p.ChargePrice).ToArray();
-            int equipmentCount = BagSystem.Instance.EquipmentCount;
+            StoreProduct product = StoreSystem.Instance.StoreAreas.SelectMany(a => a.Items).First(p => p.ChargeType == ChargeType.Crystal && p.ChargePrice > 0);
+            uint gold = BagSystem.Instance.Gold;
             crystal = BagSystem.Instance.Crystal;
-            Send(new RequestStoreBuyItem(products[0].StoreItemID));
-            Assert.Equal(crystal - products[0].ChargePrice, BagSystem.Instance.Crystal);
+            while (crystal >= product.ChargePrice)
+            {
+                Send(new RequestStoreBuyItem(product.StoreItemID));
+                Assert.Equal(crystal - (uint)product.ChargePrice, BagSystem.Instance.Crystal);
+                crystal = BagSystem.Instance.Crystal;
+            }
+            Assert.True(BagSystem.Instance.Gold > gold);
             Assert.True(StoreSystem.Instance.IsStoreItemsDirty);
 
-            crystal = BagSystem.Instance.Crystal;
-            StoreProduct dear = products.Last();
-            Assert.True(dear.ChargePrice > crystal);
-            Refused(new RequestStoreBuyItem(dear.StoreItemID));
+            gold = BagSystem.Instance.Gold;
+            Refused(new RequestStoreBuyItem(product.StoreItemID));
             Assert.Equal(crystal, BagSystem.Instance.Crystal);
+            Assert.Equal(gold, BagSystem.Instance.Gold);
         }
 
         [Fact]
