@@ -218,9 +218,12 @@ namespace GameServerStandIn
 			return StaminaPacket(player);
 		}
 
-		PacketDataSchema StaminaPacket(Player player)
+		/// <summary>
+		/// The stamina at the recovery start: the client adds what regenerated since.
+		/// </summary>
+		static PacketDataSchema StaminaPacket(Player player)
 		{
-			return Packet(0x10000200, new ReplyUpdateStaminaSchema { Stamina = CurrentStamina(player), StaminaRecoverStartTime = player.Info.StaminaRecoverTime });
+			return Packet(0x10000200, new ReplyUpdateStaminaSchema { Stamina = player.Info.Stamina, StaminaRecoverStartTime = player.Info.StaminaRecoverTime });
 		}
 
 		// ---- rewards ----

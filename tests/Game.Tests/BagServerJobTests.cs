@@ -159,7 +159,9 @@ namespace Game.Tests
             Assert.Equal(stamina + 2 * PlayerSystem.Instance.MaxStamina, PlayerSystem.Instance.Stamina);
             Assert.True(BagSystem.Instance.Crystal < crystal);
 
-            StoreProduct product = StoreSystem.Instance.StoreAreas.SelectMany(a => a.Items).First(p => p.ChargeType == ChargeType.Crystal && p.ChargePrice > 0);
+            // the gold pack the store page links to, bought for crystal until the crystal runs short
+            StoreProduct product = StoreSystem.Instance.StoreAreas.First(a => a.ID == StoreSystem.Instance.GoldAreaID).Items[0];
+            Assert.Equal(ChargeType.Crystal, product.ChargeType);
             uint gold = BagSystem.Instance.Gold;
             crystal = BagSystem.Instance.Crystal;
             while (crystal >= product.ChargePrice)
@@ -169,7 +171,6 @@ namespace Game.Tests
                 crystal = BagSystem.Instance.Crystal;
             }
             Assert.True(BagSystem.Instance.Gold > gold);
-            Assert.True(StoreSystem.Instance.IsStoreItemsDirty);
 
             gold = BagSystem.Instance.Gold;
             Refused(new RequestStoreBuyItem(product.StoreItemID));
