@@ -47,14 +47,14 @@ namespace GameServerStandIn
 			static List<PlayerCollectionGroupSchema> StartingCollection()
 			{
 				PlayerCollectionGroupSchema group = new PlayerCollectionGroupSchema { ID = 1, Status = 1 };
-				group.CollectedItems.AddRange(new[] { 1, 2 });
-				return new List<PlayerCollectionGroupSchema> { group, new PlayerCollectionGroupSchema { ID = 2 } };
+				group.CollectedItems.AddRange(new[] { 1, 2, 3 });
+				return new List<PlayerCollectionGroupSchema> { group };
 			}
 		}
 
 		const string FIRST_LEVEL = "1-1-1-1";
 		// the equipment the gacha chests hold, by turns
-		static readonly int[] GachaEquipment = { 1001, 1002 };
+		static readonly int[] GachaEquipment = { 1, 2, 3 };
 
 		WorldContent World
 		{
@@ -149,7 +149,7 @@ namespace GameServerStandIn
 				switch (item.type)
 				{
 				case 1:
-					BagItemSchema equipment = NewEquipment(0, item.id, item.id);
+					BagItemSchema equipment = NewEquipment(0, item.id);
 					equipment.Count = qty;
 					reward.RewardList.Add(equipment);
 					break;
@@ -252,7 +252,12 @@ namespace GameServerStandIn
 				return Refused("no difficulty " + difficulty);
 
 			WorldContent.World.Map.Chapter.Level.Stage stage = level.stageList[difficulty - 1];
-			int stamina = Math.Max(stage.costStamina, 0), gold = Math.Max(stage.costGold, 0), crystal = Math.Max(stage.costCrystal, 0);
+			int stamina = Cost(stage.costStamina, level.formulaPrefix + "StageEntryStaminaCost", new Dictionary<string, float> {
+				{ "$diffHP", Formula.HPDifficultyParam(stage.diff) }, { "$diffATK", Formula.AttackDifficultyParam(stage.diff) } });
+			if (stage.costStamina < 0 && stage.staminaLimit)
+				stamina = Math.Min(stamina, World.staminaLimit);
+			int gold = Cost(stage.costGold, level.formulaPrefix + "StageEntryFee", new Dictionary<string, float> { { "$difficulty", difficulty }, { "$stamina", stamina } });
+			int crystal = Math.Max(stage.costCrystal, 0);
 			if (CurrentStamina(player) < stamina)
 				return NotEnough("stamina");
 			if (player.Gold < gold || player.Crystal < crystal)
@@ -262,6 +267,15 @@ namespace GameServerStandIn
 
 			player.EnteredLevel = new ReplyEnterLevelSchema { ID = request.ID + "-" + difficulty, GoldReward = 100, HeroExpReward = 10 };
 			return Packets(player, Packet(0x10000300, player.EnteredLevel), SetStamina(player, CurrentStamina(player) - stamina), GoldPacket(player), CrystalPacket(player));
+		}
+
+		/// <summary>
+		/// A stage's cost: its own value, or when negative the config formula's (as LevelSystem.GetCost counts it).
+		/// </summary>
+		int Cost(int value, string formulaName, Dictionary<string, float> parameters)
+		{
+			ConfigContent.Formula formula = value >= 0 || Config == null ? null : Config.formulaList.Find(f => f.name == formulaName);
+			return formula != null ? (int)new ContentFormulaParser(formula.formula).GetValue(parameters) : Math.Max(value, 0);
 		}
 
 		/// <summary>
@@ -352,7 +366,7 @@ namespace GameServerStandIn
 			List<GachaChestSchema> chests;
 			if (!player.GachaRounds.TryGetValue(gacha.id, out chests))
 			{
-				chests = gacha.data.chestList.Select((c, i) => new GachaChestSchema { Color = c.type, Item = NewEquipment(0, GachaEquipment[i % GachaEquipment.Length], 1) }).ToList();
+				chests = gacha.data.chestList.Select((c, i) => new GachaChestSchema { Color = c.type, Item = NewEquipment(0, GachaEquipment[i % GachaEquipment.Length]) }).ToList();
 				player.GachaRounds[gacha.id] = chests;
 			}
 			return chests;
@@ -541,7 +555,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Claims one stacked regular bonus (one fills each interval since the last claim, up to the limit): 500 gold.
+		/// Claims one stacked regular bonus (one fills each interval since the last claim, up to the limit): the
+		/// rewards of the config's first bonus group.
 		/// </summary>
 		byte[] ClaimBonus(Player player)
 		{
@@ -552,7 +567,7 @@ namespace GameServerStandIn
 			last = stacked >= BonusLimit ? DateTime.UtcNow - TimeSpan.FromTicks(BonusInterval.Ticks * (BonusLimit - 1)) : last + BonusInterval;
 			player.BonusRecoveredTime = last.ToString(TIME_FORMAT);
 
-			RewardItem[] items = { new RewardItem { type = 6, qty = 500 } };
+			RewardItem[] items = Config == null ? new RewardItem[0] : Config.dailyBonusGiveGroupTable.Take(1).SelectMany(g => g.items).Select(i => i.reward).ToArray();
 			BonusRewardGroupSchema group = new BonusRewardGroupSchema();
 			group.RewardList.Add(RewardOf(items));
 			ReplyBonusChestRewardSchema reply = new ReplyBonusChestRewardSchema();
