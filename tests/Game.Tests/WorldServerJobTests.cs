@@ -172,6 +172,7 @@ namespace Game.Tests
         public void CollectionRewardIsClaimed()
         {
             NewPlayer();
+            Assert.True(CollectionSystem.Instance.IsDataValid);
             Assert.Equal(CollectionSystem.CollectionGroup.RewardStatus.Unlock, CollectionSystem.Instance.GetRewardStatus(1));
             uint crystal = BagSystem.Instance.Crystal;
 
