@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using GalriVo.Inverse;
 using GalriVo.Utility;
@@ -93,12 +92,11 @@ namespace GameServerStandIn
 			if (m_ServerContent == null)
 			{
 				m_ServerContent = new Dictionary<string, object>();
-				foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Content"), "*.json"))
-					foreach (JObject record in JArray.Parse(File.ReadAllText(file)))
-					{
-						int recordType = (int)record["baseContent"]["type"];
-						m_ServerContent[ContentHelper.GetContentKey((int)record["baseContent"]["id"], recordType)] = record.ToObject(ContentClasses[recordType]);
-					}
+				foreach (JObject record in ContentRecords())
+				{
+					int recordType = (int)record["baseContent"]["type"];
+					m_ServerContent[ContentHelper.GetContentKey((int)record["baseContent"]["id"], recordType)] = record.ToObject(ContentClasses[recordType]);
+				}
 			}
 			object content;
 			return m_ServerContent.TryGetValue(ContentHelper.GetContentKey(id, type), out content) && content is T ? (T)content : default(T);

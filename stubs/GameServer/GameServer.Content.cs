@@ -40,35 +40,41 @@ namespace GameServerStandIn
 			if (!request.Url.AbsolutePath.EndsWith("/Request.php"))
 				return null;
 			if (m_ContentFiles == null)
-				m_ContentFiles = BuildContentFiles(Path.Combine(AppContext.BaseDirectory, "Content"));
+				m_ContentFiles = BuildContentFiles();
 			byte[] body;
 			string key = ContentHelper.GetResourceKey(int.Parse(request.QueryString["id"]), int.Parse(request.QueryString["type"]), request.QueryString["file"]);
 			return m_ContentFiles.TryGetValue(key, out body) ? body : new byte[0];
 		}
 
 		/// <summary>
-		/// Builds every pack from the JSON files of the folder (each an array of content records,
-		/// a record's "links" naming the packs it brings along) and the manifest listing them.
+		/// The content set's records: each JSON file of the Content folder is an array of them.
 		/// </summary>
-		static Dictionary<string, byte[]> BuildContentFiles(string folder)
+		static IEnumerable<JObject> ContentRecords()
+		{
+			return Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Content"), "*.json").OrderBy(f => f)
+				.SelectMany(file => JArray.Parse(File.ReadAllText(file)).Cast<JObject>());
+		}
+
+		/// <summary>
+		/// Builds every pack from the content records (a record's "links" naming the packs it brings
+		/// along) and the manifest listing them.
+		/// </summary>
+		static Dictionary<string, byte[]> BuildContentFiles()
 		{
 			Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 			PatchInfo manifest = new PatchInfo { version = 1 };
-			foreach (string file in Directory.GetFiles(folder, "*.json").OrderBy(f => f))
+			foreach (JObject record in ContentRecords())
 			{
-				foreach (JObject record in JArray.Parse(File.ReadAllText(file)))
-				{
-					int id = (int)record["baseContent"]["id"];
-					int type = (int)record["baseContent"]["type"];
-					PatchContent pack = new PatchContent { id = id, type = type, version = 1 };
-					if (record["links"] != null)
-						pack.links.AddRange(record["links"].ToObject<List<ContentDef>>());
-					record.Remove("links");
-					AddPackFile(files, manifest, pack, "df.pb", ContentHelper.EncodeContentToBytes(record.ToObject(ContentClasses[type])));
-					if (BundleNames.ContainsKey(type))
-						AddPackFile(files, manifest, pack, string.Format("{0}{1}.android.assetbundle", BundleNames[type], id), new byte[0]);
-					manifest.contents.Add(pack);
-				}
+				int id = (int)record["baseContent"]["id"];
+				int type = (int)record["baseContent"]["type"];
+				PatchContent pack = new PatchContent { id = id, type = type, version = 1 };
+				if (record["links"] != null)
+					pack.links.AddRange(record["links"].ToObject<List<ContentDef>>());
+				record.Remove("links");
+				AddPackFile(files, manifest, pack, "df.pb", ContentHelper.EncodeContentToBytes(record.ToObject(ContentClasses[type])));
+				if (BundleNames.ContainsKey(type))
+					AddPackFile(files, manifest, pack, string.Format("{0}{1}.android.assetbundle", BundleNames[type], id), new byte[0]);
+				manifest.contents.Add(pack);
 			}
 			files[ContentHelper.GetResourceKey(0, 0, "patch.pb")] = ContentHelper.EncodeContentToBytes(manifest);
 			return files;
