@@ -1,7 +1,6 @@
 // Game-server stand-in, part 1: the player's bag, team, store and stamina state and the requests on them.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GalriVo.Inverse;
 using GalriVo.Utility;
@@ -205,7 +204,7 @@ namespace GameServerStandIn
 			PlayerInfoSchema info = player.Info;
 			if (info.Stamina >= info.MaxStamina)
 				return info.Stamina;
-			double elapsed = (DateTime.UtcNow - DateTime.ParseExact(info.StaminaRecoverTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)).TotalSeconds;
+			double elapsed = (DateTime.UtcNow - ParseTime(info.StaminaRecoverTime)).TotalSeconds;
 			return Math.Min(info.MaxStamina, info.Stamina + (int)Math.Floor(elapsed / StaminaCycle));
 		}
 

@@ -1,7 +1,6 @@
 // Game-server stand-in, part 2: level, gacha, mail, achievement, bonus, ad and collection state and the requests on them, and GM commands.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GalriVo.Inverse;
 using GalriVo.Utility;
@@ -10,8 +9,6 @@ namespace GameServerStandIn
 {
 	public partial class GameServer
 	{
-		const string TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
-
 		/// <summary>
 		/// The player's progress and claims, starting from the state a new account gets.
 		/// </summary>
@@ -128,11 +125,6 @@ namespace GameServerStandIn
 		static byte[] Refused(string why)
 		{
 			return Error(ERR_UNKNOWN, why);
-		}
-
-		static DateTime ParseTime(string time)
-		{
-			return DateTime.ParseExact(time, TIME_FORMAT, CultureInfo.InvariantCulture);
 		}
 
 		// ---- rewards in the forms the replies carry ----

@@ -233,9 +233,19 @@ namespace GameServerStandIn
 			return Serializer.Serialize(new ErrorReturn { ErrorID = id, ErrorMsg = message });
 		}
 
+		/// <summary>
+		/// The form of every time the server sends and reads back.
+		/// </summary>
+		const string TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
+
 		static string Now
 		{
-			get { return DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"); }
+			get { return DateTime.UtcNow.ToString(TIME_FORMAT); }
+		}
+
+		static DateTime ParseTime(string time)
+		{
+			return DateTime.ParseExact(time, TIME_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		static string NewCode(int length)
