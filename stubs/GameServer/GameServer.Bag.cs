@@ -182,6 +182,13 @@ namespace GameServerStandIn
 			return Packet(0x10000409, new ReplyBagCrystalSchema { Crystal = player.Crystal });
 		}
 
+		static PacketDataSchema AddedItemsPacket(IEnumerable<BagItemSchema> items)
+		{
+			ReplyBagAddItemsSchema add = new ReplyBagAddItemsSchema();
+			add.ItemList.AddRange(items);
+			return Packet(0x10000402, add);
+		}
+
 		static PacketDataSchema HeroesPacket(params BagItemSchema[] heroes)
 		{
 			ReplyBagHeroesUpdateSchema update = new ReplyBagHeroesUpdateSchema();
@@ -326,11 +333,7 @@ namespace GameServerStandIn
 
 			List<PacketDataSchema> packets = new List<PacketDataSchema>();
 			if (added.Count > 0)
-			{
-				ReplyBagAddItemsSchema add = new ReplyBagAddItemsSchema();
-				add.ItemList.AddRange(added);
-				packets.Add(Packet(0x10000402, add));
-			}
+				packets.Add(AddedItemsPacket(added));
 			if (heroes.Count > 0)
 				packets.Add(HeroesPacket(heroes.Distinct().ToArray()));
 			if (kinds.Contains(3))
@@ -567,11 +570,7 @@ namespace GameServerStandIn
 					state.ClassItemID = classID;
 			List<PacketDataSchema> packets = new List<PacketDataSchema> { HeroesPacket(hero), GoldPacket(player), HeroStatePacket(player, hero.ItemID) };
 			if (added.Count > 0)
-			{
-				ReplyBagAddItemsSchema add = new ReplyBagAddItemsSchema();
-				add.ItemList.AddRange(added);
-				packets.Insert(0, Packet(0x10000402, add));
-			}
+				packets.Insert(0, AddedItemsPacket(added));
 			return Packets(player, packets.ToArray());
 		}
 

@@ -415,9 +415,7 @@ namespace GameServerStandIn
 				chest.Open = true;
 				chest.Item = AddUnit(player, EQUIPMENT, chest.Item.ItemID, added);
 			}
-			ReplyBagAddItemsSchema bagAdd = new ReplyBagAddItemsSchema();
-			bagAdd.ItemList.AddRange(added);
-			packets.Add(Packet(0x10000402, bagAdd));
+			packets.Add(AddedItemsPacket(added));
 			if (all)
 			{
 				ReplyGachaOpenAllSchema opened = new ReplyGachaOpenAllSchema();
