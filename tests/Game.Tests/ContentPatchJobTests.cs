@@ -12,28 +12,14 @@ namespace Game.Tests
     public class ContentPatchJobTests
     {
         /// <summary>
-        /// LoginManager.Patch pushes the patch page, which downloads the set and loads it; the test
-        /// does the entry scene's part: the login manager with its flow graph, the "Content" page
-        /// system and the patch page's prefab.
+        /// LoginManager.Patch pushes the patch page, which downloads the set and loads it.
         /// </summary>
         [Fact]
         public void PatchFromTheServerLoadsTheContentSet()
         {
             FrameLoop.Reset();
             ContentHelper.ClearPatchContent();
-            EntrySceneSettings.SetupGameIPs();
-            Assert.NotNull(TestServer.Server);
-            GameObject entry = new GameObject("LoginManager");
-            entry.SetActive(false);
-            PlayMakerFSM flow = entry.AddComponent<PlayMakerFSM>();
-            entry.AddComponent<LoginManager>().FlowControlFSM = flow;
-            entry.SetActive(true);
-            new GameObject("Content").AddComponent<UIPageSystem>();
-            Resources.Provide("Prefabs/UI/UIPages/PatchPage", new GameObject("PatchPage", typeof(PatchPage)));
-
-            LoginManager.Instance.Patch();
-            // "Done" once for the preloaded localization, once when the patch page has loaded the set
-            Assert.True(FrameLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return flow.SentEvents.Count == 2; }, 5000));
+            PlayMakerFSM flow = TestContent.Patch();
             Assert.Equal(new[] { "Done", "Done" }, flow.SentEvents);
 
             Assert.Equal("Gold Pack", ContentManager.Instance.GetStoreItem(1).name);

@@ -20,24 +20,9 @@ namespace Game.Tests
         {
             if (s_Loaded != null && s_Loaded == ContentManager.Instance)
                 return;
-            Assert.NotNull(TestServer.Server);
-            EntrySceneSettings.SetupGameIPs();
+            Patch();
 
-            // PatchPage.OnPatchGo: the manifest and the changed files from the patch server.
-            int patchError = -1;
-            ContentManager.handleComplete patched = () => patchError = 0;
-            ContentManager.handleError failed = code => patchError = code;
-            ContentManager.Instance.notifyPatchComplete += patched;
-            ContentManager.Instance.notifyPatchError += failed;
-            ContentManager.Instance.PatchGo();
-            RunUntil(() => patchError >= 0);
-            ContentManager.Instance.notifyPatchComplete -= patched;
-            ContentManager.Instance.notifyPatchError -= failed;
-            Assert.Equal(0, patchError);
-
-            // PatchPage.OnLoadGo's packs, then every other pack the manifest lists.
-            foreach (int[] pack in new[] { new[] { 1, 1 }, new[] { 1, 2 }, new[] { 1, 4 }, new[] { 1, 5 }, new[] { 1, 6 }, new[] { 1, 22 }, new[] { 2, 22 }, new[] { 56, 53 } })
-                ContentManager.Instance.AddLoadContent(pack[0], pack[1], true);
+            // every other pack the manifest lists, as the systems load them when they need them
             ContentManager.Instance.AddLoadAllContents(true);
             int loadError = -1;
             ContentManager.Instance.notifyLoadComplete += () => loadError = 0;
@@ -45,10 +30,30 @@ namespace Game.Tests
             ContentManager.Instance.LoadGo(true);
             RunUntil(() => loadError >= 0);
             Assert.Equal(0, loadError);
-
-            // PatchPage's finish handler: LoginManager.InitLocalization.
-            SSLocalization.Instance.Load();
             s_Loaded = ContentManager.Instance;
+        }
+
+        /// <summary>
+        /// LoginManager.Patch, the test doing the entry scene's part: the login manager with its flow
+        /// graph, the "Content" page system and the patch page's prefab. Returns the flow graph once
+        /// the patch page has downloaded and loaded its packs and sent it "Done".
+        /// </summary>
+        internal static PlayMakerFSM Patch()
+        {
+            Assert.NotNull(TestServer.Server);
+            EntrySceneSettings.SetupGameIPs();
+            GameObject entry = new GameObject("LoginManager");
+            entry.SetActive(false);
+            PlayMakerFSM flow = entry.AddComponent<PlayMakerFSM>();
+            entry.AddComponent<LoginManager>().FlowControlFSM = flow;
+            entry.SetActive(true);
+            new GameObject("Content").AddComponent<UIPageSystem>();
+            Resources.Provide("Prefabs/UI/UIPages/PatchPage", new GameObject("PatchPage", typeof(PatchPage)));
+
+            LoginManager.Instance.Patch();
+            // "Done" once for the preloaded localization, once when the patch page has loaded its packs
+            RunUntil(() => flow.SentEvents.Count == 2);
+            return flow;
         }
 
         /// <summary>Frames a millisecond apart: packs are decoded on a worker thread.</summary>
