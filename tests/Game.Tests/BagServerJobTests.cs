@@ -39,10 +39,7 @@ namespace Game.Tests
         /// <summary>Sends a request the server refuses; the client gets the error it handles.</summary>
         static void Refused(ClientRequester request)
         {
-            int errorID = 0;
-            request.OnFailure += (id, message) => errorID = id;
-            Assert.Equal(ClientRequester.Status.Failure, TestServer.Send(request));
-            Assert.Equal(GameServer.ERR_ITEM_NOT_ENOUGH, errorID);
+            Assert.Equal(GameServer.ERR_ITEM_NOT_ENOUGH, TestServer.Fails(request));
         }
 
         static EquipmentInfo[] Equipment { get { return Bag.EquipmentList.OrderBy(e => e.GUID).ToArray(); } }

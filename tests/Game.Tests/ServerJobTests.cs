@@ -56,13 +56,8 @@ namespace Game.Tests
         [Fact]
         public void ServerErrorReachesOnFailure()
         {
-            int errorID = 0;
-            RequestLogin login = new RequestLogin();
-            login.OnFailure += (id, message) => errorID = id;
-
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
-            Assert.Equal(ClientRequester.Status.Failure, TestServer.Send(login));
-            Assert.Equal(GameServer.NO_PLAYER_DATA_IN_DATABASE, errorID);
+            Assert.Equal(GameServer.NO_PLAYER_DATA_IN_DATABASE, TestServer.Fails(new RequestLogin()));
         }
 
         [Fact]

@@ -17,5 +17,14 @@ namespace Game.Tests
             Assert.True(FrameLoop.RunUntil(() => request.WaitForReply() != ClientRequester.Status.WaitingForReply, 1000));
             return request.WaitForReply();
         }
+
+        /// <summary>A request the server refuses: the error ID its OnFailure gets.</summary>
+        internal static int Fails(ClientRequester request)
+        {
+            int errorID = 0;
+            request.OnFailure += (id, message) => errorID = id;
+            Assert.Equal(ClientRequester.Status.Failure, Send(request));
+            return errorID;
+        }
     }
 }

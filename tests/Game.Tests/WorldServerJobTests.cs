@@ -41,14 +41,6 @@ namespace Game.Tests
             return request.RepliedPacketGroup;
         }
 
-        static int Fails(ClientRequester request)
-        {
-            int errorID = 0;
-            request.OnFailure += (id, message) => errorID = id;
-            Assert.Equal(ClientRequester.Status.Failure, TestServer.Send(request));
-            return errorID;
-        }
-
         [Fact]
         public void EnteringALevelSpendsStaminaAndClearingItOpensTheNext()
         {
@@ -73,7 +65,7 @@ namespace Game.Tests
             Assert.Equal(equipment + 1, BagSystem.Instance.EquipmentCount);
 
             // leaving again without entering
-            Assert.Equal(GameServer.ERR_UNKNOWN, Fails(new RequestExitLevel(entered.Data.ID, true, null, null)));
+            Assert.Equal(GameServer.ERR_UNKNOWN, TestServer.Fails(new RequestExitLevel(entered.Data.ID, true, null, null)));
         }
 
         [Fact]
@@ -96,7 +88,7 @@ namespace Game.Tests
             Assert.Equal(3, GachaSystem.Instance.NextGachaInfo.ChestInfoList.Count(c => !c.isOpen));
 
             // an unknown gacha: the page goes back to the store on this error
-            Assert.Equal((int)ErrorID.ERROR_CODE_QUEST_GACHA_NOT_IN_SCHEDULED, Fails(new RequestGachaOpen(99, 0, 0)));
+            Assert.Equal((int)ErrorID.ERROR_CODE_QUEST_GACHA_NOT_IN_SCHEDULED, TestServer.Fails(new RequestGachaOpen(99, 0, 0)));
         }
 
         [Fact]
@@ -135,7 +127,7 @@ namespace Game.Tests
             Assert.Equal(reached.ID, reward.AchievementRewardList.Single().ID);
             Assert.Equal(crystal + (uint)reached.ItemList.Single().qty, BagSystem.Instance.Crystal);
 
-            Assert.Equal(GameServer.ERR_UNKNOWN, Fails(new RequestAchievementGetReward(new List<int> { reached.ID })));
+            Assert.Equal(GameServer.ERR_UNKNOWN, TestServer.Fails(new RequestAchievementGetReward(new List<int> { reached.ID })));
         }
 
         [Fact]
