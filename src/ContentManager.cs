@@ -290,33 +290,37 @@ namespace GalriVo.Inverse
         /// document copy, else the system one; none gives an empty manifest) and nothing is
         /// downloaded. Otherwise the manifest of PATCH_VERSION is fetched and saved, and the files
         /// it lists as changed are downloaded, with those recorded by AddNeedPatchResource.
-        /// Listeners stay subscribed.
+        /// As with LoadGo, the listeners subscribed now belong to this patch and are dropped from the events.
         /// </summary>
         public void PatchGo()
         {
+            handleComplete complete = notifyPatchComplete;
+            handleError error = notifyPatchError;
+            notifyPatchComplete = null;
+            notifyPatchError = null;
             if (IsSkipPatchTurnedOn)
             {
                 SimpleResLoader loader = new SimpleResLoader(0, 0, PATCH_FILE);
                 loader.notifyDone += resource => {
                     SetPatchInfo(resource == null ? null : ContentHelper.DecodeContent<PatchInfo>(resource.GetData<byte[]>()));
-                    if (notifyPatchComplete != null) notifyPatchComplete();
+                    if (complete != null) complete();
                 };
                 loader.Start();
                 return;
             }
             SimpleWWW www = SimpleWWW.Create(string.Format("{0}Request.php?id=0&type=0&version={1}&file={2}&loc={3}",
                 SERVER_HOST, PATCH_VERSION, PATCH_FILE, ContentHelper.GetLocaleID()));
-            www.notifyComplete += OnPatchInfoDone;
+            www.notifyComplete += done => OnPatchInfoDone(done, complete, error);
             www.timeout = 30f;
             www.Go();
         }
 
-        protected void OnPatchInfoDone(WWW www)
+        protected void OnPatchInfoDone(WWW www, handleComplete complete, handleError error)
         {
             PatchInfo info = www == null ? null : ContentHelper.DecodeContent<PatchInfo>(www.bytes);
             if (info == null)
             {
-                if (notifyPatchError != null) notifyPatchError(ERROR_PATCH_INFO);
+                if (error != null) error(ERROR_PATCH_INFO);
                 return;
             }
             ContentHelper.SaveContentRes(0, 0, PATCH_FILE, www.bytes);
@@ -331,8 +335,8 @@ namespace GalriVo.Inverse
                 downloader.Add(resource.id, resource.type, resource.resource);
             }
             downloader.notifyComplete += hasError => {
-                if (hasError) { if (notifyPatchError != null) notifyPatchError(ERROR_PATCH_DOWNLOAD); }
-                else if (notifyPatchComplete != null) notifyPatchComplete();
+                if (hasError) { if (error != null) error(ERROR_PATCH_DOWNLOAD); }
+                else if (complete != null) complete();
             };
             downloader.Go();
         }

@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using GalriVo.Inverse;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -41,6 +44,25 @@ namespace Game.Tests
                 SSLocalization.Instance.CurrentLanguage = language;
                 SSLocalization.Instance.Load();
             }
+        }
+
+        /// <summary>
+        /// The entry scene loads again (relogin, retry) and patches a second time in the same run.
+        /// </summary>
+        [Fact]
+        public void ASecondPatchInOneRunEndsInDoneWithNoError()
+        {
+            FrameLoop.Reset();
+            Assert.Equal(new[] { "Done", "Done" }, TestContent.Patch().SentEvents);
+            SceneManager.LoadScene("EntryScene");
+            FrameLoop.RunFrame();
+
+            StringWriter log = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(log);
+            try { Assert.Equal(new[] { "Done", "Done" }, TestContent.Patch().SentEvents); FrameLoop.RunFrame(); }
+            finally { Console.SetOut(console); }
+            Assert.DoesNotContain("Error", log.ToString());
         }
 
         [Fact]
