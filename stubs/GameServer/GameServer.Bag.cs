@@ -600,13 +600,14 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Takes packages from a quantity map; false when the player holds too few of one.
+		/// Takes packages from a quantity map; false when the player holds too few of one. A quantity 0
+		/// takes nothing, and a package not held counts as none held.
 		/// </summary>
 		static bool TakePackages(Dictionary<int, int> held, List<ConsumptiveItemSchema> items)
 		{
 			if (items.Any(i => i.Qty < 0 || held.GetValueOrDefault(i.ID) < items.Where(o => o.ID == i.ID).Sum(o => o.Qty)))
 				return false;
-			foreach (ConsumptiveItemSchema item in items)
+			foreach (ConsumptiveItemSchema item in items.Where(i => i.Qty > 0))
 				held[item.ID] -= item.Qty;
 			return true;
 		}

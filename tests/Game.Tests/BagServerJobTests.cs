@@ -91,7 +91,8 @@ namespace Game.Tests
             int packages = package.Quantity, level = hero.Level;
             uint experience = hero.Experience;
 
-            Send(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = packages } }));
+            // as HeroUseExperiencePackageView sends it: packages 1, 2 and 3, a quantity 0 for those not used
+            Send(new RequestUseExperiencePackage(hero.ItemID, new[] { 1, 2, 3 }.Select(id => new ConsumptiveItemSchema { ID = id, Qty = id == package.ID ? packages : 0 }).ToList()));
 
             Assert.Equal(0, package.Quantity);
             Assert.Equal(experience + (uint)(packages * package.ItemValue), hero.Experience);
