@@ -1,5 +1,5 @@
 // Plug-in stand-in (UMP media player): nothing can be decoded here, so a played file is prepared on the next frame (a
-// blank texture of the video's size) and reaches its end on the frame after.
+// 1280x720 video: a blank texture of that size) and reaches its end on the frame after.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,6 +25,8 @@ public class UniversalMediaPlayer : MonoBehaviour
 		if (!isPrepared)
 		{
 			isPrepared = true;
+			VideoWidth = 1280;
+			VideoHeight = 720;
 			foreach (Action<Texture2D> handler in prepared.ToArray()) handler(new Texture2D(VideoWidth, VideoHeight));
 			return;
 		}
