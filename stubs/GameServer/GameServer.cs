@@ -36,6 +36,12 @@ namespace GameServerStandIn
 		int m_LastSessionID;
 
 		/// <summary>
+		/// The server is down for maintenance (set by the host's part): every game request is answered
+		/// with the maintenance notice (NOTIFY_GAME_MAINTENANCE) alone.
+		/// </summary>
+		public bool Maintenance;
+
+		/// <summary>
 		/// Listens on the port of the game server address in ServerIPConfig.
 		/// </summary>
 		public GameServer() : this(int.Parse(ServerIPConfig.GameServerIP.Split(':')[1]))
@@ -105,6 +111,8 @@ namespace GameServerStandIn
 
 		byte[] Reply(string key, byte[] data)
 		{
+			if (Maintenance)
+				return Serializer.Serialize(new ReplyPacketSchema { ServerTime = Now, ServerPackets = { Packet(0x10000001, new ReplyMaintenanceSchema()) } });
 			switch (key)
 			{
 			case "NewPlayer":

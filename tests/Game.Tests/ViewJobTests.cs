@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using GalriVo.Inverse;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -83,17 +84,25 @@ namespace Game.Tests
             Assert.Equal(new[] { "Yes", "No", "OK" }, fired);
         }
 
-        [Fact]
-        public void RequestThroughServerConnectionReachesTheSystems()
+        /// <summary>
+        /// Provides the server connection's prefab (its graph's part is the test's) and the loading page's, and creates the connection for a request.
+        /// </summary>
+        static ServerConnection CreateConnection(ClientRequester request)
         {
             GameObject ui = new GameObject("ServerConnectionUI");
             ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
             Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
             Resources.Provide("Prefabs/UI/UIPages/LoadingPage", new GameObject("LoadingPage", typeof(LoadingPage)));
             Assert.NotNull(TestServer.Server);
+            return ServerConnection.CreateServerConnectionUI(request, null, true);
+        }
+
+        [Fact]
+        public void RequestThroughServerConnectionReachesTheSystems()
+        {
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
 
-            ServerConnection connection = ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Viewer"), null, true);
+            ServerConnection connection = CreateConnection(new RequestCreateNewAccount("Viewer"));
             ServerRepliedPacketGroup replied = null;
             connection.ConnectionSucceededHandler = group => replied = group;
             // The graph's part: send the request, and on "Success" hand the reply on.
@@ -105,6 +114,30 @@ namespace Game.Tests
             Assert.True(replied.Contains<LoginPacket>());
             Assert.Equal(ServerConnection.Status.Success, ServerConnection.ConnectionStatus);
             Assert.Equal(9, PlayerSystem.Instance.PlayerInfo.PlayerID.Length);
+        }
+
+        /// <summary>
+        /// While the server is down for maintenance, a login through the server connection shows the maintenance box.
+        /// </summary>
+        [Fact]
+        public void LoginDuringMaintenanceShowsTheMaintenanceBox()
+        {
+            ProvideMessageBox();
+            new GameObject("EventSystem", typeof(EventSystem));
+            ServerConnection connection = CreateConnection(new RequestLogin());
+            TestServer.Server.Maintenance = true;
+            try
+            {
+                // The graph's part: send the request, and on "Maintenance" show the box.
+                connection.MakeRequest();
+                Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Maintenance"), 1000));
+            }
+            finally { TestServer.Server.Maintenance = false; }
+            connection.OnShowMaintenanceMessageBox();
+
+            MessageBoxComponent box = GameObject.Find("ServerMaintenance").GetComponent<MessageBoxComponent>();
+            Assert.True(box.GetMessageBoxActive());
+            Assert.Equal("MessageBoxCanvas", box.transform.parent.name);
         }
     }
 }
