@@ -40,7 +40,9 @@ namespace UnityEngine
 		/// <summary>Destroys every object, stops every coroutine, forgets the provided prefabs and resets Time, Input and the scene (test isolation).</summary>
 		public static void Reset()
 		{
-			foreach (var go in objects.Where(g => g.transform.m_Parent is null).ToList()) DestroyNow(go);
+			// OnDisable/OnDestroy may bring objects up again (lazy instances): repeat until none remains, at most 10 passes
+			for (int pass = 0; pass < 10 && objects.Count > 0; pass++)
+				foreach (var go in objects.Where(g => g.transform.m_Parent is null).ToList()) DestroyNow(go);
 			objects.Clear(); routines.Clear(); doomed.Clear(); Resources.ClearProvided();
 			Time.Reset(); Input.Reset();
 			SceneManagement.SceneManager.active = new SceneManagement.Scene();
