@@ -503,7 +503,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Sets a hero's class and equipment in one team.
+		/// Sets a hero's class and equipment in one team; equipment it takes from another hero of the
+		/// team comes off that hero.
 		/// </summary>
 		byte[] TeamHeroState(Player player, RequestTeamHeroStateSchema request)
 		{
@@ -515,6 +516,10 @@ namespace GameServerStandIn
 			state.ClassItemID = request.ClassItemID;
 			state.EquipmentGUIDList.Clear();
 			state.EquipmentGUIDList.AddRange(request.EquipmentGUIDList);
+			foreach (HeroStateSchema other in player.Teams[request.TeamID].HeroStateList.Where(s => s != state))
+				for (int i = 0; i < other.EquipmentGUIDList.Count; i++)
+					if (request.EquipmentGUIDList.Contains(other.EquipmentGUIDList[i]))
+						other.EquipmentGUIDList[i] = 0;
 			return Packets(player, HeroStatePacket(player, request.HeroItemID));
 		}
 

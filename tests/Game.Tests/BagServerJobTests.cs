@@ -1,8 +1,12 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GalriVo.Inverse;
 using GameServerStandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -81,6 +85,87 @@ namespace Game.Tests
             Send(new RequestUnequipment(worn.GUID));
             Send(new RequestSyncTeam(0));
             Assert.Null(TeamSystem.Instance.GetActiveTeam().TeamMemberArray[0].GetEquipment(0));
+        }
+
+        /// <summary>
+        /// The hero page, the equip page and the Yes/No box with its change content, as their
+        /// prefabs hold them, and the objects of the scene they look for.
+        /// </summary>
+        static void ProvideEquipPages()
+        {
+            GameObject heroPage = new GameObject("HeroInfoPage", typeof(RectTransform), typeof(Animator));
+            ViewJobTests.View<MemberListPage>(heroPage);
+            MemberDetailView detail = ViewJobTests.View<MemberDetailView>(heroPage.transform.Find("HeroMovePageTemplate").gameObject);
+            detail.HeroRankStar.AddRange(Enumerable.Range(0, 5).Select(i => new GameObject("Star")));
+            FunctionBar bar = heroPage.GetComponentInChildren<FunctionBar>();
+            Button[] buttons = Enumerable.Range(0, 3).Select(i => new GameObject("Button" + i, typeof(RectTransform), typeof(Button)).GetComponent<Button>()).ToArray();
+            foreach (Button button in buttons) button.transform.SetParent(bar.transform, false);
+            typeof(FunctionBar).GetField("m_Buttons", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bar, buttons);
+            Resources.Provide("Prefabs/UI/UIPages/HeroInfoPage", heroPage);
+
+            GameObject equipPage = new GameObject("Equip_Info", typeof(RectTransform));
+            ViewJobTests.View<EquipPage>(equipPage);
+            ViewJobTests.View<EquipmentItemController>(equipPage.transform.Find("EquipmentInfoButtonTemplate").gameObject).gameObject.SetActive(false);
+            EquipmentItem cell = ViewJobTests.View<EquipmentItem>(new GameObject("EquipmentItem", typeof(RectTransform)));
+            cell.transform.SetParent(equipPage.transform, false);
+            cell.ClickButton.gameObject.AddComponent<UIButtonHelper>();
+            equipPage.GetComponentInChildren<VerticalInfiniteScrollWindow>().ItemTemplate = cell.gameObject;
+            Resources.Provide("Prefabs/UI/UIPages/Equip_Info", equipPage);
+
+            Resources.Provide("Prefabs/UI/UIPages/YesNoPage", new GameObject("YesNoPage", typeof(RectTransform), typeof(YesNoPage)));
+            Resources.Provide("Prefabs/UI/UIPages/EquipChangeContent", ViewJobTests.View<EquipmentChangeContentView>(new GameObject("EquipChangeContent", typeof(RectTransform))).gameObject);
+            ViewJobTests.ProvideMessageBox();
+            ViewJobTests.ProvideServerConnection();
+            new GameObject("EventSystem", typeof(EventSystem));
+            new GameObject("PlayerInfoNew", typeof(Animator));
+            new GameObject("MessageBox", typeof(UIPageSystem));
+        }
+
+        [Fact]
+        public void EquipPageMovesASwordFromTheOtherMember()
+        {
+            ProvideEquipPages();
+            UIPageSystem pages = new GameObject("Team", typeof(UIPageSystem)).GetComponent<UIPageSystem>();
+            pages.RootPage = new GameObject("TeamPage");
+            TeamInfo team = TeamSystem.Instance.GetActiveTeam();
+            TeamInfo.MemberInfo owner = team.TeamMemberArray[0], member = team.TeamMemberArray[1];
+            EquipmentInfo sword = owner.GetEquipment(0);
+            Assert.Null(member.GetEquipment(0));
+
+            // the team page's part: the hero page of the second member, then its weapon button
+            pages.PushPage("HeroInfoPage", "HeroInfoPage", false, new ArrayList { member, TeamSystem.Instance.ActiveTeamIndex, true, new List<TeamInfo.MemberInfo> { owner, member } });
+            FrameLoop.RunFrames(2);
+            MemberListPage heroPage = Object.FindObjectOfType<MemberListPage>();
+            Object.FindObjectsOfType<UIButtonID>().Single(b => b.ButtonID == "ui_button_weapon").GetComponentInParent<MemberDetailView>().OnWeaponButtonClick();
+            FrameLoop.RunFrames(2);
+
+            EquipmentItem[] cells = Object.FindObjectsOfType<EquipmentItem>().Where(c => c.EquipmentInfo != null).ToArray();
+            EquipmentInfo unwearable = Bag.EquipmentList.Single(e => !member.CurrentClassInfo.CanEquip(e));
+            Assert.Equal(Equipment.Where(e => e != unwearable), cells.Select(c => c.EquipmentInfo).OrderBy(e => e.GUID));
+
+            // tap the sword, then the controller's equip button and Yes on the change box
+            cells.Single(c => c.EquipmentInfo == sword).ClickButton.onClick.Invoke();
+            Object.FindObjectOfType<EquipmentItemController>().OnEquipButtonClicked();
+            FrameLoop.RunFrames(2);
+            MessageBoxComponent box = Object.FindObjectOfType<MessageBoxComponent>();
+            Assert.NotNull(box.GetContentGameObject().GetComponent<EquipmentChangeContentView>());
+            box.OnYesEvent();
+            Assert.True(FrameLoop.RunUntil(() => pages.IsIdle && heroPage.gameObject.activeSelf && Object.FindObjectOfType<EquipPage>() == null, 100));
+
+            // back: the hero page sends the member's equipment, and the reply reaches the teams
+            heroPage.GetComponentsInChildren<FunctionBar>().Last().GetComponentInChildren<Button>().onClick.Invoke();
+            ServerConnection connection = Object.FindObjectOfType<ServerConnection>();
+            ViewJobTests.Connect(connection);
+            connection.HandleConnectionSucceeded();
+            Assert.True(FrameLoop.RunUntil(() => TeamSystem.Instance.IsReady, 100));
+            Assert.Same(sword, member.GetEquipment(0));
+            Assert.Null(owner.GetEquipment(0));
+
+            // the server's teams say the same
+            Send(new RequestLogin());
+            team = TeamSystem.Instance.GetActiveTeam();
+            Assert.Equal(sword.GUID, team.TeamMemberArray[1].GetEquipment(0).GUID);
+            Assert.Null(team.TeamMemberArray[0].GetEquipment(0));
         }
 
         [Fact]

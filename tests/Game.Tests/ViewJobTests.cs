@@ -21,20 +21,42 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Provides the message box prefab: every serialized part on a child of its own, named after its field.
+        /// A view as its prefab holds it: the component on the object, every serialized part (a
+        /// GameObject or a component field) on a child of its own, named after its field.
         /// </summary>
-        static void ProvideMessageBox()
+        internal static T View<T>(GameObject root) where T : Component
         {
-            GameObject root = new GameObject("MessageBox", typeof(RectTransform));
-            MessageBoxComponent box = root.AddComponent<MessageBoxComponent>();
-            foreach (FieldInfo field in typeof(MessageBoxComponent).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
+            T view = root.GetComponent<T>() ?? root.AddComponent<T>();
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
             {
                 if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType)) continue;
                 GameObject part = new GameObject(field.Name, typeof(RectTransform));
                 part.transform.SetParent(root.transform, false);
-                field.SetValue(box, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
+                field.SetValue(view, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
             }
-            Resources.Provide("Prefabs/GamePlay/MessageBox", root);
+            return view;
+        }
+
+        /// <summary>Provides the message box prefab.</summary>
+        internal static void ProvideMessageBox()
+        {
+            Resources.Provide("Prefabs/GamePlay/MessageBox", View<MessageBoxComponent>(new GameObject("MessageBox", typeof(RectTransform))).gameObject);
+        }
+
+        /// <summary>Provides the server connection UI (its graph is the test's part) and the loading page it shows.</summary>
+        internal static void ProvideServerConnection()
+        {
+            GameObject ui = new GameObject("ServerConnectionUI");
+            ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
+            Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
+            Resources.Provide("Prefabs/UI/UIPages/LoadingPage", new GameObject("LoadingPage", typeof(LoadingPage)));
+        }
+
+        /// <summary>The connection graph's part up to the reply: send the request and wait for "Success".</summary>
+        internal static void Connect(ServerConnection connection)
+        {
+            connection.MakeRequest();
+            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
         }
 
         static MessageBoxComponent CreateBox(MessageBoxComponent.MessageBoxType type, List<string> fired)
@@ -86,10 +108,7 @@ namespace Game.Tests
         [Fact]
         public void RequestThroughServerConnectionReachesTheSystems()
         {
-            GameObject ui = new GameObject("ServerConnectionUI");
-            ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
-            Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
-            Resources.Provide("Prefabs/UI/UIPages/LoadingPage", new GameObject("LoadingPage", typeof(LoadingPage)));
+            ProvideServerConnection();
             Assert.NotNull(TestServer.Server);
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
 
@@ -97,8 +116,7 @@ namespace Game.Tests
             ServerRepliedPacketGroup replied = null;
             connection.ConnectionSucceededHandler = group => replied = group;
             // The graph's part: send the request, and on "Success" hand the reply on.
-            connection.MakeRequest();
-            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
+            Connect(connection);
             Assert.True(LoadingPage.PageObject.activeSelf);
             connection.HandleConnectionSucceeded();
 
