@@ -272,7 +272,8 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// Leaves the level entered. A cleared stage gives the level's gold, experience to the heroes
-		/// alive, its one-time rewards on the first clear, and opens the next level.
+		/// alive, its one-time rewards on the first clear, and opens the next level and, when the
+		/// level's highest unlocked difficulty is cleared, its next difficulty.
 		/// </summary>
 		byte[] ExitLevel(Player player, RequestExitLevelSchema request)
 		{
@@ -317,6 +318,8 @@ namespace GameServerStandIn
 					status.ClearedDifficultyList.Add(false);
 				firstClear = !status.ClearedDifficultyList[difficulty - 1];
 				status.ClearedDifficultyList[difficulty - 1] = true;
+				if (difficulty == status.UnlockDifficulty && difficulty < ContentLevel(levelID).stageList.Count)
+					status.UnlockDifficulty++;
 				string next = ContentLevels().Select(l => l.Key).SkipWhile(id => id != levelID).Skip(1).FirstOrDefault();
 				if (next != null && !player.Levels.ContainsKey(next))
 				{
