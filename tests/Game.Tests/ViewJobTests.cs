@@ -1,8 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using GalriVo.Inverse;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -21,20 +23,52 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Gives a view's component every serialized part (an object or a component) on a child of its own,
+        /// named after its field, or the given part whose type the field takes. Returns the component.
+        /// </summary>
+        internal static T WithParts<T>(T owner, params Component[] given) where T : Component
+        {
+            foreach (FieldInfo field in owner.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
+            {
+                if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType)) continue;
+                Component part = given.FirstOrDefault(field.FieldType.IsInstanceOfType);
+                if (part == null)
+                {
+                    part = new GameObject(field.Name, typeof(RectTransform)).transform;
+                    part.transform.SetParent(owner.transform, false);
+                    if (field.FieldType != typeof(GameObject))
+                        part = part.GetComponents<Component>().FirstOrDefault(field.FieldType.IsInstanceOfType) ?? part.gameObject.AddComponent(field.FieldType);
+                }
+                field.SetValue(owner, field.FieldType == typeof(GameObject) ? part.gameObject : part);
+            }
+            return owner;
+        }
+
+        /// <summary>
         /// Provides the message box prefab: every serialized part on a child of its own, named after its field.
         /// </summary>
         static void ProvideMessageBox()
         {
             GameObject root = new GameObject("MessageBox", typeof(RectTransform));
-            MessageBoxComponent box = root.AddComponent<MessageBoxComponent>();
-            foreach (FieldInfo field in typeof(MessageBoxComponent).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
-            {
-                if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType)) continue;
-                GameObject part = new GameObject(field.Name, typeof(RectTransform));
-                part.transform.SetParent(root.transform, false);
-                field.SetValue(box, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
-            }
+            WithParts(root.AddComponent<MessageBoxComponent>());
             Resources.Provide("Prefabs/GamePlay/MessageBox", root);
+        }
+
+        /// <summary>Provides the server connection UI (its graph's part is the test's) and the loading page.</summary>
+        static void ProvideServerConnection()
+        {
+            GameObject ui = new GameObject("ServerConnectionUI");
+            ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
+            Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
+            Resources.Provide("Prefabs/UI/UIPages/LoadingPage", new GameObject("LoadingPage", typeof(LoadingPage)));
+        }
+
+        /// <summary>The connection graph's part: send the request, and on "Success" hand the reply on.</summary>
+        static void RunConnection(ServerConnection connection)
+        {
+            connection.MakeRequest();
+            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
+            connection.HandleConnectionSucceeded();
         }
 
         static MessageBoxComponent CreateBox(MessageBoxComponent.MessageBoxType type, List<string> fired)
@@ -86,25 +120,88 @@ namespace Game.Tests
         [Fact]
         public void RequestThroughServerConnectionReachesTheSystems()
         {
-            GameObject ui = new GameObject("ServerConnectionUI");
-            ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
-            Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
-            Resources.Provide("Prefabs/UI/UIPages/LoadingPage", new GameObject("LoadingPage", typeof(LoadingPage)));
+            ProvideServerConnection();
             Assert.NotNull(TestServer.Server);
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
 
             ServerConnection connection = ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Viewer"), null, true);
             ServerRepliedPacketGroup replied = null;
             connection.ConnectionSucceededHandler = group => replied = group;
-            // The graph's part: send the request, and on "Success" hand the reply on.
-            connection.MakeRequest();
-            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
+            RunConnection(connection);
             Assert.True(LoadingPage.PageObject.activeSelf);
-            connection.HandleConnectionSucceeded();
 
             Assert.True(replied.Contains<LoginPacket>());
             Assert.Equal(ServerConnection.Status.Success, ServerConnection.ConnectionStatus);
             Assert.Equal(9, PlayerSystem.Instance.PlayerInfo.PlayerID.Length);
+        }
+
+        /// <summary>The function bar prefab: its three buttons.</summary>
+        static FunctionBar FunctionBarPrefab()
+        {
+            FunctionBar bar = new GameObject("FunctionBar", typeof(RectTransform)).AddComponent<FunctionBar>();
+            Button[] buttons = new Button[3];
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                buttons[i] = new GameObject("Button" + i, typeof(RectTransform)).AddComponent<Button>();
+                buttons[i].transform.SetParent(bar.transform, false);
+            }
+            typeof(FunctionBar).GetField("m_Buttons", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bar, buttons);
+            return bar;
+        }
+
+        [Fact]
+        public void ClearedLevelOffersItsNextDifficultyOnTheDifficultyPage()
+        {
+            WorldServerJobTests.NewPlayer();
+            ulong hero = BagSystem.Instance.BagInfoObject.HeroList.First().GUID;
+            foreach (string level in new[] { "1-1-1-1", "1-1-1-2" })
+            {
+                WorldServerJobTests.Send(new RequestEnterLevel(level, 1f));
+                WorldServerJobTests.Send(new RequestExitLevel(level + "-1", true, new[] { hero }, null));
+            }
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            ProvideServerConnection();
+            FunctionBar functionBar = FunctionBarPrefab();
+            // the stage page with its level item template, whose button reports taps to the page
+            GameObject item = new GameObject("StageItem", typeof(RectTransform));
+            item.AddComponent<StageItem>().StageButton = new GameObject("StageButton", typeof(RectTransform), typeof(UIButtonHelper)).GetComponent<Button>();
+            item.GetComponent<StageItem>().StageButton.transform.SetParent(item.transform, false);
+            GameObject stage = new GameObject("Stage_Info", typeof(RectTransform));
+            WithParts(stage.AddComponent<StagePage>(), functionBar).GetComponentInChildren<VerticalInfiniteScrollWindow>().ItemTemplate = item;
+            Resources.Provide("Prefabs/UI/UIPages/Stage_Info", stage);
+            // the difficulty page, with its difficulty bar's parts
+            GameObject difficulty = new GameObject("Difficulty_Info", typeof(RectTransform));
+            WithParts(WithParts(difficulty.AddComponent<DifficultyPage>(), functionBar).GetComponentInChildren<DifficultyBarController>());
+            Resources.Provide("Prefabs/UI/UIPages/Difficulty_Info", difficulty);
+
+            // the map page's part: open the chapter; then tap level 1-1-1-2 and Confirm
+            UIPageSystem pages = new GameObject("Content").AddComponent<UIPageSystem>();
+            pages.PushPage("Stage_Info", "1-1-1", true, new ArrayList { "1-1-1" });
+            StageItem shown = null;
+            Assert.True(FrameLoop.RunUntil(() => (shown = Object.FindObjectsOfType<StageItem>().FirstOrDefault(i => i.LevelID == "1-1-1-2")) != null, 100));
+            shown.StageButton.onClick.Invoke();
+            FunctionBar stageBar = null;
+            Assert.True(FrameLoop.RunUntil(() => (stageBar = Object.FindObjectOfType<StagePage>().GetComponentInChildren<FunctionBar>()).transform.GetChild(1).gameObject.activeSelf, 100));
+            stageBar.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            DifficultyPage page = null;
+            Assert.True(FrameLoop.RunUntil(() => (page = Object.FindObjectOfType<DifficultyPage>()) != null, 100));
+
+            Slider slider = page.GetComponentInChildren<Slider>();
+            Text stamina = page.transform.Find("m_StaminaCostText").GetComponent<Text>();
+            Assert.Equal(2, slider.maxValue);
+            Assert.Equal(1, slider.value);
+            Assert.Equal("8", stamina.text);
+            slider.value = 2;
+            // the slider's listener (prefab content) moves the bar
+            page.GetComponentInChildren<DifficultyBarController>().ChangeLevel();
+            Assert.Equal("12", stamina.text);
+            Assert.Equal("50", page.transform.Find("m_CoinCostText").GetComponent<Text>().text);
+
+            page.GetComponentInChildren<FunctionBar>().transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            RunConnection(Object.FindObjectOfType<ServerConnection>());
+            Assert.True(FrameLoop.RunUntil(() => LevelSystem.Instance.CurrentLevel != null, 200));
+            Assert.Equal("1-1-1-2-2", LevelSystem.Instance.FullLevelID);
+            Assert.Equal(104, LevelSystem.Instance.CurrentLevel.StageContent.baseContent.id);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Game.Tests
         }
 
         /// <summary>The content loaded and a new account made, its state handed to the systems.</summary>
-        static void NewPlayer()
+        internal static void NewPlayer()
         {
             TestContent.Load();
             if (!ServerTimeSystem.HasSynced)
@@ -34,7 +34,7 @@ namespace Game.Tests
         }
 
         /// <summary>A request that succeeds, and the frames its systems' content loads take.</summary>
-        static ServerRepliedPacketGroup Send(ClientRequester request)
+        internal static ServerRepliedPacketGroup Send(ClientRequester request)
         {
             Assert.Equal(ClientRequester.Status.Success, TestServer.Send(request));
             Assert.True(FrameLoop.RunUntil(() => BagSystem.Instance.IsReady && MailSystem.Instance.IsReady, 100));
