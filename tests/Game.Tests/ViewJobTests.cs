@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -23,17 +24,24 @@ namespace Game.Tests
 
         /// <summary>
         /// A view as its prefab holds it: the component on the object, every serialized part (a
-        /// GameObject or a component field) on a child of its own, named after its field.
+        /// GameObject or a component field) on a child of its own, named after its field, or the
+        /// given part whose type the field takes.
         /// </summary>
-        internal static T View<T>(GameObject root) where T : Component
+        internal static T View<T>(GameObject root, params Component[] given) where T : Component
         {
             T view = root.GetComponent<T>() ?? root.AddComponent<T>();
             foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
             {
                 if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType)) continue;
-                GameObject part = new GameObject(field.Name, typeof(RectTransform));
-                part.transform.SetParent(root.transform, false);
-                field.SetValue(view, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
+                Component part = given.FirstOrDefault(field.FieldType.IsInstanceOfType);
+                if (part == null)
+                {
+                    part = new GameObject(field.Name, typeof(RectTransform)).transform;
+                    part.transform.SetParent(root.transform, false);
+                    if (field.FieldType != typeof(GameObject))
+                        part = part.GetComponents<Component>().FirstOrDefault(field.FieldType.IsInstanceOfType) ?? part.gameObject.AddComponent(field.FieldType);
+                }
+                field.SetValue(view, field.FieldType == typeof(GameObject) ? part.gameObject : part);
             }
             return view;
         }
@@ -156,6 +164,77 @@ namespace Game.Tests
             MessageBoxComponent box = GameObject.Find("ServerMaintenance").GetComponent<MessageBoxComponent>();
             Assert.True(box.GetMessageBoxActive());
             Assert.Equal("MessageBoxCanvas", box.transform.parent.name);
+        }
+
+        /// <summary>The function bar prefab: its three buttons.</summary>
+        static FunctionBar FunctionBarPrefab()
+        {
+            FunctionBar bar = new GameObject("FunctionBar", typeof(RectTransform)).AddComponent<FunctionBar>();
+            Button[] buttons = new Button[3];
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                buttons[i] = new GameObject("Button" + i, typeof(RectTransform)).AddComponent<Button>();
+                buttons[i].transform.SetParent(bar.transform, false);
+            }
+            typeof(FunctionBar).GetField("m_Buttons", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bar, buttons);
+            return bar;
+        }
+
+        [Fact]
+        public void ClearedLevelOffersItsNextDifficultyOnTheDifficultyPage()
+        {
+            WorldServerJobTests.NewPlayer();
+            ulong hero = BagSystem.Instance.BagInfoObject.HeroList.First().GUID;
+            foreach (string level in new[] { "1-1-1-1", "1-1-1-2" })
+            {
+                WorldServerJobTests.Send(new RequestEnterLevel(level, 1f));
+                WorldServerJobTests.Send(new RequestExitLevel(level + "-1", true, new[] { hero }, null));
+            }
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            ProvideServerConnection();
+            FunctionBar functionBar = FunctionBarPrefab();
+            // the stage page with its level item template, whose button reports taps to the page
+            GameObject item = new GameObject("StageItem", typeof(RectTransform));
+            item.AddComponent<StageItem>().StageButton = new GameObject("StageButton", typeof(RectTransform), typeof(UIButtonHelper)).GetComponent<Button>();
+            item.GetComponent<StageItem>().StageButton.transform.SetParent(item.transform, false);
+            GameObject stage = new GameObject("Stage_Info", typeof(RectTransform));
+            View<StagePage>(stage, functionBar).GetComponentInChildren<VerticalInfiniteScrollWindow>().ItemTemplate = item;
+            Resources.Provide("Prefabs/UI/UIPages/Stage_Info", stage);
+            // the difficulty page, with its difficulty bar's parts
+            GameObject difficulty = new GameObject("Difficulty_Info", typeof(RectTransform));
+            View<DifficultyBarController>(View<DifficultyPage>(difficulty, functionBar).GetComponentInChildren<DifficultyBarController>().gameObject);
+            Resources.Provide("Prefabs/UI/UIPages/Difficulty_Info", difficulty);
+
+            // the map page's part: open the chapter; then tap level 1-1-1-2 and Confirm
+            UIPageSystem pages = new GameObject("Content").AddComponent<UIPageSystem>();
+            pages.PushPage("Stage_Info", "1-1-1", true, new ArrayList { "1-1-1" });
+            StageItem shown = null;
+            Assert.True(FrameLoop.RunUntil(() => (shown = Object.FindObjectsOfType<StageItem>().FirstOrDefault(i => i.LevelID == "1-1-1-2")) != null, 100));
+            shown.StageButton.onClick.Invoke();
+            FunctionBar stageBar = null;
+            Assert.True(FrameLoop.RunUntil(() => (stageBar = Object.FindObjectOfType<StagePage>().GetComponentInChildren<FunctionBar>()).transform.GetChild(1).gameObject.activeSelf, 100));
+            stageBar.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            DifficultyPage page = null;
+            Assert.True(FrameLoop.RunUntil(() => (page = Object.FindObjectOfType<DifficultyPage>()) != null, 100));
+
+            Slider slider = page.GetComponentInChildren<Slider>();
+            Text stamina = page.transform.Find("m_StaminaCostText").GetComponent<Text>();
+            Assert.Equal(2, slider.maxValue);
+            Assert.Equal(1, slider.value);
+            Assert.Equal("8", stamina.text);
+            slider.value = 2;
+            // the slider's listener (prefab content) moves the bar
+            page.GetComponentInChildren<DifficultyBarController>().ChangeLevel();
+            Assert.Equal("12", stamina.text);
+            Assert.Equal("50", page.transform.Find("m_CoinCostText").GetComponent<Text>().text);
+
+            page.GetComponentInChildren<FunctionBar>().transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            ServerConnection connection = Object.FindObjectOfType<ServerConnection>();
+            Connect(connection);
+            connection.HandleConnectionSucceeded();
+            Assert.True(FrameLoop.RunUntil(() => LevelSystem.Instance.CurrentLevel != null, 200));
+            Assert.Equal("1-1-1-2-2", LevelSystem.Instance.FullLevelID);
+            Assert.Equal(104, LevelSystem.Instance.CurrentLevel.StageContent.baseContent.id);
         }
     }
 }
