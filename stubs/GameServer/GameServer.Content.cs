@@ -23,10 +23,12 @@ namespace GameServerStandIn
 			{ 54, typeof(TextureAtlasContent) } };
 
 		/// <summary>
-		/// Image, sound, spine and atlas packs carry a blank asset bundle beside their data.
+		/// Image, sound, spine and atlas packs carry a blank asset bundle beside their data, named
+		/// after the pack ({0} its id); an atlas pack's is texture, the name OpenGachaChestPage asks
+		/// for, whose Texture2D of that name it reads.
 		/// </summary>
 		static readonly Dictionary<int, string> BundleNames = new Dictionary<int, string> {
-			{ 51, "image" }, { 52, "sound" }, { 53, "spine" }, { 54, "atlas" } };
+			{ 51, "image{0}" }, { 52, "sound{0}" }, { 53, "spine{0}" }, { 54, "texture" } };
 
 		Dictionary<string, byte[]> m_ContentFiles;
 
@@ -73,7 +75,7 @@ namespace GameServerStandIn
 				record.Remove("links");
 				AddPackFile(files, manifest, pack, "df.pb", ContentHelper.EncodeContentToBytes(record.ToObject(ContentClasses[type])));
 				if (BundleNames.ContainsKey(type))
-					AddPackFile(files, manifest, pack, string.Format("{0}{1}.android.assetbundle", BundleNames[type], id), new byte[0]);
+					AddPackFile(files, manifest, pack, string.Format(BundleNames[type], id) + ".android.assetbundle", new byte[0]);
 				manifest.contents.Add(pack);
 			}
 			files[ContentHelper.GetResourceKey(0, 0, "patch.pb")] = ContentHelper.EncodeContentToBytes(manifest);
