@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CrystalBuysBagSlotsStaminaAndStoreItems()
+        public void CrystalBuysBagSlotsStaminaAndStoreItemsAndGoldBuysItsItems()
         {
             uint capacity = BagSystem.Instance.CurrentBagCapacity, crystal = BagSystem.Instance.Crystal;
             Send(new RequestBagExpand());
@@ -173,6 +173,11 @@ namespace Game.Tests
             Refused(new RequestStoreBuyItem(product.StoreItemID));
             Assert.Equal(crystal, BagSystem.Instance.Crystal);
             Assert.Equal(gold, BagSystem.Instance.Gold);
+
+            // an item priced in gold
+            product = StoreSystem.Instance.StoreAreas.SelectMany(a => a.Items).First(p => p.ChargeType == ChargeType.Coin);
+            Send(new RequestStoreBuyItem(product.StoreItemID));
+            Assert.Equal(gold - (uint)product.ChargePrice, BagSystem.Instance.Gold);
         }
 
         [Fact]

@@ -119,5 +119,41 @@ namespace Game.Tests
             ComboManager.HeroTriggerNormalAttackHandler -= handler;
             Assert.Equal(new CharacterComponent[] { hero }, attackers);
         }
+
+        /// <summary>
+        /// The served event level as the battle scene and its graph run it: MainEntry's config, the
+        /// first wave's monsters from their prefab, the active team's heroes, the leader skill cast
+        /// when the wave is ready, then a hero's normal attack from the wheel.
+        /// </summary>
+        [Fact]
+        public void ServedEventLevelSetsUpItsWaveCastsTheLeaderSkillAndAHeroHitsAMonster()
+        {
+            GameConfig.Instance.Initialize();
+            WorldServerJobTests.NewPlayer();
+            LevelSystem.Instance.BuildCurrentLevel(WorldServerJobTests.Send(new RequestEnterLevel("event_chapter-1", 1f)).ReplyPacket<LevelInfoPacket>().Data);
+            new GameObject("MonsterTeam").AddComponent<MonsterTeamComponent>();
+            new GameObject("Phase").AddComponent<PhaseManager>();
+            new GameObject("ScenePanel", typeof(RectTransform));
+            new GameObject("MonsterPanel", typeof(RectTransform));
+            Resources.Provide("Prefabs/GamePlay/MonsterUISet", ViewJobTests.Prefab<MonsterComponent>("MonsterUISet").gameObject);
+            new GameObject("HeroTeam").AddComponent<HeroTeamComponent>().Initialized();
+            HeroComponent hero = null;
+            foreach (TeamInfo.MemberInfo member in TeamSystem.Instance.GetActiveTeam().MemberList)
+            {
+                hero = new GameObject("Hero").AddComponent<HeroComponent>();
+                hero.SetupHero(member);
+            }
+            LevelComponent level = new GameObject("Level").AddComponent<LevelComponent>();
+
+            Assert.True(level.SetupLevel(LevelSystem.Instance.CurrentLevel));
+            Assert.True(level.SetupWave());
+            Assert.Equal(2, MonsterTeamComponent.Current.MonsterList.Count);
+            FrameLoop.RunFrame();
+            level.WaveReady();
+
+            hero.DirectAttack(1);
+            FrameLoop.RunFrame();
+            Assert.Contains(MonsterTeamComponent.Current.MonsterList, m => m.CurrentHP < m.MaxHP);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using GalriVo.Inverse;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -21,20 +22,25 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Provides the message box prefab: every serialized part on a child of its own, named after its field.
+        /// A prefab of T: every serialized object or component part on a child of its own, named after its field.
         /// </summary>
-        static void ProvideMessageBox()
+        internal static T Prefab<T>(string name) where T : Component
         {
-            GameObject root = new GameObject("MessageBox", typeof(RectTransform));
-            MessageBoxComponent box = root.AddComponent<MessageBoxComponent>();
-            foreach (FieldInfo field in typeof(MessageBoxComponent).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
+            T component = new GameObject(name, typeof(RectTransform)).AddComponent<T>();
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.IsDefined(typeof(SerializeField))))
             {
                 if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType)) continue;
                 GameObject part = new GameObject(field.Name, typeof(RectTransform));
-                part.transform.SetParent(root.transform, false);
-                field.SetValue(box, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
+                part.transform.SetParent(component.transform, false);
+                field.SetValue(component, field.FieldType == typeof(GameObject) ? part : part.GetComponent(field.FieldType) ?? part.AddComponent(field.FieldType));
             }
-            Resources.Provide("Prefabs/GamePlay/MessageBox", root);
+            return component;
+        }
+
+        /// <summary>Provides the message box prefab.</summary>
+        static void ProvideMessageBox()
+        {
+            Resources.Provide("Prefabs/GamePlay/MessageBox", Prefab<MessageBoxComponent>("MessageBox").gameObject);
         }
 
         static MessageBoxComponent CreateBox(MessageBoxComponent.MessageBoxType type, List<string> fired)
@@ -83,28 +89,55 @@ namespace Game.Tests
             Assert.Equal(new[] { "Yes", "No", "OK" }, fired);
         }
 
-        [Fact]
-        public void RequestThroughServerConnectionReachesTheSystems()
+        /// <summary>
+        /// Provides the server connection UI, whose graph is the test's part, and the loading page it
+        /// shows, with the canvas they go under.
+        /// </summary>
+        internal static void ProvideServerConnection()
         {
+            new GameObject("MessageBoxCanvas", typeof(RectTransform));
             GameObject ui = new GameObject("ServerConnectionUI");
             ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
             Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
             Resources.Provide("Prefabs/UI/UIPages/LoadingPage", new GameObject("LoadingPage", typeof(LoadingPage)));
-            Assert.NotNull(TestServer.Server);
+        }
+
+        /// <summary>
+        /// The connection graph's part for a request that succeeds: send it, on "Success" hand the
+        /// reply on, then end the connection.
+        /// </summary>
+        internal static void Succeed(ServerConnection connection)
+        {
+            connection.MakeRequest();
+            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
+            connection.HandleConnectionSucceeded();
+            Object.Destroy(connection.gameObject);
+            FrameLoop.RunFrame();
+        }
+
+        [Fact]
+        public void RequestThroughServerConnectionReachesTheSystemsAndANewPlayerStartsTheTutorial()
+        {
+            ProvideServerConnection();
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
+            TestContent.Load();
 
             ServerConnection connection = ServerConnection.CreateServerConnectionUI(new RequestCreateNewAccount("Viewer"), null, true);
             ServerRepliedPacketGroup replied = null;
             connection.ConnectionSucceededHandler = group => replied = group;
-            // The graph's part: send the request, and on "Success" hand the reply on.
-            connection.MakeRequest();
-            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
+            FrameLoop.RunFrame();
             Assert.True(LoadingPage.PageObject.activeSelf);
-            connection.HandleConnectionSucceeded();
+            Succeed(connection);
 
             Assert.True(replied.Contains<LoginPacket>());
             Assert.Equal(ServerConnection.Status.Success, ServerConnection.ConnectionStatus);
             Assert.Equal(9, PlayerSystem.Instance.PlayerInfo.PlayerID.Length);
+
+            // the entry graph's part (LoginManager.StartUpTutorial): the tutorial enters its first level
+            TutorialLauncher.StartTutorial();
+            Succeed(Object.FindObjectOfType<ServerConnection>());
+            Assert.True(FrameLoop.RunUntil(() => SceneManager.GetActiveScene().name == "GamePlay", 100));
+            Assert.Equal("Meadow Path", LevelSystem.Instance.CurrentLevel.Name);
         }
     }
 }

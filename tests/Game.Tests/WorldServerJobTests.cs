@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -22,19 +23,19 @@ namespace Game.Tests
         }
 
         /// <summary>The content loaded and a new account made, its state handed to the systems.</summary>
-        static void NewPlayer()
+        internal static void NewPlayer()
         {
             TestContent.Load();
             if (!ServerTimeSystem.HasSynced)
                 ServerTimeSystem.Initialize();
             foreach (object system in new object[] { PlayerSystem.Instance, BagSystem.Instance, TeamSystem.Instance, LevelSystem.Instance, GachaSystem.Instance, MailSystem.Instance,
-                AchievementSystem.Instance, BonusSystem.Instance, AdvertisementSystem.Instance, CollectionSystem.Instance })
+                AchievementSystem.Instance, BonusSystem.Instance, AdvertisementSystem.Instance, CollectionSystem.Instance, StoreSystem.Instance })
                 Assert.NotNull(system);
             Send(new RequestCreateNewAccount("Tester"));
         }
 
         /// <summary>A request that succeeds, and the frames its systems' content loads take.</summary>
-        static ServerRepliedPacketGroup Send(ClientRequester request)
+        internal static ServerRepliedPacketGroup Send(ClientRequester request)
         {
             Assert.Equal(ClientRequester.Status.Success, TestServer.Send(request));
             Assert.True(FrameLoop.RunUntil(() => BagSystem.Instance.IsReady && MailSystem.Instance.IsReady, 100));
@@ -69,20 +70,38 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GachaChestOpensIntoTheBagAndGivingUpShowsTheRest()
+        public void StoreShowsAGachaWhoseChestPageOpensOneIntoTheBagAndGivingUpShowsTheRest()
         {
             NewPlayer();
-            GachaInfo gacha = GachaSystem.Instance.GetGachaInfoByID(1);
+            // the store page's part: its gacha area from the store's area list
+            StoreAreaSelector area = new GameObject("StoreArea").AddComponent<StoreAreaSelector>();
+            typeof(StoreAreaSelector).GetField("m_GachaItemTemplate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(area, ViewJobTests.Prefab<GachaAreaItem>("GachaArea"));
+            Assert.True(area.Init(StoreSystem.Instance.StoreAreas.Single(a => a.AreaType == StoreAreaType.Gacha)));
+            GachaItem item = area.GetComponentInChildren<GachaAreaItem>().RegularGachaItemList.Single(i => i.gameObject.activeSelf);
+            GachaInfo gacha = GachaSystem.Instance.GetGachaInfoByID(item.GachaID);
             Assert.Equal(3, gacha.ChestInfoList.Count(c => !c.isOpen));
             uint crystal = BagSystem.Instance.Crystal;
             int equipment = BagSystem.Instance.EquipmentCount;
 
-            BagItemSchema item = Send(new RequestGachaOpen(1, 0, 0)).ReplyPacket<ReplyGachaOpenPacket>().Data.Item;
+            // its chest page as the page system pushes it, then a chest's and the confirm button's parts
+            ViewJobTests.ProvideServerConnection();
+            OpenGachaChestPage prefab = ViewJobTests.Prefab<OpenGachaChestPage>("Gacha_Info");
+            prefab.transform.Find("GachaChestTemplate").gameObject.AddComponent<GachaChestItem>();
+            typeof(OpenGachaChestPage).GetField("m_GachaAnimationController", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, ViewJobTests.Prefab<GachaAnimationController>("GachaAnimation"));
+            Resources.Provide("Prefabs/UI/UIPages/Gacha_Info", prefab.gameObject);
+            new GameObject("Gacha").AddComponent<UIPageSystem>().PushPage("Gacha_Info", "Gacha", false, new ArrayList { gacha });
+            OpenGachaChestPage page = null;
+            Assert.True(FrameLoop.RunUntil(() => (page = Object.FindObjectOfType<OpenGachaChestPage>()) != null
+                && page.transform.Find("m_GachaChestTarget").GetComponentsInChildren<GachaChestItem>().Length == 3, 100));
+            page.ChooseChest(0);
+            page.ConfirmToOpen(false);
+            ViewJobTests.Succeed(Object.FindObjectOfType<ServerConnection>());
+            Assert.True(FrameLoop.RunUntil(() => gacha.ChestInfoList[0].isOpen, 100));
             Assert.Equal(crystal - (uint)gacha.Cost, BagSystem.Instance.Crystal);
             Assert.Equal(equipment + 1, BagSystem.Instance.EquipmentCount);
-            Assert.NotNull(BagSystem.Instance.BagInfoObject.GetEquipmentByGUID(item.GUID));
+            Assert.NotNull(BagSystem.Instance.BagInfoObject.GetEquipmentByGUID(gacha.ChestInfoList[0].ItemGUID));
 
-            ReplyGachaGiveUpSchema shown = Send(new RequestGachaGiveUp(1)).ReplyPacket<ReplyGachaGiveUp>().Data;
+            ReplyGachaGiveUpSchema shown = Send(new RequestGachaGiveUp(gacha.GachaID)).ReplyPacket<ReplyGachaGiveUp>().Data;
             Assert.Equal(new uint[] { 1, 2 }, shown.GachaCloseChestList.Select(c => c.ChestIdx));
             Assert.Equal(equipment + 1, BagSystem.Instance.EquipmentCount);
             Assert.Equal(3, GachaSystem.Instance.NextGachaInfo.ChestInfoList.Count(c => !c.isOpen));
@@ -217,6 +236,7 @@ namespace Game.Tests
             Assert.Equal(count + 1, Announcement.AnnouncementCount);
 
             // closing acknowledges the campaign, which is then no longer shown to this player
+            Assert.True(shown.transform.Find("CloseButton").gameObject.activeSelf);
             shown.transform.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
             FrameLoop.RunFrames(5);
             Assert.Equal(count, Announcement.AnnouncementCount);
