@@ -5,6 +5,7 @@ using System.Reflection;
 using GalriVo.Inverse;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -55,6 +56,7 @@ namespace Game.Tests
         /// <summary>Provides the server connection UI (its graph is the test's part) and the loading page it shows.</summary>
         internal static void ProvideServerConnection()
         {
+            new GameObject("MessageBoxCanvas", typeof(RectTransform));
             GameObject ui = new GameObject("ServerConnectionUI");
             ui.AddComponent<ServerConnection>().FSM = ui.AddComponent<PlayMakerFSM>();
             Resources.Provide("Prefabs/UI/ServerConnectionUI", ui);
@@ -66,6 +68,18 @@ namespace Game.Tests
         {
             connection.MakeRequest();
             Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Success"), 1000));
+        }
+
+        /// <summary>
+        /// The connection graph's part for a request that succeeds: send it, on "Success" hand the
+        /// reply on, then end the connection.
+        /// </summary>
+        internal static void Succeed(ServerConnection connection)
+        {
+            Connect(connection);
+            connection.HandleConnectionSucceeded();
+            Object.Destroy(connection.gameObject);
+            FrameLoop.RunFrame();
         }
 
         static MessageBoxComponent CreateBox(MessageBoxComponent.MessageBoxType type, List<string> fired)
@@ -125,21 +139,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RequestThroughServerConnectionReachesTheSystems()
+        public void RequestThroughServerConnectionReachesTheSystemsAndANewPlayerStartsTheTutorial()
         {
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
+            TestContent.Load();
 
             ServerConnection connection = CreateConnection(new RequestCreateNewAccount("Viewer"));
             ServerRepliedPacketGroup replied = null;
             connection.ConnectionSucceededHandler = group => replied = group;
-            // The graph's part: send the request, and on "Success" hand the reply on.
-            Connect(connection);
+            FrameLoop.RunFrame();
             Assert.True(LoadingPage.PageObject.activeSelf);
-            connection.HandleConnectionSucceeded();
+            Succeed(connection);
 
             Assert.True(replied.Contains<LoginPacket>());
             Assert.Equal(ServerConnection.Status.Success, ServerConnection.ConnectionStatus);
             Assert.Equal(9, PlayerSystem.Instance.PlayerInfo.PlayerID.Length);
+
+            // the entry graph's part (LoginManager.StartUpTutorial): the tutorial enters its first level
+            TutorialLauncher.StartTutorial();
+            Succeed(Object.FindObjectOfType<ServerConnection>());
+            Assert.True(FrameLoop.RunUntil(() => SceneManager.GetActiveScene().name == "GamePlay", 100));
+            Assert.Equal("Meadow Path", LevelSystem.Instance.CurrentLevel.Name);
         }
 
         /// <summary>
@@ -229,9 +249,7 @@ namespace Game.Tests
             Assert.Equal("50", page.transform.Find("m_CoinCostText").GetComponent<Text>().text);
 
             page.GetComponentInChildren<FunctionBar>().transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
-            ServerConnection connection = Object.FindObjectOfType<ServerConnection>();
-            Connect(connection);
-            connection.HandleConnectionSucceeded();
+            Succeed(Object.FindObjectOfType<ServerConnection>());
             Assert.True(FrameLoop.RunUntil(() => LevelSystem.Instance.CurrentLevel != null, 200));
             Assert.Equal("1-1-1-2-2", LevelSystem.Instance.FullLevelID);
             Assert.Equal(104, LevelSystem.Instance.CurrentLevel.StageContent.baseContent.id);
