@@ -38,8 +38,8 @@ namespace GameServerStandIn
 			public readonly List<TeamSchema> Teams = StartingTeams();
 
 			/// <summary>Heroes 1 and 2 with the classes of their first rank (11, 21), hero 2 at the
-			/// highest level of its rank with a spare copy, ready to rank up, and three pieces of
-			/// equipment: two swords (item 1) and an armour (item 2).</summary>
+			/// highest level of its rank with a spare copy, ready to rank up, and four pieces of
+			/// equipment: two swords (item 1), an armour (item 2) and a ring (item 3).</summary>
 			static List<BagItemSchema> StartingItems()
 			{
 				return new List<BagItemSchema> {
@@ -49,7 +49,8 @@ namespace GameServerStandIn
 					new BagItemSchema { GUID = 4, ItemID = 21, ItemType = HERO_CLASS, Level = 1, Rank = 1, Count = 1 },
 					NewEquipment(5, 1),
 					NewEquipment(6, 1),
-					NewEquipment(7, 2) };
+					NewEquipment(7, 2),
+					NewEquipment(8, 3) };
 			}
 
 			/// <summary>Three teams of the two starting heroes, the first wearing the first piece of equipment.</summary>

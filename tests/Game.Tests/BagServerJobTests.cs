@@ -140,8 +140,9 @@ namespace Game.Tests
             FrameLoop.RunFrames(2);
 
             EquipmentItem[] cells = Object.FindObjectsOfType<EquipmentItem>().Where(c => c.EquipmentInfo != null).ToArray();
+            // the weapons the class wears: the two swords, not the ring (a weapon of another kind) nor the armour
             EquipmentInfo unwearable = Bag.EquipmentList.Single(e => !member.CurrentClassInfo.CanEquip(e));
-            Assert.Equal(Equipment.Where(e => e != unwearable), cells.Select(c => c.EquipmentInfo).OrderBy(e => e.GUID));
+            Assert.Equal(Equipment.Where(e => e.ItemType == 1 && e != unwearable), cells.Select(c => c.EquipmentInfo).OrderBy(e => e.GUID));
 
             // tap the sword, then the controller's equip button and Yes on the change box
             cells.Single(c => c.EquipmentInfo == sword).ClickButton.onClick.Invoke();
