@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using GalriVo.Inverse;
 using GameServerStandIn;
 using UnityEngine;
@@ -94,13 +93,9 @@ namespace Game.Tests
         static void ProvideEquipPages()
         {
             GameObject heroPage = new GameObject("HeroInfoPage", typeof(RectTransform), typeof(Animator));
-            ViewJobTests.View<MemberListPage>(heroPage);
+            ViewJobTests.View<MemberListPage>(heroPage, ViewJobTests.FunctionBarPrefab());
             MemberDetailView detail = ViewJobTests.View<MemberDetailView>(heroPage.transform.Find("HeroMovePageTemplate").gameObject);
             detail.HeroRankStar.AddRange(Enumerable.Range(0, 5).Select(i => new GameObject("Star")));
-            FunctionBar bar = heroPage.GetComponentInChildren<FunctionBar>();
-            Button[] buttons = Enumerable.Range(0, 3).Select(i => new GameObject("Button" + i, typeof(RectTransform), typeof(Button)).GetComponent<Button>()).ToArray();
-            foreach (Button button in buttons) button.transform.SetParent(bar.transform, false);
-            typeof(FunctionBar).GetField("m_Buttons", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bar, buttons);
             Resources.Provide("Prefabs/UI/UIPages/HeroInfoPage", heroPage);
 
             GameObject equipPage = new GameObject("Equip_Info", typeof(RectTransform));

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using GalriVo.Inverse;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -57,12 +55,7 @@ namespace Game.Tests
             SceneManager.LoadScene("EntryScene");
             FrameLoop.RunFrame();
 
-            StringWriter log = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(log);
-            try { Assert.Equal(new[] { "Done", "Done" }, TestContent.Patch().SentEvents); FrameLoop.RunFrame(); }
-            finally { Console.SetOut(console); }
-            Assert.DoesNotContain("Error", log.ToString());
+            Assert.DoesNotContain("Error", TestSetup.LogOf(() => { Assert.Equal(new[] { "Done", "Done" }, TestContent.Patch().SentEvents); FrameLoop.RunFrame(); }));
         }
 
         [Fact]

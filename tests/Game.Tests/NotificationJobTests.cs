@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using GalriVo.Inverse;
 using UnityEngine;
@@ -34,12 +33,9 @@ namespace Game.Tests
 
             // The first reminder's time comes on the game's clock while the game is paused.
             ServerTimeSystem.LastSyncServerTime = posted[0].fireDate;
-            var log = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(log);
-            try { FrameLoop.Pause(false); } finally { Console.SetOut(console); }
-            Assert.Contains("BonusSystem::HandleReceivedNotification... id_notification_bonus_regular_1", log.ToString());
-            Assert.DoesNotContain("id_notification_bonus_regular_2", log.ToString());
+            string log = TestSetup.LogOf(() => FrameLoop.Pause(false));
+            Assert.Contains("BonusSystem::HandleReceivedNotification... id_notification_bonus_regular_1", log);
+            Assert.DoesNotContain("id_notification_bonus_regular_2", log);
             Assert.Empty(LocalNotificationService.received);
 
             LocalNotificationUtility.Instance.CancelNotificationByKeyValue("Data", "id_notification_bonus_regular_2");

@@ -18,5 +18,15 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", folder);
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
         }
+
+        /// <summary>What the game logs while an action runs.</summary>
+        internal static string LogOf(Action run)
+        {
+            StringWriter log = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(log);
+            try { run(); } finally { Console.SetOut(console); }
+            return log.ToString();
+        }
     }
 }

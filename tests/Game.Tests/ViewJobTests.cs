@@ -187,7 +187,7 @@ namespace Game.Tests
         }
 
         /// <summary>The function bar prefab: its three buttons.</summary>
-        static FunctionBar FunctionBarPrefab()
+        internal static FunctionBar FunctionBarPrefab()
         {
             FunctionBar bar = new GameObject("FunctionBar", typeof(RectTransform)).AddComponent<FunctionBar>();
             Button[] buttons = new Button[3];
