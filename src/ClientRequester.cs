@@ -171,7 +171,8 @@ namespace GalriVo.Inverse
         {
             if (!string.IsNullOrEmpty(m_WWW.error))
             {
-                Fail(REQUEST_ERROR_ON_CONNECTION, m_WWW.error);
+                Debug.LogWarning("Request failed: " + m_WWW.error);
+                Fail(REQUEST_ERROR_ON_CONNECTION, string.Empty);
                 return;
             }
 
@@ -188,13 +189,15 @@ namespace GalriVo.Inverse
             }
             catch (Exception e)
             {
-                Fail(REQUEST_ERROR_ON_SERVER_REPLY, e.Message);
+                Debug.LogWarning("Unreadable reply: " + e.Message);
+                Fail(REQUEST_ERROR_ON_SERVER_REPLY, string.Empty);
                 return;
             }
 
             if (!m_Interpreter.IsValid)
             {
-                Fail(REQUEST_ERROR_ON_SERVER_REPLY, text);
+                Debug.LogWarning("Unreadable reply: " + text);
+                Fail(REQUEST_ERROR_ON_SERVER_REPLY, string.Empty);
                 return;
             }
 

@@ -236,9 +236,10 @@ namespace GameServerStandIn
 			return Serializer.Serialize(reply);
 		}
 
-		static byte[] Error(int id, string message)
+		// The client reads ErrorMsg as a text key (none: the code's own text), so the reason is not sent.
+		static byte[] Error(int id, string reason)
 		{
-			return Serializer.Serialize(new ErrorReturn { ErrorID = id, ErrorMsg = message });
+			return Serializer.Serialize(new ErrorReturn { ErrorID = id });
 		}
 
 		/// <summary>

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using GalriVo.Inverse;
 using GameServerStandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -58,6 +60,17 @@ namespace Game.Tests
         {
             Assert.Null(PlayerSystem.Instance.PlayerInfo);
             Assert.Equal(GameServer.NO_PLAYER_DATA_IN_DATABASE, TestServer.Fails(new RequestLogin()));
+
+            // a wrong transfer code through the server connection; on its event the graph's part shows the error box: the code's text
+            TestContent.Load();
+            ViewJobTests.ProvideMessageBox();
+            ViewJobTests.ProvideServerConnection();
+            new GameObject("EventSystem", typeof(EventSystem));
+            ServerConnection connection = ServerConnection.CreateServerConnectionUI(new RequestChangeDevice("123456789", "WRONGCOD"), null, true);
+            connection.MakeRequest();
+            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("NoPlayerDBOrID&UUIDError"), 1000));
+            connection.OnShowErrorMessageBox();
+            Assert.Equal("The login failed. (error 259)", GameObject.Find("ErrorMessageBox").transform.Find("m_ContentText").GetComponent<Text>().text);
         }
 
         [Fact]

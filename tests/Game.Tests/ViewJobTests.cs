@@ -163,11 +163,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// While the server is down for maintenance, a login through the server connection shows the maintenance box.
+        /// While the server is down, for maintenance or out of reach, a login through the server connection shows its box.
         /// </summary>
         [Fact]
-        public void LoginDuringMaintenanceShowsTheMaintenanceBox()
+        public void LoginWhileTheServerIsDownShowsItsBox()
         {
+            TestContent.Load();
             ProvideMessageBox();
             new GameObject("EventSystem", typeof(EventSystem));
             ServerConnection connection = CreateConnection(new RequestLogin());
@@ -184,6 +185,18 @@ namespace Game.Tests
             MessageBoxComponent box = GameObject.Find("ServerMaintenance").GetComponent<MessageBoxComponent>();
             Assert.True(box.GetMessageBoxActive());
             Assert.Equal("MessageBoxCanvas", box.transform.parent.name);
+
+            // out of reach: on "Failure" the graph shows the retry box, the default server error text with the client's code
+            Object.Destroy(connection.gameObject);
+            FrameLoop.RunFrame();
+            string address = ClientRequester.SERVICE_LOGIN_IP;
+            ClientRequester.SERVICE_LOGIN_IP = "127.0.0.1:1";
+            try { connection = CreateConnection(new RequestLogin()); }
+            finally { ClientRequester.SERVICE_LOGIN_IP = address; }
+            connection.MakeRequest();
+            Assert.True(FrameLoop.RunUntil(() => connection.FSM.SentEvents.Contains("Failure"), 1000));
+            connection.OnShowRetryMessageBox();
+            Assert.Equal("A server error occurred. (error -1)", GameObject.Find("RetryMessageBox").transform.Find("m_ContentText").GetComponent<Text>().text);
         }
 
         /// <summary>The function bar prefab: its three buttons.</summary>
