@@ -1,10 +1,14 @@
 using UnityEngine;
+using UnityEngine.UI;
+
+using System.Collections.Generic;
 
 namespace GalriVo.Inverse
 {
     /// <summary>
-    /// The result screen's content. It starts on the level's drops; ResultPage's continue button then
-    /// switches it to the one-time rewards and to the newly unlocked difficulty.
+    /// The result screen's content. It starts on the level's drops, the gold and the player experience
+    /// won; ResultPage's continue button then switches it to the one-time rewards and to the newly
+    /// unlocked difficulty.
     /// </summary>
     public class ResultView : MonoBehaviour
     {
@@ -13,6 +17,16 @@ namespace GalriVo.Inverse
         [SerializeField] private GameObject m_DiffPanel;
         [SerializeField] private Transform m_OneTimeRewardRoot;
         [SerializeField] private ResultDropItem m_DropItemTemplate;
+        [SerializeField] private Transform m_DropRoot;
+        [SerializeField] private Text m_GoldText;
+        [SerializeField] private Text m_ExpText;
+
+        private void Start()
+        {
+            m_GoldText.text = BagSystem.Instance.RewardExtraGold.ToString();
+            m_ExpText.text = (PlayerSystem.Instance.PlayerInfo.EarnExp + PlayerSystem.Instance.PlayerInfo.ExtraExp).ToString();
+            AddItems(m_DropRoot, BagSystem.Instance.RegularRewardList);
+        }
 
         /// <summary>
         /// True when the level's reply unlocked a new difficulty.
@@ -25,14 +39,22 @@ namespace GalriVo.Inverse
         public void ChangeToOneTimeReward()
         {
             ShowPanel(m_OneTimeRewardPanel);
-            if (m_DropItemTemplate == null || m_OneTimeRewardRoot == null || BagSystem.Instance.OneTimeDropRewardList == null)
+            AddItems(m_OneTimeRewardRoot, BagSystem.Instance.OneTimeDropRewardList);
+        }
+
+        /// <summary>
+        /// One drop item under the root for each reward.
+        /// </summary>
+        private void AddItems(Transform root, List<RewardSchema> rewards)
+        {
+            if (m_DropItemTemplate == null || root == null || rewards == null)
             {
                 return;
             }
-            foreach (RewardSchema reward in BagSystem.Instance.OneTimeDropRewardList)
+            foreach (RewardSchema reward in rewards)
             {
                 ResultDropItem item = Instantiate(m_DropItemTemplate);
-                item.transform.SetParent(m_OneTimeRewardRoot, false);
+                item.transform.SetParent(root, false);
                 item.gameObject.SetActive(true);
                 item.Init(reward);
             }

@@ -186,9 +186,9 @@ namespace GameServerStandIn
 
 		// ---- levels ----
 
-		PacketDataSchema LevelStatusPacket(Player player)
+		PacketDataSchema LevelStatusPacket(Player player, string command = null)
 		{
-			ReplyLevelStatusSchema status = new ReplyLevelStatusSchema { CurrentProgressID = player.ProgressID };
+			ReplyLevelStatusSchema status = new ReplyLevelStatusSchema { CurrentProgressID = player.ProgressID, Status = command };
 			status.PlayedLevels.AddRange(player.Levels.Values);
 			return Packet(0x10000305, status);
 		}
@@ -272,8 +272,9 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// Leaves the level entered. A cleared stage gives the level's gold, experience to the heroes
-		/// alive, its one-time rewards on the first clear, and opens the next level and, when the
-		/// level's highest unlocked difficulty is cleared, its next difficulty.
+		/// alive, its drops, its one-time rewards on the first clear, and opens the next level and, when
+		/// the level's highest unlocked difficulty is cleared, its next difficulty (announced to the
+		/// client with the status command UnlockNewDifficulty).
 		/// </summary>
 		byte[] ExitLevel(Player player, RequestExitLevelSchema request)
 		{
@@ -294,6 +295,7 @@ namespace GameServerStandIn
 			}
 
 			player.Gold += entered.GoldReward;
+			reward.ExtraGoldReward = entered.GoldReward;
 			packets.Add(GoldPacket(player));
 			BagItemSchema[] heroes = request.Heroes.Select(guid => FindItem(player, guid, HERO)).Where(h => h != null).ToArray();
 			foreach (BagItemSchema hero in heroes)
@@ -318,26 +320,33 @@ namespace GameServerStandIn
 					status.ClearedDifficultyList.Add(false);
 				firstClear = !status.ClearedDifficultyList[difficulty - 1];
 				status.ClearedDifficultyList[difficulty - 1] = true;
+				string command = null;
 				if (difficulty == status.UnlockDifficulty && difficulty < ContentLevel(levelID).stageList.Count)
-					status.UnlockDifficulty++;
+					command = "UnlockNewDifficulty=" + ++status.UnlockDifficulty;
 				string next = ContentLevels().Select(l => l.Key).SkipWhile(id => id != levelID).Skip(1).FirstOrDefault();
 				if (next != null && !player.Levels.ContainsKey(next))
 				{
 					player.Levels[next] = new LevelStatusSchema { ID = next, UnlockDifficulty = 1 };
 					player.ProgressID = next;
 				}
-				packets.Add(LevelStatusPacket(player));
+				packets.Add(LevelStatusPacket(player, command));
 			}
 
+			// the drops, each a reward of its own, and the one-time rewards are added to the bag together (one packet of each kind)
+			IEnumerable<RewardItem> given = ContentLevel(levelID).stageList[difficulty - 1].opportunityItems.Select(r => r.item).Where(i => i != null).ToArray();
+			reward.RegularRewardList.AddRange(given.Select(i => RewardOf(new[] { i })));
 			if (firstClear)
 			{
 				RewardItem[] items = ContentLevel(levelID).stageList[difficulty - 1].rewardItems.Select(r => r.item).Where(i => i != null).ToArray();
 				if (items.Length > 0)
 				{
 					reward.OneTimeDropRewardList.Add(RewardOf(items));
-					packets.AddRange(AddRewards(player, items));
+					given = given.Concat(items);
 				}
 			}
+			packets.AddRange(AddRewards(player, given));
+			// the reward packet again, now that it is filled
+			packets[0] = Packet(0x10000301, reward);
 			return Packets(player, packets.ToArray());
 		}
 

@@ -210,9 +210,32 @@ namespace Game.Tests
                 WorldServerJobTests.Send(new RequestEnterLevel(level, 1f));
                 WorldServerJobTests.Send(new RequestExitLevel(level + "-1", true, new[] { hero }, null));
             }
+            FunctionBar functionBar = FunctionBarPrefab();
+            functionBar.gameObject.AddComponent<Canvas>();
+            functionBar.gameObject.AddComponent<WorldRaycaster>();
+            // 1-1-1-2's first win: the result page as SceneRelayStation shows it, its view with a drop item template
+            GameObject result = new GameObject("Result_Page", typeof(RectTransform));
+            ResultView resultView = View<ResultPage>(result, functionBar).GetComponentInChildren<ResultView>();
+            View<ResultDropItem>(View<ResultView>(resultView.gameObject).transform.Find("m_DropItemTemplate").gameObject);
+            Resources.Provide("Prefabs/UI/UIPages/Result_Page", result);
+            new GameObject("Cover").AddComponent<UIPageSystem>().SetDefaultPage(result.GetComponent<ResultPage>());
+            FrameLoop.RunFrame();
+            ResultView view = Object.FindObjectOfType<ResultView>();
+            System.Func<string, int[]> items = root => view.transform.Find(root).GetComponentsInChildren<ResultDropItem>().Select(i => i.RewardItem.id).ToArray();
+            Assert.Equal(new[] { 3 }, items("m_DropRoot"));
+            Assert.Equal("100", view.transform.Find("m_GoldText").GetComponent<Text>().text);
+            Button next = Object.FindObjectOfType<ResultPage>().GetComponentInChildren<FunctionBar>().transform.GetChild(1).GetComponent<Button>();
+            next.onClick.Invoke();
+            Assert.False(view.transform.Find("m_DropPanel").gameObject.activeSelf);
+            Assert.True(view.transform.Find("m_OneTimeRewardPanel").gameObject.activeSelf);
+            Assert.Equal(new[] { 2 }, items("m_OneTimeRewardRoot"));
+            // the next Continue shows the key of the difficulty it opened
+            next.onClick.Invoke();
+            Assert.True(view.transform.Find("m_DiffPanel").gameObject.activeSelf);
+            Assert.False(view.transform.Find("m_OneTimeRewardPanel").gameObject.activeSelf);
+
             new GameObject("EventSystem").AddComponent<EventSystem>();
             ProvideServerConnection();
-            FunctionBar functionBar = FunctionBarPrefab();
             // the stage page with its level item template, whose button reports taps to the page
             GameObject item = new GameObject("StageItem", typeof(RectTransform));
             item.AddComponent<StageItem>().StageButton = new GameObject("StageButton", typeof(RectTransform), typeof(UIButtonHelper)).GetComponent<Button>();

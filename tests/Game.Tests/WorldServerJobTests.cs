@@ -63,7 +63,8 @@ namespace Game.Tests
             Assert.True(status.IsCleared(1));
             Assert.True(LevelSystem.Instance.CanShowTheLevel("1-1-1-2"));
             Assert.Equal(gold + entered.Data.GoldReward, BagSystem.Instance.Gold);
-            Assert.Equal(equipment + 1, BagSystem.Instance.EquipmentCount);
+            // its one-time reward and its drop
+            Assert.Equal(equipment + 2, BagSystem.Instance.EquipmentCount);
 
             // leaving again without entering
             Assert.Equal(GameServer.ERR_UNKNOWN, TestServer.Fails(new RequestExitLevel(entered.Data.ID, true, null, null)));
