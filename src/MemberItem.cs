@@ -65,7 +65,7 @@ namespace GalriVo.Inverse
 				if(ActiveTeamIndex >= 0 && ActiveTeamIndex < TeamSystem.Instance.TeamList.Count)
 				{
 					TeamInfo TeamInfo = TeamSystem.Instance.TeamList[ActiveTeamIndex];
-					content.Add(TeamInfo.TeamMemberList);
+					content.Add(TeamInfo.TeamMemberList.FindAll(m => m != null));
 					pageSystem.PushPage("HeroInfoPage", "HeroInfoPage", false, content);
 				}
 			}

@@ -30,7 +30,7 @@ namespace GameServerStandIn
 			public readonly List<BagItemSchema> Items = StartingItems();
 			public ulong LastGUID = 100;
 			/// <summary>Quantities by package ID.</summary>
-			public readonly Dictionary<int, int> ExpPackages = new Dictionary<int, int> { { 1, 5 } };
+			public readonly Dictionary<int, int> ExpPackages = new Dictionary<int, int> { { 1, 5 }, { 2, 3 }, { 3, 1 } };
 			public readonly Dictionary<int, int> StaminaPackages = new Dictionary<int, int> { { 1, 3 } };
 			public readonly Dictionary<int, int> GachaTickets = new Dictionary<int, int>();
 			public int MainTeam;

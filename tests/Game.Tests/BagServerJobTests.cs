@@ -1,6 +1,6 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GalriVo.Inverse;
 using GameServerStandIn;
 using UnityEngine;
@@ -120,15 +120,21 @@ namespace Game.Tests
         public void EquipPageMovesASwordFromTheOtherMember()
         {
             ProvideEquipPages();
-            UIPageSystem pages = new GameObject("Team", typeof(UIPageSystem)).GetComponent<UIPageSystem>();
+            // the content page system, its root page the team page (inactive: not started)
+            UIPageSystem pages = UIPageManager.Instance.GetPageSystem("Content");
             pages.RootPage = new GameObject("TeamPage");
+            pages.RootPage.SetActive(false);
             TeamInfo team = TeamSystem.Instance.GetActiveTeam();
             TeamInfo.MemberInfo owner = team.TeamMemberArray[0], member = team.TeamMemberArray[1];
+            Assert.Contains(null, team.TeamMemberArray);
             EquipmentInfo sword = owner.GetEquipment(0);
             Assert.Null(member.GetEquipment(0));
 
-            // the team page's part: the hero page of the second member, then its weapon button
-            pages.PushPage("HeroInfoPage", "HeroInfoPage", false, new ArrayList { member, TeamSystem.Instance.ActiveTeamIndex, true, new List<TeamInfo.MemberInfo> { owner, member } });
+            // the team page's part: the second member's slot of the team, with its empty slots, opens the hero page; then its weapon button
+            MemberItem slot = new GameObject("MemberItem").AddComponent<MemberItem>();
+            slot.TeamUI = pages.RootPage.AddComponent<TeamPage>();
+            slot.InitTeamSlotItem(member);
+            slot.OnButtonClicked();
             FrameLoop.RunFrames(2);
             MemberListPage heroPage = Object.FindObjectOfType<MemberListPage>();
             Object.FindObjectsOfType<UIButtonID>().Single(b => b.ButtonID == "ui_button_weapon").GetComponentInParent<MemberDetailView>().OnWeaponButtonClick();
@@ -168,17 +174,33 @@ namespace Game.Tests
         public void ExperiencePackageRaisesTheHerosLevel()
         {
             HeroInfo hero = Bag.HeroList.OrderBy(h => h.Level).First();
-            ConsumptiveItemInfo package = Bag.ExperiencePackageList.First(p => p.Quantity > 0);
-            int packages = package.Quantity, level = hero.Level;
+            ConsumptiveItemInfo small = Bag.GetExperienceItemInfoByID(1), large = Bag.GetExperienceItemInfoByID(2);
+            Assert.True(small.ItemValue < large.ItemValue && large.ItemValue < Bag.GetExperienceItemInfoByID(3).ItemValue && Bag.GetExperienceItemInfoByID(3).Quantity > 0);
+            int smalls = small.Quantity, larges = large.Quantity, level = hero.Level;
             uint experience = hero.Experience;
 
-            // as HeroUseExperiencePackageView sends it: packages 1, 2 and 3, a quantity 0 for those not used
-            Send(new RequestUseExperiencePackage(hero.ItemID, new[] { 1, 2, 3 }.Select(id => new ConsumptiveItemSchema { ID = id, Qty = id == package.ID ? packages : 0 }).ToList()));
+            // the experience view as its prefab holds it: its rank stars, a use count text per package slot and the level-up effect hidden
+            ViewJobTests.ProvideServerConnection();
+            HeroUseExperiencePackageView view = ViewJobTests.View<HeroUseExperiencePackageView>(new GameObject("HeroUseExperience", typeof(RectTransform)));
+            view.HeroRankStar.AddRange(Enumerable.Range(0, 5).Select(i => new GameObject("Star")));
+            view.transform.Find("m_LevelUpAnimation").gameObject.SetActive(false);
+            Text[] counts = Enumerable.Range(0, 3).Select(i => new GameObject("Count" + i).AddComponent<Text>()).ToArray();
+            typeof(HeroUseExperiencePackageView).GetField("m_ExpPackUseCountText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view, counts);
+            view.InitHeroInfo(hero, TeamSystem.Instance.GetActiveTeam().MemberList.First(m => m.Info == hero).CurrentClassInfo);
+            // its buttons: package 1 twice, package 2 once, then Confirm
+            view.IncreaseQuantity();
+            view.IncreaseQuantity();
+            view.SelectPackage(1);
+            view.IncreaseQuantity();
+            Assert.Equal(new[] { "2", "1", "0" }, counts.Select(t => t.text));
+            view.ConfirmUsePackage();
+            ViewJobTests.Succeed(Object.FindObjectOfType<ServerConnection>());
 
-            Assert.Equal(0, package.Quantity);
-            Assert.Equal(experience + (uint)(packages * package.ItemValue), hero.Experience);
+            Assert.Equal(smalls - 2, small.Quantity);
+            Assert.Equal(larges - 1, large.Quantity);
+            Assert.Equal(experience + (uint)(2 * small.ItemValue + large.ItemValue), hero.Experience);
             Assert.True(hero.Level > level);
-            Refused(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = package.ID, Qty = 1 } }));
+            Refused(new RequestUseExperiencePackage(hero.ItemID, new List<ConsumptiveItemSchema> { new ConsumptiveItemSchema { ID = small.ID, Qty = smalls } }));
         }
 
         [Fact]

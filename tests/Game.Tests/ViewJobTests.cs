@@ -200,6 +200,17 @@ namespace Game.Tests
             return bar;
         }
 
+        /// <summary>The stage page with its level item template, whose button reports taps to the page.</summary>
+        internal static void ProvideStagePage(FunctionBar functionBar)
+        {
+            GameObject item = new GameObject("StageItem", typeof(RectTransform));
+            item.AddComponent<StageItem>().StageButton = new GameObject("StageButton", typeof(RectTransform), typeof(UIButtonHelper)).GetComponent<Button>();
+            item.GetComponent<StageItem>().StageButton.transform.SetParent(item.transform, false);
+            GameObject stage = new GameObject("Stage_Info", typeof(RectTransform));
+            View<StagePage>(stage, functionBar).GetComponentInChildren<VerticalInfiniteScrollWindow>().ItemTemplate = item;
+            Resources.Provide("Prefabs/UI/UIPages/Stage_Info", stage);
+        }
+
         [Fact]
         public void ClearedLevelOffersItsNextDifficultyOnTheDifficultyPage()
         {
@@ -213,13 +224,7 @@ namespace Game.Tests
             new GameObject("EventSystem").AddComponent<EventSystem>();
             ProvideServerConnection();
             FunctionBar functionBar = FunctionBarPrefab();
-            // the stage page with its level item template, whose button reports taps to the page
-            GameObject item = new GameObject("StageItem", typeof(RectTransform));
-            item.AddComponent<StageItem>().StageButton = new GameObject("StageButton", typeof(RectTransform), typeof(UIButtonHelper)).GetComponent<Button>();
-            item.GetComponent<StageItem>().StageButton.transform.SetParent(item.transform, false);
-            GameObject stage = new GameObject("Stage_Info", typeof(RectTransform));
-            View<StagePage>(stage, functionBar).GetComponentInChildren<VerticalInfiniteScrollWindow>().ItemTemplate = item;
-            Resources.Provide("Prefabs/UI/UIPages/Stage_Info", stage);
+            ProvideStagePage(functionBar);
             // the difficulty page, with its difficulty bar's parts
             GameObject difficulty = new GameObject("Difficulty_Info", typeof(RectTransform));
             View<DifficultyBarController>(View<DifficultyPage>(difficulty, functionBar).GetComponentInChildren<DifficultyBarController>().gameObject);

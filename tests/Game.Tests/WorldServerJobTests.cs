@@ -5,6 +5,7 @@ using System.Reflection;
 using GalriVo.Inverse;
 using GameServerStandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -67,6 +68,41 @@ namespace Game.Tests
 
             // leaving again without entering
             Assert.Equal(GameServer.ERR_UNKNOWN, TestServer.Fails(new RequestExitLevel(entered.Data.ID, true, null, null)));
+
+            // clearing the chapter's last level opens the next chapter
+            ViewJobTests.ProvideServerConnection();
+            foreach (string level in new[] { "1-1-1-2", "1-1-1-3" })
+            {
+                Send(new RequestEnterLevel(level, 1f));
+                Send(new RequestExitLevel(level + "-1", true, new[] { hero }, null));
+            }
+            Assert.True(LevelSystem.Instance.CanShowTheLevel("1-1-2-1"));
+            // the battle's part: the level ended cleared
+            LevelSystem.Instance.ExitStatus = LevelSystem.LevelExitStatus.Complete;
+            new GameObject("EventSystem", typeof(EventSystem));
+            new GameObject("UICanvas", typeof(RectTransform));
+            ViewJobTests.ProvideStagePage(ViewJobTests.FunctionBarPrefab());
+            // the map page in the content page system, with its map card, chapter icon and map tab templates
+            GameObject map = new GameObject("MapPage", typeof(RectTransform));
+            FixedItemPosition slider = new GameObject("Slider", typeof(RectTransform)).AddComponent<FixedItemPosition>();
+            slider.ContentRect = slider.GetComponent<RectTransform>();
+            GameObject bonus = new GameObject("BonusView");
+            bonus.SetActive(false);
+            ViewJobTests.View<MapPage>(map, slider, bonus.AddComponent<BonusView>());
+            MapItem card = ViewJobTests.View<MapItem>(map.transform.Find("MapItemTemplate").gameObject);
+            ChapterItem icon = ViewJobTests.View<ChapterItem>(card.transform.Find("ChapterItemTemplate").gameObject);
+            icon.PathTemplateTarget = new GameObject("Path");
+            icon.PathTemplateTarget.transform.SetParent(icon.transform, false);
+            GameObject point = ViewJobTests.View<MapTab>(map.transform.Find("m_MapSlideBehavior").gameObject, slider).transform.Find("MapPointTemplate").gameObject;
+            new GameObject("Dot").transform.SetParent(point.transform, false);
+            new GameObject("Light").transform.SetParent(point.transform, false);
+            map.transform.SetParent(UIPageManager.Instance.GetPageSystem("Content").transform, false);
+            FrameLoop.RunFrame();
+
+            ChapterItem shownChapter = Object.FindObjectsOfType<ChapterItem>().Single(c => c.ChapterID != null);
+            Assert.Equal("1-1-2", shownChapter.ChapterID);
+            shownChapter.GetComponentInChildren<Button>().onClick.Invoke();
+            Assert.True(FrameLoop.RunUntil(() => Object.FindObjectsOfType<StageItem>().Any(i => i.LevelID == "1-1-2-1"), 100));
         }
 
         [Fact]
