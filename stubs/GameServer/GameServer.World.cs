@@ -296,7 +296,6 @@ namespace GameServerStandIn
 
 			player.Gold += entered.GoldReward;
 			reward.ExtraGoldReward = entered.GoldReward;
-			packets.Add(GoldPacket(player));
 			BagItemSchema[] heroes = request.Heroes.Select(guid => FindItem(player, guid, HERO)).Where(h => h != null).ToArray();
 			foreach (BagItemSchema hero in heroes)
 				hero.Experience += entered.HeroExpReward;
@@ -345,6 +344,8 @@ namespace GameServerStandIn
 				}
 			}
 			packets.AddRange(AddRewards(player, given));
+			// the gold once the rewards are paid (the client reads the first gold packet, so a gold reward's comes first with the same total)
+			packets.Add(GoldPacket(player));
 			// the reward packet again, now that it is filled
 			packets[0] = Packet(0x10000301, reward);
 			return Packets(player, packets.ToArray());

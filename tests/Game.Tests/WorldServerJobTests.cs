@@ -104,6 +104,12 @@ namespace Game.Tests
             Assert.Equal("1-1-2", shownChapter.ChapterID);
             shownChapter.GetComponentInChildren<Button>().onClick.Invoke();
             Assert.True(FrameLoop.RunUntil(() => Object.FindObjectsOfType<StageItem>().Any(i => i.LevelID == "1-1-2-1"), 100));
+
+            // 1-1-2-1's one-time reward is gold, paid beside the level's gold
+            gold = BagSystem.Instance.Gold;
+            entered = Send(new RequestEnterLevel("1-1-2-1", 1f)).ReplyPacket<LevelInfoPacket>();
+            Send(new RequestExitLevel(entered.Data.ID, true, new[] { hero }, null));
+            Assert.Equal(gold + entered.Data.GoldReward + 200, BagSystem.Instance.Gold);
         }
 
         [Fact]
