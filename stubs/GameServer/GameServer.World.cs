@@ -287,12 +287,9 @@ namespace GameServerStandIn
 			string levelID = entered.ID.Substring(0, cut);
 			int difficulty = int.Parse(entered.ID.Substring(cut + 1));
 			ReplyLevelRewardSchema reward = new ReplyLevelRewardSchema { ID = entered.ID };
-			List<PacketDataSchema> packets = new List<PacketDataSchema> { Packet(0x10000301, reward) };
 			if (!request.Status)
-			{
-				packets.Add(LevelStatusPacket(player));
-				return Packets(player, packets.ToArray());
-			}
+				return Packets(player, Packet(0x10000301, reward), LevelStatusPacket(player));
+			List<PacketDataSchema> packets = new List<PacketDataSchema>();
 
 			player.Gold += entered.GoldReward;
 			reward.ExtraGoldReward = entered.GoldReward;
@@ -346,8 +343,8 @@ namespace GameServerStandIn
 			packets.AddRange(AddRewards(player, given));
 			// the gold once the rewards are paid (the client reads the first gold packet, so a gold reward's comes first with the same total)
 			packets.Add(GoldPacket(player));
-			// the reward packet again, now that it is filled
-			packets[0] = Packet(0x10000301, reward);
+			// the reward packet first, now that it is filled
+			packets.Insert(0, Packet(0x10000301, reward));
 			return Packets(player, packets.ToArray());
 		}
 
