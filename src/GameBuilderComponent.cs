@@ -26,6 +26,8 @@ namespace GalriVo.Inverse
 
             GamePlaySettings.Instance.IsGameStarted = false;
             GamePlaySettings.Instance.IsWaitPlayerFirstInput = true;
+            GamePlaySettings.Instance.IsTimeUp = false;
+            GamePlaySettings.IsExitingGamePlayScene = false;
 
 			LevelInfo levelInfo = LevelSystem.Instance.CurrentLevel;
             AnalyticsManager.Instance.ResetData();

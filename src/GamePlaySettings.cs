@@ -22,8 +22,8 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// Set while the battle scene unloads, so teardown code skips references to objects that
-        /// may already be gone.
+        /// Set from a battle's exit until the next battle is built, so teardown code skips
+        /// references to objects that may already be gone.
         /// </summary>
         public static bool IsExitingGamePlayScene;
 

@@ -121,39 +121,69 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The served event level as the battle scene and its graph run it: MainEntry's config, the
-        /// first wave's monsters from their prefab, the active team's heroes, the leader skill cast
-        /// when the wave is ready, then a hero's normal attack from the wheel.
+        /// A served level as the battle scene and its graph build it: the entry reply's level, the
+        /// scene's team, phase and panel objects, the level with its control and timer, the active
+        /// team's heroes, then the game builder. Each battle starts with no end flag left set.
         /// </summary>
-        [Fact]
-        public void ServedEventLevelSetsUpItsWaveCastsTheLeaderSkillAndAHeroHitsAMonster()
+        static LevelComponent Battle(string levelID)
         {
-            GameConfig.Instance.Initialize();
-            WorldServerJobTests.NewPlayer();
-            LevelSystem.Instance.BuildCurrentLevel(WorldServerJobTests.Send(new RequestEnterLevel("event_chapter-1", 1f)).ReplyPacket<LevelInfoPacket>().Data);
+            LevelSystem.Instance.BuildCurrentLevel(WorldServerJobTests.Send(new RequestEnterLevel(levelID, 1f)).ReplyPacket<LevelInfoPacket>().Data);
             new GameObject("MonsterTeam").AddComponent<MonsterTeamComponent>();
             new GameObject("Phase").AddComponent<PhaseManager>();
             new GameObject("ScenePanel", typeof(RectTransform));
             new GameObject("MonsterPanel", typeof(RectTransform));
             Resources.Provide("Prefabs/GamePlay/MonsterUISet", ViewJobTests.View<MonsterComponent>(new GameObject("MonsterUISet", typeof(RectTransform))).gameObject);
             new GameObject("HeroTeam").AddComponent<HeroTeamComponent>().Initialized();
-            HeroComponent hero = null;
             foreach (TeamInfo.MemberInfo member in TeamSystem.Instance.GetActiveTeam().MemberList)
             {
-                hero = new GameObject("Hero").AddComponent<HeroComponent>();
-                hero.SetupHero(member);
+                new GameObject("Hero").AddComponent<HeroComponent>().SetupHero(member);
             }
-            LevelComponent level = new GameObject("Level").AddComponent<LevelComponent>();
+            LevelControlComponent control = ViewJobTests.View<LevelControlComponent>(new GameObject("LevelControl"));
+            GameBuilderComponent builder = new GameObject("GameBuilder").AddComponent<GameBuilderComponent>();
+            builder.LevelComponent = ViewJobTests.View<LevelComponent>(new GameObject("Level", typeof(RectTransform)), control);
 
-            Assert.True(level.SetupLevel(LevelSystem.Instance.CurrentLevel));
+            Assert.True(builder.BuildGame(0));
+            Assert.False(GamePlaySettings.Instance.IsTimeUp);
+            Assert.False(GamePlaySettings.IsExitingGamePlayScene);
+            Assert.False(GamePlaySettings.Instance.IsGameOver);
+            return builder.LevelComponent;
+        }
+
+        /// <summary>
+        /// The served event level: MainEntry's config, the first wave's monsters from their prefab,
+        /// the leader skill cast when the wave is ready, then a hero's normal attack from the wheel.
+        /// Its timer runs out and the graph leaves; the next level, won, and the one after start
+        /// as new battles.
+        /// </summary>
+        [Fact]
+        public void ServedEventLevelSetsUpItsWaveCastsTheLeaderSkillAndAHeroHitsAMonster()
+        {
+            GameConfig.Instance.Initialize();
+            WorldServerJobTests.NewPlayer();
+            LevelComponent level = Battle("event_chapter-1");
+            HeroComponent hero = Object.FindObjectOfType<HeroComponent>();
+
             Assert.True(level.SetupWave());
             Assert.Equal(2, MonsterTeamComponent.Current.MonsterList.Count);
             FrameLoop.RunFrame();
+            // the player's first touch on the wheel, then the wave is ready
+            GamePlaySettings.Instance.IsWaitPlayerFirstInput = false;
             level.WaveReady();
 
             hero.DirectAttack(1);
             FrameLoop.RunFrame();
             Assert.Contains(MonsterTeamComponent.Current.MonsterList, m => m.CurrentHP < m.MaxHP);
+
+            // the level's timer runs out and the battle graph leaves through the episode page
+            Assert.True(FrameLoop.RunUntil(() => GamePlaySettings.Instance.IsTimeUp, 6000));
+            LevelControlComponent.OnShowEpisodePage();
+            FrameLoop.RunFrame();
+            // 1-1-1-1 won: the exit request, then the graph shows the result page
+            Battle("1-1-1-1");
+            WorldServerJobTests.Send(new RequestExitLevel("1-1-1-1-1", true, new[] { hero.GUID }, null));
+            LevelControlComponent.ShowResultPage();
+            FrameLoop.RunFrame();
+            Battle("1-1-1-2");
         }
     }
 }
