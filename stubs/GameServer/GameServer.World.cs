@@ -20,6 +20,8 @@ namespace GameServerStandIn
 			public string ProgressID = FIRST_LEVEL;
 			/// <summary>The level entered and not left yet, with its full ID ("...-difficulty").</summary>
 			public ReplyEnterLevelSchema EnteredLevel;
+			/// <summary>The stamina the entered level cost, paid as player experience when it is won.</summary>
+			public uint EnteredStamina;
 			public readonly List<EventLevelSchema> EventLevels = new List<EventLevelSchema> { new EventLevelSchema { ID = 1 } };
 			public readonly List<MailContentSchema> Mails = new List<MailContentSchema> {
 				new MailContentSchema { ID = 1, Title = "Welcome", Description = "A gift to start with.", AddTime = Now, Reward = new RewardSchema { Gold = 1000, Crystal = 50 } },
@@ -258,6 +260,7 @@ namespace GameServerStandIn
 			player.Crystal -= (uint)crystal;
 
 			player.EnteredLevel = new ReplyEnterLevelSchema { ID = request.ID + "-" + difficulty, GoldReward = 100, HeroExpReward = 10 };
+			player.EnteredStamina = (uint)stamina;
 			return Packets(player, Packet(0x10000300, player.EnteredLevel), SetStamina(player, CurrentStamina(player) - stamina), GoldPacket(player), CrystalPacket(player));
 		}
 
@@ -271,10 +274,12 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Leaves the level entered. A cleared stage gives the level's gold, experience to the heroes
-		/// alive, its drops, its one-time rewards on the first clear, and opens the next level and, when
-		/// the level's highest unlocked difficulty is cleared, its next difficulty (announced to the
-		/// client with the status command UnlockNewDifficulty).
+		/// Leaves the level entered. A cleared stage gives the level's gold, player experience equal to
+		/// the stamina it cost (and the next player level, up to playerLvMax, when the total reaches the
+		/// config's playerlvToExp of it), experience to the heroes alive, its drops, its one-time rewards
+		/// on the first clear, and opens the next level and, when the level's highest unlocked difficulty
+		/// is cleared, its next difficulty (announced to the client with the status command
+		/// UnlockNewDifficulty).
 		/// </summary>
 		byte[] ExitLevel(Player player, RequestExitLevelSchema request)
 		{
@@ -293,6 +298,13 @@ namespace GameServerStandIn
 
 			player.Gold += entered.GoldReward;
 			reward.ExtraGoldReward = entered.GoldReward;
+			reward.PlayerExperience = player.EnteredStamina;
+			player.Info.Experience += reward.PlayerExperience;
+			int playerLevel = player.Info.Level;
+			while (player.Info.Level < Config.playerLvMax && player.Info.Experience >= new ContentFormulaParser(Config.formulaList.Find(f => f.name == "playerlvToExp").formula).GetValue(new Dictionary<string, float> { { "$lv", player.Info.Level + 1 } }))
+				player.Info.Level++;
+			if (player.Info.Level > playerLevel)
+				packets.Add(Packet(0x10000102, new ReplyPlayerLevelUpSchema { Level = player.Info.Level, Experience = player.Info.Experience, MaxStamina = player.Info.MaxStamina, Stamina = player.Info.Stamina, BasedBagSize = player.BaseBagSize }));
 			BagItemSchema[] heroes = request.Heroes.Select(guid => FindItem(player, guid, HERO)).Where(h => h != null).ToArray();
 			foreach (BagItemSchema hero in heroes)
 				hero.Experience += entered.HeroExpReward;

@@ -248,6 +248,8 @@ namespace Game.Tests
             System.Func<string, int[]> items = root => view.transform.Find(root).GetComponentsInChildren<ResultDropItem>().Select(i => i.RewardItem.id).ToArray();
             Assert.Equal(new[] { 3 }, items("m_DropRoot"));
             Assert.Equal("100", view.transform.Find("m_GoldText").GetComponent<Text>().text);
+            // the player experience: the 8 stamina it cost
+            Assert.Equal("8", view.transform.Find("m_ExpText").GetComponent<Text>().text);
             Button next = Object.FindObjectOfType<ResultPage>().GetComponentInChildren<FunctionBar>().transform.GetChild(1).GetComponent<Button>();
             next.onClick.Invoke();
             Assert.False(view.transform.Find("m_DropPanel").gameObject.activeSelf);

@@ -66,6 +66,9 @@ namespace Game.Tests
             Assert.Equal(gold + entered.Data.GoldReward, BagSystem.Instance.Gold);
             // its one-time reward and its drop
             Assert.Equal(equipment + 2, BagSystem.Instance.EquipmentCount);
+            // player experience: the stamina paid
+            Assert.Equal(5u, PlayerSystem.Instance.PlayerInfo.EarnExp);
+            Assert.Equal(5u, PlayerSystem.Instance.PlayerInfo.Experience);
 
             // leaving again without entering
             Assert.Equal(GameServer.ERR_UNKNOWN, TestServer.Fails(new RequestExitLevel(entered.Data.ID, true, null, null)));
@@ -78,6 +81,11 @@ namespace Game.Tests
                 Send(new RequestExitLevel(level + "-1", true, new[] { hero }, null));
             }
             Assert.True(LevelSystem.Instance.CanShowTheLevel("1-1-2-1"));
+            // 5 + 8 + 5 experience reaches level 2 (playerlvToExp 10), which the next login carries
+            Assert.Equal(2, PlayerSystem.Instance.PlayerInfo.Level);
+            Send(new RequestLogin());
+            Assert.Equal(2, PlayerSystem.Instance.PlayerInfo.Level);
+            Assert.Equal(18u, PlayerSystem.Instance.PlayerInfo.Experience);
             // the battle's part: the level ended cleared
             LevelSystem.Instance.ExitStatus = LevelSystem.LevelExitStatus.Complete;
             new GameObject("EventSystem", typeof(EventSystem));
