@@ -301,7 +301,8 @@ namespace GameServerStandIn
 			reward.PlayerExperience = player.EnteredStamina;
 			player.Info.Experience += reward.PlayerExperience;
 			int playerLevel = player.Info.Level;
-			while (player.Info.Level < Config.playerLvMax && player.Info.Experience >= new ContentFormulaParser(Config.formulaList.Find(f => f.name == "playerlvToExp").formula).GetValue(new Dictionary<string, float> { { "$lv", player.Info.Level + 1 } }))
+			ContentFormulaParser levelToExp = new ContentFormulaParser(Config.formulaList.Find(f => f.name == "playerlvToExp").formula);
+			while (player.Info.Level < Config.playerLvMax && player.Info.Experience >= levelToExp.GetValue(new Dictionary<string, float> { { "$lv", player.Info.Level + 1 } }))
 				player.Info.Level++;
 			if (player.Info.Level > playerLevel)
 				packets.Add(Packet(0x10000102, new ReplyPlayerLevelUpSchema { Level = player.Info.Level, Experience = player.Info.Experience, MaxStamina = player.Info.MaxStamina, Stamina = player.Info.Stamina, BasedBagSize = player.BaseBagSize }));
