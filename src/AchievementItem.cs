@@ -168,9 +168,8 @@ namespace GalriVo.Inverse
                         if (info.ItemList != null && info.ItemList.Count > i)
                         {
                             target.Init(info.ItemList[i], true);
-                            // This adds a handler without removing one, so calling InitItem
-                            // repeatedly on the same row stacks extra subscriptions on each
-                            // StoreRewardItem.
+                            // Init clears ItemClickHandler, so calling InitItem repeatedly on the
+                            // same row keeps a single subscription on each StoreRewardItem.
                             target.ItemClickHandler += OnRewardItemClick;
                             target.gameObject.SetActive(true);
                         }
@@ -289,7 +288,7 @@ namespace GalriVo.Inverse
                                 // index 0 to be the AchievementInfo and index 1 to be the reply's
                                 // item list.
                                 ArrayList RewardContent = new ArrayList();
-                                RewardContent.Add(m_AchievementInfo);
+                                RewardContent.Add(info);
                                 RewardContent.Add(replyPacket.AchievementRewardList[0].ItemList);
 
                                 UIPageManager.Instance.GetPageSystem("Content").PushPage(
