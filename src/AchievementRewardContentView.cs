@@ -96,6 +96,8 @@ namespace GalriVo.Inverse
             if (rewardItem == null)
                 return;
 
+            bool heroEffectStarted = false;
+
             switch ((ItemType)rewardItem.type)
             {
                 case ItemType.REWARD_ITEM_ITEM:
@@ -131,6 +133,7 @@ namespace GalriVo.Inverse
                                         if (heroContent.classList != null && heroContent.classList.Contains(rewardItem.id))
                                         {
                                             getHeroEffectComponent.Init(m_BagItemList[i].ItemID, rewardItem.id, PlayNextAnimation);
+                                            heroEffectStarted = true;
                                         }
                                     }
                                 }
@@ -175,9 +178,9 @@ namespace GalriVo.Inverse
             // The counter advances even for reward types that no case handles.
             m_Counter++;
             // Player rewards do not schedule the next reveal here, because the hero effect resumes
-            // the chain through PlayNextAnimation. Hero-type rewards do not use REWARD_ITEM_HERO,
-            // so they continue on the 0.5 second timer.
-            if (m_Counter < m_MaxRewardCount && rewardItem.type != (int)ItemType.REWARD_ITEM_HERO && rewardItem.type != (int)ItemType.REWARD_ITEM_PLAYER)
+            // the chain through PlayNextAnimation. Hero-type rewards continue on the 0.5 second
+            // timer only when no hero effect was started for them.
+            if (m_Counter < m_MaxRewardCount && !heroEffectStarted && rewardItem.type != (int)ItemType.REWARD_ITEM_HERO && rewardItem.type != (int)ItemType.REWARD_ITEM_PLAYER)
             {
                 StartCoroutine(PlayRewardItemAnim(0.5f));
             }
