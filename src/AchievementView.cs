@@ -523,7 +523,7 @@ namespace GalriVo.Inverse
                 RightMessage.SetActive(isEnable);
             if (m_ScrollWindow != null)
             {
-                m_ScrollWindow.ScrollRect.enabled = false;
+                m_ScrollWindow.ScrollRect.enabled = !isEnable;
             }
         }
 
