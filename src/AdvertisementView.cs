@@ -31,12 +31,13 @@ namespace GalriVo.Inverse
             // to once per second.
             m_NextUpdateTime = ServerTimeSystem.CurrentServerTime.AddSeconds(1);
 
-            // The info is fetched again only after it has been collected. Updates in place keep
-            // the same object, but a full list reload creates new objects while the old one may
-            // still be alive.
-            if (m_GeneralAdvertisementInfo == null || !m_GeneralAdvertisementInfo.IsAlive)
+            // The info is looked up on every check. Updates in place keep the same object, but a
+            // full list reload creates new objects while the old one may still be alive, so the
+            // reference is replaced whenever the current object differs.
+            var currentInfo = AdvertisementSystem.Instance.GetAdvertisementByType(AdvertisementSystem.AdvertisementType.General);
+            if (m_GeneralAdvertisementInfo == null || !m_GeneralAdvertisementInfo.IsAlive || !ReferenceEquals(m_GeneralAdvertisementInfo.Target, currentInfo))
             {
-                m_GeneralAdvertisementInfo = new WeakReference(AdvertisementSystem.Instance.GetAdvertisementByType(AdvertisementSystem.AdvertisementType.General));
+                m_GeneralAdvertisementInfo = new WeakReference(currentInfo);
             }
 
             if (m_ButtonObject != null)
