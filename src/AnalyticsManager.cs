@@ -938,10 +938,22 @@ namespace GalriVo.Inverse
 
         public static decimal DecimalParse(string input)
         {
-            // Every character that is not a digit or '.' is stripped before parsing. For example,
-            // "$1,299.00" becomes "1299.00". A value with no digits leaves an empty or dot-only
-            // string, which decimal.Parse rejects with a FormatException.
-            return decimal.Parse(System.Text.RegularExpressions.Regex.Replace(input, @"[^\d.]", ""));
+            // Every character that is not a digit, '.' or ',' is stripped before parsing. The last
+            // separator is taken as the decimal point, unless it is followed by exactly three
+            // digits and the other separator kind is absent, in which case it groups thousands.
+            // For example, "$1,299.00" and "1.299,00 €" both become 1299.00, and "1,99 €" becomes
+            // 1.99. A value with no digits leaves an empty string, which decimal.Parse rejects
+            // with a FormatException.
+            string number = System.Text.RegularExpressions.Regex.Replace(input, @"[^\d.,]", "");
+            int sep = number.LastIndexOfAny(new char[] { '.', ',' });
+            if (sep >= 0 && number.Length - sep - 1 == 3 && number.IndexOf(number[sep] == '.' ? ',' : '.') < 0)
+            {
+                sep = -1;
+            }
+            string integerPart = (sep >= 0 ? number.Substring(0, sep) : number).Replace(".", "").Replace(",", "");
+            string fractionPart = sep >= 0 ? number.Substring(sep + 1) : "";
+            return decimal.Parse(fractionPart.Length > 0 ? integerPart + "." + fractionPart : integerPart,
+                System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
