@@ -430,7 +430,7 @@ namespace GalriVo.Inverse
                         // into the typed campaign array.
                         string s = JsonConvert.SerializeObject(value);
                         Dictionary<string, Campaign>[] array = JsonConvert.DeserializeObject<Dictionary<string, Campaign>[]>(s);
-                        if (array != null)
+                        if (array != null && array.Length > 0)
                         {
                             Campaign campaign = null;
                             Dictionary<string, Campaign> campaign_dict = array[0];
