@@ -146,7 +146,11 @@ namespace GalriVo.Inverse
                         }
 
                         // The callback receives null when no clip could be played.
-                        var source = PlaySound(clip, volume, isSinglePlaying);
+                        var source = isSinglePlaying ? FindSfxAudioSourceFromPoolByAudioClip(clip) : null;
+                        if ( source == null )
+                        {
+                            source = PlaySound(clip, volume, isSinglePlaying);
+                        }
                         if ( source != null )
                         {
                             source.loop = isLooped;
