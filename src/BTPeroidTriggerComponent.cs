@@ -70,7 +70,10 @@ namespace GalriVo.Inverse
 				// doesn't skip m_ImmuneDamageTarget.
 				for (int i = 0; i < m_Targets.Count; i++)
 				{
-					ApplyBasicSkillsOnCharacter(m_Targets[i]);
+					if (m_Targets.IndexOf(m_Targets[i]) == i)
+					{
+						ApplyBasicSkillsOnCharacter(m_Targets[i]);
+					}
 				}
 				
 				m_EffectTimer = m_EffectInterval;
@@ -90,8 +93,8 @@ namespace GalriVo.Inverse
 					if (m_IsTriggerOnCaster || (m_CustomSkillComponent.Caster == null) || 
 						(target != m_CustomSkillComponent.Caster))
 					{
-						// Added with no duplicate check, so repeated entries can give one target
-						// several ticks per interval.
+						// One entry per collider, so a target stays listed until its last collider
+						// leaves; the periodic tick applies once per target.
 						m_Targets.Add(target);
 					
 						if (target != m_ImmuneDamageTarget)
