@@ -104,7 +104,10 @@ namespace GalriVo.Inverse
             {
                 for (int i = 0; i < m_Targets.Count; i++)
                 {
-                    ApplyBasicSkillsOnCharacter(m_Targets[i]);
+                    if (m_Targets.IndexOf(m_Targets[i]) == i)
+                    {
+                        ApplyBasicSkillsOnCharacter(m_Targets[i]);
+                    }
                 }
 
                 if (m_IsPlayingSecondEffect)
