@@ -50,6 +50,7 @@ namespace GalriVo.Inverse
             m_DestroyGameObject = destroyGameObject;
             m_BasicSkillRange = null;
 
+            OnDestroy();
             m_StartCondition = m_CustomSkillComponent.CreateStartBuffDebuffCondition(this);
             if (m_StartCondition != null)
             {
