@@ -70,7 +70,7 @@ namespace GalriVo.Inverse
 
 		protected override bool OnPrepareCast()
 		{
-			if ( !base.OnPrepareCast() && m_PrefabTransformList == null )
+			if ( !base.OnPrepareCast() || m_PrefabTransformList == null )
 			{
 				return false;
 			}
