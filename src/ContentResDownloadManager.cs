@@ -139,9 +139,9 @@ namespace GalriVo.Inverse
 			{
 				if( m_ExecDownloadList[i].IsDone() ){
 					hasDone	= true;
-					// A save failure marks the whole run as failed, but the resource stays listed
-					// as needing a patch; only saved files are removed from that list.
-					if( m_ExecDownloadList[i].IsFailSave() ){
+					// A save or verify failure marks the whole run as failed, but the resource stays
+					// listed as needing a patch; only saved files are removed from that list.
+					if( m_ExecDownloadList[i].IsFailSave() || m_ExecDownloadList[i].IsFailVerify() ){
 						m_HasError	= true;
 					}
 					else{

@@ -75,15 +75,9 @@ namespace GalriVo.Inverse
 			else {
 				m_IsFailVerify 	= true;
 			}
-			// A failed verify or a null response restarts Go right away with no retry limit, so
-			// IsDone stays false until a matching file arrives.
-			if( m_IsFailVerify ){
-				m_IsDone	= false;
-				Go();
-			}
-			else{
-				m_IsDone	= true;
-			}
+			// A failed verify or a null response ends the job with IsFailVerify set, so the
+			// caller can see the failure once IsDone is true.
+			m_IsDone	= true;
 		}
 		
 		public bool IsDone()
