@@ -237,6 +237,7 @@ namespace GalriVo.Inverse
 			
 			// New requests go to the front, so loading runs most recent first.
 			m_WaitLoadList.AddFirst(newLoader);
+			m_TotalProgressCount++;
 		}
 		
 		public void Load( ResourceDef[] resources, System.Action<List<ContentResource>> handleLoadComplete )
@@ -294,6 +295,7 @@ namespace GalriVo.Inverse
 		}
 		public void Release( int contentID, int contentType, string resourceName )
 		{
+			resourceName				= ContentHelper.ConvertPlatformResourceName(resourceName);
 			string		resourceKey	= ContentHelper.GetResourceKey(contentID, contentType, resourceName );
 			Release( resourceKey );
 		}
@@ -383,8 +385,8 @@ namespace GalriVo.Inverse
 			if( hasDone ){
 				NotifyProgress();
 			}
-			// The total only grows to the largest wait-list size seen, so progress counts stay
-			// within one batch until completion resets them.
+			// The total counts every queued loader and never falls below the wait-list size, so
+			// progress counts stay within one batch until completion resets them.
 			if( m_TotalProgressCount < m_WaitLoadList.Count ){
 				m_TotalProgressCount	= m_WaitLoadList.Count;			
 			}
