@@ -208,7 +208,7 @@ namespace GalriVo.Inverse {
             // request is pending.
             if (m_IsNotExists) {
                 TryGo();
-                if (m_ResPathType != ResPathType.Invalid) return;
+                return;
             }
             m_ContentResource = new ContentResource(m_ContentID, m_ContentType, m_ResourceName);
             // Decoding of "df.pb" runs on the worker pool, and the task sets IsDone there.
