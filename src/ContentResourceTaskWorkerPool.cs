@@ -59,8 +59,8 @@ namespace GalriVo.Inverse
                     }
                     else 
                     { 
-                        // The queue is empty here, so the thread blocks until AddTask or
-                        // SetPoolSize signals the shared event.
+                        // The queue is empty here, so the thread waits until AddTask queues a
+                        // task or SetPoolSize marks workers done.
                         m_Owner.WaitOne(); 
                         break; 
                     }
@@ -102,14 +102,14 @@ namespace GalriVo.Inverse
 
         private System.Object m_Handler = new System.Object();
 
+        private int m_StopGeneration = 0;
+
+        [System.ThreadStatic]
+        private static int s_SeenStopGeneration;
+
         private Queue<ContentProtobufLoaderTask> m_TaskQueue = new Queue<ContentProtobufLoaderTask>(8);
 
         private List<ThreadedJob> m_JobPool = new List<ThreadedJob>(8);
-
-        /// <summary>
-        /// One AutoResetEvent is shared by all workers. Each Set releases a single waiting thread.
-        /// </summary>
-        private AutoResetEvent[] WaitHandleEvent = new AutoResetEvent[]{new AutoResetEvent(false)};
 
         public void Initialize(int numPools = 1)
         {
@@ -117,8 +117,8 @@ namespace GalriVo.Inverse
         }
 
         /// <summary>
-        /// Growing the pool starts new workers. Shrinking marks the oldest workers done and signals
-        /// once.
+        /// Growing the pool starts new workers. Shrinking marks the oldest workers done and wakes
+        /// every waiting worker, so each one marked done ends.
         /// </summary>
         public void SetPoolSize(int poolSize)
         {
@@ -141,7 +141,11 @@ namespace GalriVo.Inverse
                     {
                         m_JobPool[i].IsDone = true;
                     }
-                    WaitHandleEvent[0].Set();
+                    lock (m_Handler)
+                    {
+                        m_StopGeneration++;
+                        Monitor.PulseAll(m_Handler);
+                    }
                     m_JobPool.RemoveRange(0, needToBeRemove);
                 }
             }
@@ -149,7 +153,14 @@ namespace GalriVo.Inverse
 
         public void WaitOne()
         {
-            WaitHandle.WaitAny(WaitHandleEvent);
+            lock (m_Handler)
+            {
+                while (m_TaskQueue.Count == 0 && s_SeenStopGeneration == m_StopGeneration)
+                {
+                    Monitor.Wait(m_Handler);
+                }
+                s_SeenStopGeneration = m_StopGeneration;
+            }
         }
 
         /// <summary>
@@ -191,7 +202,7 @@ namespace GalriVo.Inverse
                 if (!m_TaskQueue.Contains(newTask))
                 {
                     m_TaskQueue.Enqueue(newTask);
-                    WaitHandleEvent[0].Set();
+                    Monitor.PulseAll(m_Handler);
                     return true;
                 }
             }
