@@ -319,7 +319,7 @@ namespace GalriVo.Inverse
 			if (ValidateCast(target) && m_CustomSkillInfo != null)
 			{
 				// Dead heroes are skipped, while dead monsters still receive the effects.
-				if (!target.IsHero || !target.IsDead)
+				if (target == null || !target.IsHero || !target.IsDead)
 				{
 					bool isCrt = false;
 					Formula.FormulaParameter parameters = new Formula.FormulaParameter();
@@ -375,7 +375,7 @@ namespace GalriVo.Inverse
 						m_BasicSkillList[i].Apply(this, target, isCrt, fromBuff);
 					}
 
-					if (string.IsNullOrEmpty(m_CustomSkillInfo.BasicSkillPrefabName) == false)
+					if (string.IsNullOrEmpty(m_CustomSkillInfo.BasicSkillPrefabName) == false && target != null)
 					{
 						Transform t = BattleEffectManager.GetEffectRotationTransform(target);
 						BattleEffectManager.Instance.SpawnAutoRecycledEffect(m_CustomSkillInfo.BasicSkillPrefabName,
