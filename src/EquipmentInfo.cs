@@ -86,9 +86,13 @@ namespace GalriVo.Inverse
             Level = data.Level;
             IsMax = data.EquipmentData.IsMax;
 
-            // The main attribute is always added, even if null because its skill content is
+            // The main attribute is added unless it is absent or its skill content is
             // missing.
-            m_MainSkillList.Add(CreateCustomSkillInfo(data.EquipmentData.MainAttribute));
+            CustomSkillInfo mainSkillInfo = CreateCustomSkillInfo(data.EquipmentData.MainAttribute);
+            if (mainSkillInfo != null)
+            {
+                m_MainSkillList.Add(mainSkillInfo);
+            }
 
             // A sub-attribute whose skill is flagged main goes to the main list, so the main list
             // can hold more than one entry.
