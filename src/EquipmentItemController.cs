@@ -159,6 +159,7 @@ namespace GalriVo.Inverse
             // The handler is cleared after running, so one open gives at most one equip action
             // even if the button is pressed again before the object deactivates.
             EquipButtonHandler = null;            
+            ForgeButtonHandler = null;
 			gameObject.SetActive (false);
 		}
 
@@ -169,6 +170,7 @@ namespace GalriVo.Inverse
                 ForgeButtonHandler();
             }
             ForgeButtonHandler = null;
+            EquipButtonHandler = null;
             gameObject.SetActive(false);
         }
 
