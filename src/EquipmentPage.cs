@@ -676,12 +676,9 @@ namespace GalriVo.Inverse
                 EquipmentInfoButton.SetActive(true);
                 EquipmentInfoButton.transform.position = m_CurrentEquipItem.transform.position;
             }
-            // A handler is added on each call and never removed, so the controller's handler count
-            // grows with each showing.
-            m_EquipmentControllerItem.ForgeButtonHandler += () =>
-            {
-                OnClickUpgradeButton();
-            };
+            // The handler is removed before it is added, so the controller holds it only once.
+            m_EquipmentControllerItem.ForgeButtonHandler -= OnClickUpgradeButton;
+            m_EquipmentControllerItem.ForgeButtonHandler += OnClickUpgradeButton;
         }
         private void ShowTextOut(string text)
         {
