@@ -219,9 +219,9 @@ namespace GalriVo.Inverse
                     return;
                 }
                 // Rounds to the nearest cell. Example: centre 2, CellSize 638, x = -700 gives
-                // floor(-1.097 + 0.5) = -1, so index 3. For even child counts this ignores the
-                // half-cell offset.
-                CurrentItemIndex = (int) (m_CenterItemIndex - Mathf.FloorToInt(contentPos.y/(float) CellSize + 0.5f));
+                // floor(-1.097 + 0.5) = -1, so index 3. For even child counts the half-cell
+                // offset is added back first.
+                CurrentItemIndex = (int) (m_CenterItemIndex - Mathf.FloorToInt((contentPos.y + (ContentRect.childCount%2 == 0 ? CellSize/2f : 0f))/(float) CellSize + 0.5f));
             }
             else
             {
@@ -229,7 +229,7 @@ namespace GalriVo.Inverse
                 {
                     return;
                 }
-                CurrentItemIndex = (int) (m_CenterItemIndex - Mathf.FloorToInt(contentPos.x/(float) CellSize + 0.5f));
+                CurrentItemIndex = (int) (m_CenterItemIndex - Mathf.FloorToInt((contentPos.x + (ContentRect.childCount%2 == 0 ? CellSize/2f : 0f))/(float) CellSize + 0.5f));
             }
         }
 
