@@ -59,7 +59,7 @@ namespace GalriVo.Inverse
 						{
 							// Destroyed immediately so the monster is gone before the list drops
 							// it.
-							MonoBehaviour.DestroyImmediate(monster);
+							MonoBehaviour.DestroyImmediate(monster.gameObject);
 
 							return true;
 						}
