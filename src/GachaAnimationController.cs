@@ -70,10 +70,10 @@ namespace GalriVo.Inverse
                 }
             }
             // The counter advances even when no item was shown. HasNextItem stays true while the
-            // counter is at most the chest count. With 3 chests it is true after the first, second
-            // and third calls, and false only after a fourth.
+            // counter is below the chest count. With 3 chests it is true after the first and second
+            // calls, and false after the third.
             ++ItemCounter;
-            m_TopChestAnimator.SetBool("HasNextItem", ItemCounter > m_OpenChestIndexList.Count ? false : true);
+            m_TopChestAnimator.SetBool("HasNextItem", ItemCounter >= m_OpenChestIndexList.Count ? false : true);
         }
     }
 }
