@@ -23,6 +23,7 @@ namespace GalriVo.Inverse
 
         public void Init()
         {
+            m_GachaTicketInfoList.Clear();
             if (BagSystem.Instance.BagInfoObject != null && BagSystem.Instance.BagInfoObject.GachaTicketList != null)
             {
                 foreach (GachaTicketInfo gachaticket in BagSystem.Instance.BagInfoObject.GachaTicketList)
