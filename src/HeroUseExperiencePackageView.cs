@@ -115,6 +115,8 @@ namespace GalriVo.Inverse
 
 		private uint m_AnimationExp;
 		
+		private float m_AnimationExpFraction;
+		
 		private int m_AnimationLevel;
 		
 		private float m_ExpAnimationRepeatCount = 1;
@@ -616,7 +618,10 @@ namespace GalriVo.Inverse
 				{
 					m_AnimationExp = m_HeroInfo.Experience;
 				}
-				m_AnimationExp += (uint)(m_ExpIncreaseSpeed * Time.deltaTime);
+				m_AnimationExpFraction += m_ExpIncreaseSpeed * Time.deltaTime;
+				uint step = (uint)m_AnimationExpFraction;
+				m_AnimationExpFraction -= step;
+				m_AnimationExp += step;
 				if (m_AnimationExp >= m_HeroInfo.Experience)
 				{
 					m_AnimationExp = m_HeroInfo.Experience;
