@@ -345,19 +345,11 @@ namespace GalriVo.Inverse
                 return;
             }
 
-            // The index is clamped against a column count, not an item count, before it is turned
-            // into a column.
-            index = Mathf.Clamp(index, 0, m_DataEndColumns - m_TotalColumns);
+            // The index is clamped against the item count, then turned into its column; the
+            // column stops where the window still shows a full viewport of data.
+            index = Mathf.Clamp(index, 0, Mathf.Max(DataList.Count - 1, 0));
 
-            int toColumn = 0;
-            if (index % GridLayoutGroup.constraintCount > 0)
-            {
-                toColumn = index / GridLayoutGroup.constraintCount + 1;
-            }
-            else
-            {
-                toColumn = index / GridLayoutGroup.constraintCount;
-            }
+            int toColumn = Mathf.Min(index / GridLayoutGroup.constraintCount, m_DataEndColumns - m_VisiableColumns);
 
             if (NoEnd)
             {
@@ -369,7 +361,7 @@ namespace GalriVo.Inverse
                 m_CurrentColumn = 0;
 
                 // Near the start the window stays at column 0 and only the content offset moves.
-                ContentRect.anchoredPosition = new Vector2(-m_ItemWidth * index, ContentRect.anchoredPosition.y);
+                ContentRect.anchoredPosition = new Vector2(-m_ItemWidth * toColumn, ContentRect.anchoredPosition.y);
             }
             else if (toColumn < m_DataEndColumns - m_TotalColumns)
             {
