@@ -98,6 +98,7 @@ namespace GalriVo.Inverse
                 {
                     return;
                 }
+                bool advancedByEffect = false;
                 switch (rewardItem.type)
                 {
                     case 1: // Equipment
@@ -130,6 +131,7 @@ namespace GalriVo.Inverse
                                             if (itemToGetInfo != null && itemToGetInfo.classList != null && itemToGetInfo.classList.Contains(rewardItem.id))
                                             {
                                                 heroEffect.Init(m_RewardItemList[index].id, rewardItem.id, PlayNextAnimation);
+                                                advancedByEffect = true;
                                             }
                                         }
                                     }
@@ -163,6 +165,11 @@ namespace GalriVo.Inverse
                                     if (heroInfo != null && heroContent != null && heroContent.classList != null && heroContent.classList.Count >= heroInfo.Rank && heroInfo.Rank > 0)
                                     {
                                         heroEffect.Init(rewardItem.id, heroContent.classList[heroInfo.Rank - 1], PlayNextAnimation);
+                                        advancedByEffect = true;
+                                    }
+                                    else
+                                    {
+                                        Destroy(heroEffect.gameObject);
                                     }
                                 }
                             }
@@ -173,9 +180,9 @@ namespace GalriVo.Inverse
 
                 m_Counter++;
 
-                // Hero rewards (type 5) do not chain on a timer; the hero effect calls
+                // Rewards whose hero effect was started do not chain on a timer; the hero effect calls
                 // PlayNextAnimation when it finishes.
-                if (m_Counter < m_MaxRewardCount && rewardItem.type!=2 && rewardItem.type != 5)
+                if (m_Counter < m_MaxRewardCount && rewardItem.type!=2 && !advancedByEffect)
                 {
                     StartCoroutine(PlayRewardItemAnim(0.5f));
                 }
