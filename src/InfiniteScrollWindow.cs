@@ -117,6 +117,17 @@ namespace GalriVo.Inverse
 
         public abstract void UpdateData(IList dataList);
 
+        private void OnEnable()
+        {
+            // A refresh still pending when the object was hidden is started again here.
+            if (m_UpdateWindow != null)
+            {
+                StopCoroutine(m_UpdateWindow);
+                m_UpdateWindow = null;
+                UpdateWindow();
+            }
+        }
+
         protected void UpdateWindow()
         {
             // Coroutines cannot start on an inactive object, so nothing is refreshed while it is
