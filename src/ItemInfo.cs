@@ -20,9 +20,7 @@ namespace GalriVo.Inverse {
 		}
 
 		protected override string GetImage() {
-			string image = ContentManager.Instance.GetImageName(m_Content.iconImage);
-
-			return m_Content != null ? image : string.Empty;
+			return m_Content != null ? ContentManager.Instance.GetImageName(m_Content.iconImage) : string.Empty;
 		}
 
 		protected override void OnInitData(BagItemSchema data) {}
