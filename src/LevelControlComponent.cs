@@ -259,7 +259,7 @@ namespace GalriVo.Inverse
                         case 2:
                             float durationParam;
                             if( float.TryParse(achievementInfo.AchievementContent.parameters[1] , out durationParam ) &&
-                                 Instance.m_GameplayTimer.ElapsedTime <= durationParam )
+                                 Instance.m_GameplayTimer != null && Instance.m_GameplayTimer.ElapsedTime <= durationParam )
                             {
                                 achievementResult.Add(achievementInfo.AchievementContent.id);
                             }
