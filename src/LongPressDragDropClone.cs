@@ -94,6 +94,10 @@ namespace GalriVo.Inverse
                         OnLongPressDragEnter(r.anchoredPosition, gameObject);
                     }
                 }
+                else
+                {
+                    Destroy(clonedGameObject);
+                }
             }
         }
 
