@@ -256,7 +256,7 @@ namespace GalriVo.Inverse
 							m_Rotation[i] = Quaternion.FromToRotation(Vector3.up, dir);
 						}
 
-						if (m_IndicatorLineList[i] != null)
+						if (i < m_IndicatorLineList.Count && m_IndicatorLineList[i] != null)
 						{
 							m_IndicatorLineList[i].transform.localRotation = m_Rotation[i];
 							RectTransform rT = m_IndicatorLineList[i].GetComponent<RectTransform>();
@@ -267,7 +267,7 @@ namespace GalriVo.Inverse
 							}
 						}
 
-						if (m_TargetIndicatorList[i] != null)
+						if (i < m_TargetIndicatorList.Count && m_TargetIndicatorList[i] != null)
 						{
 							m_TargetIndicatorList[i].transform.position = BattleEffectManager.GetTargetPoint(m_TargetList[i].gameObject);
 						}
