@@ -591,10 +591,9 @@ namespace GalriVo.Inverse {
 					serverConnection.ConnectionSucceededHandler = delegate(ServerRepliedPacketGroup packetGroup)
 					{
 
-						// ClassList is indexed with Rank before the Rank < Count check on the next
-						// line runs, so a member at the last class throws here rather than
-						// skipping the upgrade page.
-						HeroClassInfo heroClass = BagSystem.Instance.BagInfoObject.GetCachedHeroClassInfoByContentID(Now_MemberInfo.Info.ClassList[Now_MemberInfo.Info.Rank]);
+						// ClassList is indexed with Rank only when Rank < Count, so a member at the
+						// last class skips the upgrade page setup.
+						HeroClassInfo heroClass = Now_MemberInfo.Info.Rank < Now_MemberInfo.Info.ClassList.Count ? BagSystem.Instance.BagInfoObject.GetCachedHeroClassInfoByContentID(Now_MemberInfo.Info.ClassList[Now_MemberInfo.Info.Rank]) : null;
 						if (HeroUpgradePage != null && Now_MemberInfo.Info.Rank < Now_MemberInfo.Info.ClassList.Count && heroClass != null) {
 							HeroUpgradePage.InitHeroInfo (Now_MemberInfo.Info, heroClass);
 							// A handler is added on every open without removing the last one, so
@@ -626,7 +625,7 @@ namespace GalriVo.Inverse {
 
 			} else {
 
-				HeroClassInfo heroClass = BagSystem.Instance.BagInfoObject.GetCachedHeroClassInfoByContentID(Now_MemberInfo.Info.ClassList[Now_MemberInfo.Info.Rank]);
+				HeroClassInfo heroClass = Now_MemberInfo.Info.Rank < Now_MemberInfo.Info.ClassList.Count ? BagSystem.Instance.BagInfoObject.GetCachedHeroClassInfoByContentID(Now_MemberInfo.Info.ClassList[Now_MemberInfo.Info.Rank]) : null;
 				if (HeroUpgradePage != null && Now_MemberInfo.Info.Rank < Now_MemberInfo.Info.ClassList.Count && heroClass != null) {
 					HeroUpgradePage.InitHeroInfo (Now_MemberInfo.Info, heroClass);
 					HeroUpgradePage.CancelUpgradeHandler += delegate() {
