@@ -168,6 +168,9 @@ namespace GalriVo.Inverse
 						m_MovePage[0] = m_MovePage[1];
 						m_MovePage[1] = m_MovePage[2];
 						m_MovePage[2] = TempInfo;
+						m_MovePage[0].SetIsCenterPage(false);
+						m_MovePage[1].SetIsCenterPage(true);
+						m_MovePage[2].SetIsCenterPage(false);
 						NowHeroIndex = (NowHeroIndex + 1 + MemberList.Count) % MemberList.Count;
 						m_MovePage[2].InitHeroInfo(MemberList[(NowHeroIndex + 1 + MemberList.Count) % MemberList.Count]);
 
@@ -192,7 +195,7 @@ namespace GalriVo.Inverse
 				m_MovePage[1] = m_MovePage[2];
 				m_MovePage[2] = TempInfo;
 
-				// Only the non-save branch updates the centre flags after rotating.
+				// The centre flags are updated after rotating.
 				m_MovePage[0].SetIsCenterPage(false);
 				m_MovePage[1].SetIsCenterPage(true);
 				m_MovePage[2].SetIsCenterPage(false);
@@ -263,6 +266,9 @@ namespace GalriVo.Inverse
 						m_MovePage[2] = m_MovePage[1];
 						m_MovePage[1] = m_MovePage[0];
 						m_MovePage[0] = TempInfo;
+						m_MovePage[0].SetIsCenterPage(false);
+						m_MovePage[1].SetIsCenterPage(true);
+						m_MovePage[2].SetIsCenterPage(false);
 						NowHeroIndex = (NowHeroIndex - 1 + MemberList.Count) % MemberList.Count;
 						m_MovePage[0].InitHeroInfo(MemberList[(NowHeroIndex - 1 + MemberList.Count) % MemberList.Count]);
 
@@ -284,6 +290,10 @@ namespace GalriVo.Inverse
 				m_MovePage[2] = m_MovePage[1];
 				m_MovePage[1] = m_MovePage[0];
 				m_MovePage[0] = TempInfo;
+
+				m_MovePage[0].SetIsCenterPage(false);
+				m_MovePage[1].SetIsCenterPage(true);
+				m_MovePage[2].SetIsCenterPage(false);
 
 				NowHeroIndex = (NowHeroIndex - 1 + MemberList.Count) % MemberList.Count;
 				m_MovePage[0].InitHeroInfo(MemberList[(NowHeroIndex - 1 + MemberList.Count) % MemberList.Count]);
