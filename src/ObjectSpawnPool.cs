@@ -139,7 +139,7 @@ namespace GalriVo.Inverse
             {
                 spawnedOBJ = m_InUsedObjects[0];
                 m_InUsedObjects.RemoveAt(0);
-                m_FreeObjects.Add(spawnedOBJ);
+                m_FreeObjects.Insert(0, spawnedOBJ);
             }
 
             if (m_FreeObjects.Count > 0)
