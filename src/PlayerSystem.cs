@@ -184,6 +184,11 @@ namespace GalriVo.Inverse
                     return stamina;
                 }
 
+                if ( ServerTimeSystem.HasSynced && m_PlayerInfo != null )
+                {
+                    return m_PlayerInfo.Stamina;
+                }
+
                 return 0;
             }
         }
