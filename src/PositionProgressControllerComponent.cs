@@ -113,7 +113,7 @@ namespace GalriVo.Inverse
             // rotation, so the object's own down axis ends up pointing along the segment.
             transform.localRotation = Quaternion.identity;
             Vector3 relativeDirection = transform.InverseTransformDirection(targetDirection);
-            transform.rotation = Quaternion.FromToRotation(Vector3.down, relativeDirection);
+            transform.localRotation = Quaternion.FromToRotation(Vector3.down, relativeDirection);
         }
 
         public override float GetProgress()
