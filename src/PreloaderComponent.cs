@@ -200,7 +200,7 @@ namespace GalriVo.Inverse
         void EnterTheGame()
         {
             // m_LoadingScreen is cleared after this, so "Execute" is sent only once.
-            PlayMakerFSM fsm = m_LoadingScreen.GetComponent<PlayMakerFSM>();
+            PlayMakerFSM fsm = null != m_LoadingScreen ? m_LoadingScreen.GetComponent<PlayMakerFSM>() : null;
             if (null != fsm)
                 fsm.SendEvent("Execute");
 
