@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GalriVo.Inverse {
 	public abstract class PropertyInfo {
@@ -28,8 +29,8 @@ namespace GalriVo.Inverse {
 		public void ParseParameter(string parameter) {
 			if (!string.IsNullOrEmpty(parameter)) {
 				// On a parse failure TryParse writes 0 into m_Amount, replacing any earlier value.
-				// Parsing uses the current culture's number format.
-				float.TryParse(parameter, out m_Amount);
+				// Parsing uses the invariant culture's number format.
+				float.TryParse(parameter, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Amount);
 			}
 		}
 		#endregion
