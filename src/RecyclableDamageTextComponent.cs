@@ -10,11 +10,15 @@ namespace GalriVo.Inverse
         private PlayMakerFSM m_FSM;
 
         /// <summary>
-        /// Enable skips the base activation and only fires the FSM "Execute" event; m_FSM must
-        /// already be set by Initialize.
+        /// Enable skips the base activation and only fires the FSM "Execute" event; m_FSM is
+        /// fetched here if Initialize did not set it.
         /// </summary>
         public override void Enable()
         {
+            if (m_FSM == null)
+            {
+                m_FSM = gameObject.GetComponent<PlayMakerFSM>();
+            }
             m_FSM.SendEvent("Execute");
         }
 
