@@ -88,6 +88,7 @@ namespace GalriVo.Inverse
 
             if (m_StarImage != null && m_StarRankText != null)
             {
+                m_StarImage.gameObject.SetActive(true);
                 m_StarImage.color = SpriteManager.Instance.GetRankColorFromStar(itemContent.star);
                 m_StarRankText.text = itemContent.star.ToString();
             }
