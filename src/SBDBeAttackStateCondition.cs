@@ -22,8 +22,8 @@ namespace GalriVo.Inverse
         public override bool Initialize(CustomSkillInfo.SkillConditionInfo info, BuffDebuffComponent owner)
         {
             bool ret = base.Initialize(info, owner);
-            // The character list is captured once at initialization. Characters added to the team
-            // later are not aged in Update.
+            // The character list is captured once at initialization. Update ages every hit
+            // character, including ones added to the team later.
             this.m_CharacterList = HeroTeamComponent.Current.GetAllCharacters();
             this.m_BeAttackedTimeMap = new Dictionary<CharacterComponent, float>();
             // This subscribes to a static event, so DeInit must run to remove the handler.
@@ -115,9 +115,10 @@ namespace GalriVo.Inverse
                 return;
             }
 
-            for (int heroIndex = 0; heroIndex < this.m_CharacterList.Count; ++heroIndex)
+            List<CharacterComponent> heroList = new List<CharacterComponent>(this.m_BeAttackedTimeMap.Keys);
+            for (int heroIndex = 0; heroIndex < heroList.Count; ++heroIndex)
             {
-                CharacterComponent hero = this.m_CharacterList[heroIndex];
+                CharacterComponent hero = heroList[heroIndex];
                 if (this.m_BeAttackedTimeMap.ContainsKey(hero))
                 {
                     float time = this.m_BeAttackedTimeMap[hero];
