@@ -87,6 +87,8 @@ namespace GalriVo.Inverse
                         return (elapsedTime >= this.m_Time);
                     case (int)OperatorType.NoLessThan:
                         return (elapsedTime <= this.m_Time);
+                    case (int)OperatorType.NotEqual:
+                        return (elapsedTime != this.m_Time);
                     default:
                         break;
                 }
