@@ -42,14 +42,23 @@ namespace GalriVo.Inverse
 		{
 			bool ret = base.Initialize(info, owner);
 			
-			// Subscribes on every Initialize; nothing here unsubscribes, so the handler stays
-			// attached to the phase manager singleton.
+			// Subscribes on Initialize; DeInit unsubscribes.
 			PhaseManager.Instance.StateChangedHandler += StateChangeHandler;
 			
 			// Cleared after subscribing so a fresh condition never starts out fulfilled.
 			m_PhaseChanged = false;
 			
 			return ret;
+		}
+		
+		/// <summary>
+		/// Deinitializes this instance.
+		/// </summary>
+		public override void DeInit()
+		{
+			base.DeInit();
+			
+			PhaseManager.Instance.StateChangedHandler -= StateChangeHandler;
 		}
 		
 		/// <summary>
