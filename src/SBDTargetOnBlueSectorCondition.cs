@@ -101,6 +101,12 @@ namespace GalriVo.Inverse
 			base.DeInit();
 			
 			ComboManager.HeroTriggerNormalAttackHandler -= OnHeroTriggerNormalAttack;
+			
+			if (m_Effect != null)
+			{
+				GameObject.Destroy(m_Effect);
+				m_Effect = null;
+			}
 		}
 		
 		/// <summary>
