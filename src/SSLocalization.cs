@@ -343,8 +343,9 @@ namespace GalriVo.Inverse
         public string GetString(string key)
         {
             string ret = string.Empty;
-            if (TryGetString(key, out ret))
+            if (ContainsString(key))
             {
+                ret = m_LocDB[key];
                 if (BuildString != null)
                 {
                     return BuildString(ret);
