@@ -26,6 +26,7 @@ namespace GalriVo.Inverse {
 		protected bool m_HasTarget;
 		private List<SectorPatternData> m_SectorPatternDataList;
 		private string m_HitEffectName = string.Empty;
+		private SectorPatternData m_PendingSectorPatternData;
 
 		public CharacterComponent Caster {
 			get {
@@ -71,12 +72,16 @@ namespace GalriVo.Inverse {
 				// collision routines; only the latest countdown stays active.
 				if (m_TriggerSkillCoroutine != null) {
 					StopCoroutine(m_TriggerSkillCoroutine);
+					if (m_SectorPatternDataList != null) {
+						m_SectorPatternDataList.Remove(m_PendingSectorPatternData);
+					}
 				}
 
 				if (m_DisableCollisionCoroutine != null) {
 					StopCoroutine(m_DisableCollisionCoroutine);
 				}
 
+				m_PendingSectorPatternData = sectorPatternData;
 				m_TriggerSkillCoroutine = StartCoroutine(TriggerSkill(sectorPatternData));
 			}
 		}
