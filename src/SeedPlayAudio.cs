@@ -60,7 +60,10 @@ namespace GalriVo.Inverse
                 }
             }
             
-            Finish();
+            if (FinishedEvent == null || string.IsNullOrEmpty(AudioName.Value) || AudioSourceObject == null)
+            {
+                Finish();
+            }
         }
 
         public override void OnUpdate()
