@@ -70,15 +70,19 @@ namespace GalriVo.Inverse
 		
 		public void DisableSound()
 		{
+			bool wasEnabled = m_IsEnabled;
 			m_IsEnabled = false;
 			
 			if (m_SoundComponents != null)
 			{
 				for (int index = 0; index < m_SoundComponents.Length; index++)
 				{
-					// Each call saves the current enabled states before muting, overwriting the
-					// previous snapshot. EnableSound restores from this snapshot.
-					m_DefaultSoundComponentSettings[index] = m_SoundComponents[index].enabled;
+					// A call made while the group is enabled saves the current enabled states before
+					// muting, overwriting the previous snapshot. EnableSound restores from this snapshot.
+					if (wasEnabled)
+					{
+						m_DefaultSoundComponentSettings[index] = m_SoundComponents[index].enabled;
+					}
 					m_SoundComponents[index].enabled = false;
 				}
 			}
