@@ -100,7 +100,7 @@ namespace GalriVo.Inverse
         {
             // Tail point is origin plus Length along the bone angle, e.g. 90 degrees and Length 2
             // gives (WorldX, WorldY + 2).
-            float rotation = bindDef.BindBone.Rotation * (float)System.Math.PI / 180.0f;
+            float rotation = bindDef.BindBone.WorldRotationX * (float)System.Math.PI / 180.0f;
             float cosRotation = (float)System.Math.Cos(rotation);
             float sinRotation = (float)System.Math.Sin(rotation);
 

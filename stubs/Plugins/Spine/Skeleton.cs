@@ -13,7 +13,7 @@ namespace Spine
 	public class Bone
 	{
 		public BoneData Data;
-		public float WorldX, WorldY, Rotation;
+		public float WorldX, WorldY, Rotation, WorldRotationX;
 	}
 
 	public class Skeleton
