@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GalriVo.Inverse
 {
@@ -36,7 +37,7 @@ namespace GalriVo.Inverse
 				return false;
 			}
 			
-			if (!float.TryParse(parameterList[0], out m_Chance))
+			if (!float.TryParse(parameterList[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Chance))
 			{
 				UnityEngine.Debug.LogError("SubChanceCondition: Parameter Error!");
 				
