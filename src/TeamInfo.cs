@@ -441,8 +441,11 @@ namespace GalriVo.Inverse {
 			public void UpdateIsUsedInTeamFlags(int teamIndex) {
 				
 				// Only team indices 0 to 2 set a flag, and flags are only ever set here, never
-				// cleared. A null equipment in a slot would throw here.
+				// cleared. A null equipment in a slot is skipped.
 				foreach(EquipmentInfo equip in m_EquipmentSlots.Values) {
+					if(equip == null) {
+						continue;
+					}
 					switch(teamIndex) {
 					case 0:
 						equip.IsUse1 = true;
