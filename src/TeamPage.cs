@@ -222,9 +222,16 @@ namespace GalriVo.Inverse
         {
             if (index != 1)
             {
+                bool _saving = IsChangeTeam();
+                TeamInfo.MemberInfo[] _savedTeam = (TeamInfo.MemberInfo[])Old_Team.Clone();
                 SendToServer(TeamSystem.Instance.ActiveTeamIndex);
                 CloseSlotItemButton();
                 RepaintUI();
+                if (_saving)
+                {
+                    // Keep the last saved line-up as the baseline while the save is pending.
+                    _savedTeam.CopyTo(Old_Team, 0);
+                }
             }
             else
             {
