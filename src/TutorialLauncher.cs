@@ -403,6 +403,13 @@ namespace GalriVo.Inverse
 			// First, create the mask object
 			if (parent != null)
 			{
+				// Masks destroyed with an earlier scene are dropped so they are created again.
+				int firstDestroyed = m_HeroMaskList.FindIndex(m => m == null);
+				if (firstDestroyed >= 0)
+				{
+					m_HeroMaskList.RemoveRange(firstDestroyed, m_HeroMaskList.Count - firstDestroyed);
+				}
+
 				// Since mask list sorted from 0 to 4. We can ensure that every masks are exist from 0 to cellIndex
 				while (m_HeroMaskList.Count <= cellIndex)
 				{
