@@ -50,9 +50,9 @@ namespace GalriVo.Inverse
                 m_DefaultMascotScale = m_Mascot.transform.localScale.x;
             }
 
-            // Needs at least 9 entries, and indices 0 to 7 are read. With fewer, the fields keep
+            // Needs at least 8 entries, and indices 0 to 7 are read. With fewer, the fields keep
             // their old values and the UI is not refreshed.
-            if (pageContent != null && pageContent.Count > 8)
+            if (pageContent != null && pageContent.Count > 7)
             {
                 m_Title = pageContent[0] as string;
                 m_Description = pageContent[1] as string;
