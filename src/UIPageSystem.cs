@@ -87,6 +87,10 @@ namespace GalriVo.Inverse
 					{
 						m_qPageTasks.Dequeue();
 					}
+					else
+					{
+						break;
+					}
 				}
 				else
 				{
