@@ -105,7 +105,8 @@ namespace GalriVo.Inverse {
             if(!m_IsAnimationFinishedRegisted) {
                 // With a positive duration, the hint frame first slides by MessageBoxOffset and
                 // the target is set up only when the slide ends. Registration is retried every
-                // frame until the page exists. With zero or less, setup runs at once.
+                // frame until the page exists. With zero or less, setup runs once the page system
+                // is idle.
                 if(OffsetDuration.Value > 0f) {
                     m_OKPage = UIPageManager.Instance.GetPage<TutorialOKPage>();
 
@@ -113,7 +114,7 @@ namespace GalriVo.Inverse {
                         m_IsAnimationFinishedRegisted = true;
                         m_OKPage.MoveTutorialFrame(MessageBoxOffset.Value, OffsetDuration.Value, AnimationFinishedHandler);   
                     } 
-                } else {
+                } else if (UIPageManager.Instance.IsAllPageSystemIdle()) {
                     m_IsAnimationFinishedRegisted = true;
                     AnimationFinishedHandler();
                 }
