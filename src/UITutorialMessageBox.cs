@@ -66,6 +66,9 @@ namespace GalriVo.Inverse
         public override void OnEnter()
         {
             m_WaitOneFrame = false;
+            IsMessgeBoxCreated = false;
+            m_IsInteractable = false;
+            m_IsAnimationFinishedRegisted = false;
         }
 
         public override void OnUpdate()
