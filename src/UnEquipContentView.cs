@@ -25,8 +25,9 @@ namespace GalriVo.Inverse
         /// <param name="info"></param>
         public void InitContentView(EquipmentInfo info)
         {
-            // Three flags are appended on every call and never cleared, so a second call reads the
-            // first call's flags at indices 0 to 2.
+            // The list is cleared and then refilled with three flags on every call, so indices 0 to 2
+            // always hold this item's flags.
+            m_IsUseList.Clear();
             m_IsUseList.Add(info.IsUse1);
             m_IsUseList.Add(info.IsUse2);
             m_IsUseList.Add(info.IsUse3);
