@@ -214,7 +214,7 @@ namespace GalriVo.Inverse
                         m_MoveDelta = 0f;
                     }
 
-                    ContentRect.anchoredPosition += new Vector2(moveAmount, 0f);
+                    ContentRect.anchoredPosition += new Vector2(0f, moveAmount);
                 }
                 else if (FixPositionToItem)
                 {
@@ -225,7 +225,7 @@ namespace GalriVo.Inverse
                     // row offset snaps to 2 rows.
                     targetValue = Mathf.Round(anchoredPosition.y / m_ItemHeight) * m_ItemHeight;
 
-                    ContentRect.anchoredPosition = new Vector2(ContentRect.anchoredPosition.x, Mathf.MoveTowards(ContentRect.anchoredPosition.y, targetValue, m_ItemHeight * -FixSpeedAsItemSize * Time.deltaTime));
+                    ContentRect.anchoredPosition = new Vector2(ContentRect.anchoredPosition.x, Mathf.MoveTowards(ContentRect.anchoredPosition.y, targetValue, m_ItemHeight * FixSpeedAsItemSize * Time.deltaTime));
                 }
             }
         }
