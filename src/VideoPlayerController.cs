@@ -147,6 +147,7 @@ namespace GalriVo.Inverse
 
         public void Stop()
         {
+            StopAllCoroutines();
             Terminate();
         }
 
