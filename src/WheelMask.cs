@@ -67,10 +67,10 @@ namespace GalriVo.Inverse
                         // the slots that pass.
                         if (SlotList[i] >= 0 && SlotList[i] < WheelComponent.Current.NumberOfSlots)
                         {
-                            // Slot 3 gives 1.885 rad. The property name uses the list index, so
-                            // index 2 sets "_Angle02".
+                            // Slot 3 gives 1.885 rad. The property name uses the count of valid
+                            // slots so far, so the third valid slot sets "_Angle02".
                             float degreeRad = SlotList[i] * 0.62832f;
-                            m_Material.SetVector("_Angle0" + i.ToString(), new Vector2(Mathf.Sin(degreeRad), Mathf.Cos(degreeRad)));
+                            m_Material.SetVector("_Angle0" + counter.ToString(), new Vector2(Mathf.Sin(degreeRad), Mathf.Cos(degreeRad)));
                             ++counter;
                         }
                     }
