@@ -280,7 +280,8 @@ namespace GalriVo.Inverse {
                 List<GameObject> entries = null;
                 // Must-Have Sector is the 1st priority
                 if( (null != m_MustHaveSectors) && (m_MustHaveSectors.Count > 0) ) {
-                    entries = m_MustHaveSectors;
+                    entries = new List<GameObject>(m_MustHaveSectors);
+                    m_MustHaveSectors.Clear();
                 } else if( null != m_AvailableSectors && m_AvailableSectors.Count > 0 ) {
                     entries = m_AvailableSectors;
                 }
