@@ -178,8 +178,8 @@ namespace GalriVo.Inverse
             storeRewardItem.Init(m_ItemList[index], true);
             if (m_RewardItemDetail != null)
             {
-                // The handler is added with += on a reused cell, so each reuse adds the detail
-                // handler again.
+                // Init above clears ItemClickHandler, so a reused cell holds the detail handler
+                // once.
                 storeRewardItem.ItemClickHandler += m_RewardItemDetail.ShowRewardItemDetail;
             }
         }

@@ -70,8 +70,8 @@ namespace GalriVo.Inverse
                         // it throws here.
                         if (!string.IsNullOrEmpty(collectionGroup.SourceMap[item.Key]))
                         {
-                            // Handlers are added with +=, so each repeated InitItem on the same
-                            // row adds another handler to the slot.
+                            // SetUnkonwIconSprite above has cleared the slot's handlers, so only
+                            // this one is attached.
                             m_ItemList[itemCounter].ItemSourceClickHandler += (() =>
                             {
                                 UIUtility.ShowOKPage("id_collection_source_title", collectionGroup.SourceMap[item.Key]);

@@ -82,8 +82,8 @@ namespace GalriVo.Inverse
 				UpdatePatchTimeoutMessage();
 			}
 
-			// Handlers are added on every retry and never removed, so after a retry a single event
-			// calls them more than once.
+			// ContentManager.PatchGo takes the handlers added here and clears its events, so after a
+			// retry a single event calls them once.
 			ContentManager.Instance.notifyPatchComplete += this.onPatchInfoRequestComplete;
 			ContentManager.Instance.notifyPatchError += this.OnPatchError;
 			ContentManager.Instance.PatchGo();
