@@ -169,7 +169,8 @@ namespace GalriVo.Inverse
                 m_AudioSource.Play();
             }
 
-            // Playback ending, by finishing or by Stop, exits here and calls Terminate.
+            // Playback ending by itself exits here and calls Terminate; Stop ends this coroutine
+            // and calls Terminate itself.
             while (Player.isPlaying)
             {
                 yield return null;
