@@ -167,7 +167,12 @@ namespace GalriVo.Inverse
                                 if (heroContent.classList.Count >= heroInfo.Rank && heroInfo.Rank > 0)
                                 {
                                     getHeroEffectComponent.Init(rewardItem.id, heroContent.classList[heroInfo.Rank - 1], PlayNextAnimation);
+                                    heroEffectStarted = true;
                                 }
+                            }
+                            if (!heroEffectStarted)
+                            {
+                                Destroy(getHeroEffectComponent.gameObject);
                             }
                         }
                     }
@@ -177,10 +182,10 @@ namespace GalriVo.Inverse
 
             // The counter advances even for reward types that no case handles.
             m_Counter++;
-            // Player rewards do not schedule the next reveal here, because the hero effect resumes
-            // the chain through PlayNextAnimation. Hero-type rewards continue on the 0.5 second
-            // timer only when no hero effect was started for them.
-            if (m_Counter < m_MaxRewardCount && !heroEffectStarted && rewardItem.type != (int)ItemType.REWARD_ITEM_HERO && rewardItem.type != (int)ItemType.REWARD_ITEM_PLAYER)
+            // Rewards whose hero effect was started do not schedule the next reveal here, because
+            // the hero effect resumes the chain through PlayNextAnimation; other hero-type and
+            // player rewards continue on the 0.5 second timer.
+            if (m_Counter < m_MaxRewardCount && !heroEffectStarted && rewardItem.type != (int)ItemType.REWARD_ITEM_HERO)
             {
                 StartCoroutine(PlayRewardItemAnim(0.5f));
             }
