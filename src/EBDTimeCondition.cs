@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -44,7 +45,7 @@ namespace GalriVo.Inverse
             }
 
             // Parameter 0 is the lifetime in seconds.
-            if (!float.TryParse(parameterList[0], out this.m_LifeTime))
+            if (!float.TryParse(parameterList[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_LifeTime))
             {
                 Debug.LogError("EBDTimeCondition: Parameter Error!");
                 return false;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 namespace GalriVo.Inverse
 {
@@ -258,7 +259,7 @@ namespace GalriVo.Inverse
                         // "90" is met at 85.5 seconds but not at 90.1.
                         case 2:
                             float durationParam;
-                            if( float.TryParse(achievementInfo.AchievementContent.parameters[1] , out durationParam ) &&
+                            if( float.TryParse(achievementInfo.AchievementContent.parameters[1] , NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out durationParam ) &&
                                  Instance.m_GameplayTimer != null && Instance.m_GameplayTimer.ElapsedTime <= durationParam )
                             {
                                 achievementResult.Add(achievementInfo.AchievementContent.id);
@@ -285,7 +286,7 @@ namespace GalriVo.Inverse
                         case 7:
                             float allHeroHPParam;
                             bool satisfyCondition = true;
-                            if( !float.TryParse(achievementInfo.AchievementContent.parameters[1] , out allHeroHPParam ) )
+                            if( !float.TryParse(achievementInfo.AchievementContent.parameters[1] , NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out allHeroHPParam ) )
                             {
                                 break;
                             }

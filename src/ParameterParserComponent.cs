@@ -1,6 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using UnityEngine;
+using System.Globalization;
 
 namespace GalriVo.Inverse {
 	/*所有配置表使用的通用参数类*/
@@ -112,7 +113,7 @@ namespace GalriVo.Inverse {
 		/// </summary>
 		public static int GetInt(string param) {
 			float val = 0;
-			if (float.TryParse(param, out val)) {
+			if (float.TryParse(param, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val)) {
 				return Mathf.FloorToInt(val);
 			}
 
@@ -140,7 +141,7 @@ namespace GalriVo.Inverse {
 		/// </summary>
 		public static float GetFloat(string param) {
 			float val = 0f;
-			if (float.TryParse(param, out val)) {
+			if (float.TryParse(param, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val)) {
 				return val;
 			}
 

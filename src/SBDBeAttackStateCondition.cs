@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -59,7 +60,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if (!float.TryParse(parameterList[4], out this.m_Duration))
+            if (!float.TryParse(parameterList[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_Duration))
             {
                 Debug.LogError("SBDBeAttackStateCondition: Parameter Error!");
                 return false;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -59,7 +60,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if (!float.TryParse(parameterList[4], out this.m_Time))
+            if (!float.TryParse(parameterList[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_Time))
             {
                 Debug.LogError("SBDGameplayTimeCondition: Parameter Error!");
                 return false;

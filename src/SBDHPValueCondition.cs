@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -42,7 +43,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if(!float.TryParse(parameterList[4], out this.m_Ratio))
+            if(!float.TryParse(parameterList[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_Ratio))
             {
                 Debug.LogError("SBDHPValueCondition: Parameter Error!");
                 return false;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using GalriVo.GameDesign.Skill;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -51,7 +52,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if(!float.TryParse(parameterList[0], out this.m_Inteval))
+            if(!float.TryParse(parameterList[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_Inteval))
             {
                 Debug.LogError("SBDIntevalCondition: Parameter Error!");
                 return false;
@@ -65,7 +66,7 @@ namespace GalriVo.Inverse
 
             // Parameter 2 is optional and is only read when StartRightAway is set. A bad value
             // logs an error and falls back to 0, but parsing still succeeds.
-            if (this.m_StartRightAway && (parameterList.Count > 2) && !string.IsNullOrEmpty(parameterList[2]) && !float.TryParse(parameterList[2], out this.m_StartTriggerTime))
+            if (this.m_StartRightAway && (parameterList.Count > 2) && !string.IsNullOrEmpty(parameterList[2]) && !float.TryParse(parameterList[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_StartTriggerTime))
             {
                 Debug.LogError("SBDIntevalCondition: Parameter Error!");
                 this.m_StartTriggerTime = m_DefaultStartTriggerTime;

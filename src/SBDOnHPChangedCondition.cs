@@ -1,6 +1,7 @@
 using UnityEngine;
 using GalriVo.GameDesign.Skill;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -65,7 +66,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if(!float.TryParse(parameterList[1], out this.m_MinHPChangedRatio))
+            if(!float.TryParse(parameterList[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_MinHPChangedRatio))
             {
                 Debug.LogError("SBDOnHPChangedCondition: Parameter Error!");
                 return false;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using GalriVo.GameDesign.Skill;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace GalriVo.Inverse
@@ -49,7 +50,7 @@ namespace GalriVo.Inverse
             }
 
             // Parameter 0 is the minimum overheal as a fraction of max HP.
-            if(!float.TryParse(parameterList[0], out this.m_OverHealRatio))
+            if(!float.TryParse(parameterList[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_OverHealRatio))
             {
                 Debug.LogError("SBDOverHealCondition: Parameter Error!");
                 return false;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GalriVo.Inverse
 {
@@ -58,7 +59,7 @@ namespace GalriVo.Inverse
 				return false;
 			}
 			
-			if (!float.TryParse(parameterList[4], out m_Ratio))
+			if (!float.TryParse(parameterList[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Ratio))
 			{
 				UnityEngine.Debug.LogError("SBDSPValueCondition: Parameter Error!");
 				

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GalriVo.GameDesign.Skill;
+using System.Globalization;
 
 namespace GalriVo.Inverse
 {
@@ -67,7 +68,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if (!float.TryParse(parameterList[0], out this.m_Interval))
+            if (!float.TryParse(parameterList[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_Interval))
             {
                 Debug.LogError("StartBuffDebuffStateCondition: Parameter Error!");
                 return false;
@@ -79,7 +80,7 @@ namespace GalriVo.Inverse
                 return false;
             }
 
-            if (!float.TryParse(parameterList[2], out this.m_Delay))
+            if (!float.TryParse(parameterList[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.m_Delay))
             {
                 Debug.LogError("StartBuffDebuffStateCondition: Parameter Error!");
                 return false;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GalriVo.Inverse
 {
@@ -54,7 +55,7 @@ namespace GalriVo.Inverse
 				return false;
 			}
 			
-			if (!float.TryParse(parameterList[0], out m_CoolDown))
+			if (!float.TryParse(parameterList[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_CoolDown))
 			{
 				UnityEngine.Debug.LogError("SubCoolDownCondition: Parameter Error!");
 				

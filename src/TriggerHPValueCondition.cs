@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace GalriVo.Inverse
 {
@@ -48,7 +49,7 @@ namespace GalriVo.Inverse
 				return false;
 			}
 			
-			if (!float.TryParse(parameterList[1], out m_Ratio))
+			if (!float.TryParse(parameterList[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Ratio))
 			{
 				UnityEngine.Debug.LogError("TriggerHPValueCondition: Parameter Error!");
 				
