@@ -82,6 +82,8 @@ namespace GalriVo.Inverse
                     return checker.CurrentHPRatio >= this.m_Ratio;
                 case (int)OperatorType.NoLessThan:
                     return checker.CurrentHPRatio <= this.m_Ratio;
+                case (int)OperatorType.NotEqual:
+                    return checker.CurrentHPRatio != this.m_Ratio;
                 default:
                     break;
             }
