@@ -21,6 +21,7 @@ namespace GalriVo.Inverse
         private EquipmentInfo m_CurrentEquipmentInfo;
         private int m_TeamIndex;
         private EquipmentItemController m_EquipmentControllerItem;
+        private EquipmentItem m_ShownEquipmentItem;
         private List<EquipmentInfo> m_EquipmentInfoList = new List<EquipmentInfo>();
 
         /// <summary>
@@ -71,10 +72,16 @@ namespace GalriVo.Inverse
             m_EquipmentControllerItem.gameObject.SetActive(true);
             m_EquipmentControllerItem.transform.position = equipmentItem.transform.position;
             m_EquipmentControllerItem.InitEquipItem(equipmentItem, EquipmentItemController.ControllerType.Equip);
-            m_EquipmentControllerItem.EquipButtonHandler += () =>
-            {
-                OnEquipButtonClick(equipmentItem);
-            };
+            // The handler is removed before it is added, so the controller holds it only once and
+            // it equips the item shown last.
+            m_ShownEquipmentItem = equipmentItem;
+            m_EquipmentControllerItem.EquipButtonHandler -= OnEquipInfoButtonClick;
+            m_EquipmentControllerItem.EquipButtonHandler += OnEquipInfoButtonClick;
+        }
+
+        private void OnEquipInfoButtonClick()
+        {
+            OnEquipButtonClick(m_ShownEquipmentItem);
         }
 
         /// <summary>
