@@ -119,7 +119,10 @@ namespace GalriVo.Inverse
                     {
                         // Equipment also needs the skill content of its main and sub attributes,
                         // loaded with content type 22.
-                        ContentLoaderScheduler.Instance.AddLoadContent(item.EquipmentData.MainAttribute.CustomSkillID, 22, true);
+                        if (item.EquipmentData.MainAttribute != null)
+                        {
+                            ContentLoaderScheduler.Instance.AddLoadContent(item.EquipmentData.MainAttribute.CustomSkillID, 22, true);
+                        }
                         for (int j = 0; j < item.EquipmentData.SubAttributeList.Count; j++)
                         {
                             ContentLoaderScheduler.Instance.AddLoadContent(item.EquipmentData.SubAttributeList[j].CustomSkillID, 22, true);
