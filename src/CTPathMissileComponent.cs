@@ -149,7 +149,7 @@ namespace GalriVo.Inverse
                             Vector3 v3T1 = m_PrecastLines[j][i].InverseTransformDirection(v3Dir);
                             Vector3 v3T2 = m_PrecastLines[j][i].InverseTransformVector(v3Dir);
                             m_PrecastLines[j][i].position = m_PathList.Paths[j][i];
-                            m_PrecastLines[j][i].rotation = Quaternion.FromToRotation(Vector3.down, v3T1);
+                            m_PrecastLines[j][i].localRotation = Quaternion.FromToRotation(Vector3.down, v3T1);
                             // The line's native length along y is sizeDelta.y, so the scale
                             // stretches it to the segment length. Example: a 200-unit line on a
                             // 50-unit segment gets y scale 0.25.
