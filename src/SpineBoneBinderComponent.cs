@@ -101,7 +101,7 @@ namespace GalriVo.Inverse
 
                 if (AttachToBoneTail)
                 {
-                    float rad = m_Bone.Rotation * Mathf.Deg2Rad;
+                    float rad = m_Bone.WorldRotationX * Mathf.Deg2Rad;
                     x += Mathf.Cos(rad) * m_Bone.Data.Length;
                     y += Mathf.Sin(rad) * m_Bone.Data.Length;
                 }
