@@ -120,7 +120,9 @@ namespace Game.Tests
             // A pack the manifest lists but whose file is gone ends its load with an error.
             PatchInfo manifest = new PatchInfo();
             manifest.contents.Add(WritePack(404, 25, new HeroContent { baseContent = Head(404, 25) }));
+            manifest.contents.Add(WritePack(405, 25, new HeroContent { baseContent = Head(405, 25) }));
             File.Delete(ContentHelper.GetDocumentPath(404, 25, "df.pb"));
+            ContentHelper.SaveContentRes(405, 25, "df.pb", ContentHelper.EncodeContentToBytes(new HeroContent { baseContent = Head(405, 25), classList = { 1 } }));
             Patch(manifest);
             int error = 0;
             ContentManager.Instance.AddLoadContent(404, 25, true);
@@ -129,6 +131,15 @@ namespace Game.Tests
             Assert.True(RunUntil(() => error != 0));
             Assert.Equal(ContentManager.ERROR_LOAD, error);
             Assert.Null(ContentManager.Instance.GetHeroContent(404));
+
+            // So does one whose file fails its size and md5 check, with no system copy to fall back on.
+            error = 0;
+            ContentManager.Instance.AddLoadContent(405, 25, true);
+            ContentManager.Instance.notifyLoadError += code => error = code;
+            ContentManager.Instance.LoadGo(true);
+            Assert.True(RunUntil(() => error != 0));
+            Assert.Null(ContentResLoadManager.Instance.GetContentResource(405, 25, "df.pb"));
+            Assert.Null(ContentManager.Instance.GetHeroContent(405));
         }
     }
 }

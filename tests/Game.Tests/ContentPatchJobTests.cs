@@ -58,6 +58,24 @@ namespace Game.Tests
             Assert.DoesNotContain("Error", TestSetup.LogOf(() => { Assert.Equal(new[] { "Done", "Done" }, TestContent.Patch().SentEvents); FrameLoop.RunFrame(); }));
         }
 
+        /// <summary>
+        /// A downloaded file that fails its size and md5 check ends the patch with a download error
+        /// (the patch page's retry box) instead of asking the server for it again and again.
+        /// </summary>
+        [Fact]
+        public void ADownloadFailingItsCheckEndsThePatchWithAnError()
+        {
+            FrameLoop.Reset();
+            TestContent.Load();
+            ContentResDownloadManager.Instance.Add(new PatchInfo.PatchResource { contentID = 1, contentType = 1, resourceName = "df.pb", size = 1, md5 = "0" });
+            int error = 0;
+            ContentManager.IsSkipPatchTurnedOn = false;
+            ContentManager.Instance.notifyPatchError += code => error = code;
+            ContentManager.Instance.PatchGo();
+            Assert.True(FrameLoop.RunUntil(() => error != 0, 300));
+            Assert.Equal(ContentManager.ERROR_PATCH_DOWNLOAD, error);
+        }
+
         [Fact]
         public void ContentImageAndSoundsLoadAsPlaceholders()
         {

@@ -55,6 +55,13 @@ namespace Game.Tests
             LevelInfoPacket entered = Send(new RequestEnterLevel("1-1-1-1", 1f)).ReplyPacket<LevelInfoPacket>();
             Assert.Equal("1-1-1-1-1", entered.Data.ID);
             Assert.Equal(stamina - 5, PlayerSystem.Instance.PlayerInfo.Stamina);
+            // below the maximum, with a recovery start the client's server clock has not reached (an update
+            // stamped after the reply's server time): the stamina is the one stored, enough to enter again
+            PlayerSystem.Instance.PlayerInfo.StaminaRecoverTime = ServerTimeSystem.CurrentServerTime.AddSeconds(1).ToString("yyyy-MM-dd HH:mm:ss");
+            Assert.Equal(stamina - 5, PlayerSystem.Instance.Stamina);
+            bool canEnter = false;
+            LevelSystem.Instance.ValidateToEnterLevel(5, 0, 0, "1-1-1-1-1", () => canEnter = true, null);
+            Assert.True(canEnter);
 
             uint gold = BagSystem.Instance.Gold;
             ulong hero = BagSystem.Instance.BagInfoObject.HeroList.First().GUID;
@@ -294,6 +301,14 @@ namespace Game.Tests
             Announcement.ShowAnnouncement("ANNOUNCEMENT", null);
             Assert.True(FrameLoop.RunUntil(() => Announcement.AnnouncementCount == count, 200));
             Assert.DoesNotContain(Object.FindObjectsOfType<AnnouncementUI>(), u => Title(u) != "");
+
+            // a reply whose payload array is empty, in place of the stand-in's, ends the pop-up as one with no campaign does
+            Announcement[] started = Object.FindObjectsOfType<Announcement>();
+            Announcement.ShowAnnouncement("ANNOUNCEMENT", null);
+            Announcement pending = Object.FindObjectsOfType<Announcement>().Except(started).Single();
+            pending.StopAllCoroutines();
+            pending.StartCoroutine((IEnumerator)typeof(Announcement).GetMethod("ShowCampaignUI", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pending, new object[] { "{\"payload\":[]}", null }));
+            Assert.True(FrameLoop.RunUntil(() => Announcement.AnnouncementCount == count, 200));
         }
     }
 }
