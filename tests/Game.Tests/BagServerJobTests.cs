@@ -244,6 +244,10 @@ namespace Game.Tests
             Send(new RequestSellItems(new List<ulong> { locked.GUID }));
             Assert.False(Bag.IsEquipmentExisted(locked.GUID));
             Assert.True(BagSystem.Instance.Gold > gold);
+
+            // equipment that comes without its optional main attribute adds nothing
+            Bag.AddUnit(new BagItemSchema { GUID = 404, ItemID = 1, ItemType = (int)BaseContent.ContentType.Equipment, Level = 1, Count = 1, EquipmentData = new EquipmentDataSchema() });
+            Assert.Equal(0, Bag.GetEquipmentByGUID(404).GetMaxHp());
         }
 
         [Fact]

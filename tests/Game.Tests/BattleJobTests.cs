@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using GalriVo.GameDesign.Skill;
 using GalriVo.Inverse;
 using UnityEngine;
@@ -87,6 +88,25 @@ namespace Game.Tests
             Assert.True(FrameLoop.RunUntil(() => buff == null, 30));
             Assert.Null(target.GetComponent<CharacterBuffDebuffComponent>());
             Assert.InRange(Time.time, 1.2f, 1.4f);
+
+            // A device whose culture writes "0,5" for a half (and "1.200" for 1200) reads the
+            // content's "0.5" and "1.2" the same.
+            CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                float start = Time.time;
+                buff = CreateSkill(null, info).ApplyBuffDebuffOnCharacter(target, false);
+                Assert.True(FrameLoop.RunUntil(() => buff.TriggerCount == 1, 20));
+                Assert.True(FrameLoop.RunUntil(() => buff == null, 30));
+                Assert.InRange(Time.time - start, 1.15f, 1.4f);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -109,6 +129,13 @@ namespace Game.Tests
             skill.ApplyBasicSkills(monster);
             Assert.Equal(2, ComboManager.Instance.CurrentComboCount);
             Assert.Equal(76, monster.CurrentHP);
+
+            // A skill with no target type, as a kill trigger or a location attack casts it, runs
+            // its basic skills with no target.
+            data = new BasicSkillData(new CustomSkillContent(), new CustomSkillContent.BasicSkill(), new BasicSkillContent.BasicSkill { command = "BSSetBoolCondition" });
+            data.parameters.AddRange(new[] { "TargetFree", "true" });
+            CreateSkill(hero, new CustomSkillInfo(null) { BasicSkillInfoList = new List<BasicSkillInfo> { new BasicSkillInfo(data) } }).ApplyBasicSkills(null);
+            Assert.True(SkillBoolConditionManager.GetCondition("TargetFree"));
 
             // A sector's attack command runs at the end of the frame and reports the hero.
             List<CharacterComponent> attackers = null;
