@@ -204,8 +204,8 @@ namespace GalriVo.Inverse {
             else {
                 m_IsNotExists = true;
             }
-            // On failure, the next location is tried. The method returns here while that new
-            // request is pending.
+            // On failure, the next location is tried. The method returns here: with that request
+            // pending, or marked done and not found when no location is left.
             if (m_IsNotExists) {
                 TryGo();
                 return;
