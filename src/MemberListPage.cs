@@ -168,9 +168,7 @@ namespace GalriVo.Inverse
 						m_MovePage[0] = m_MovePage[1];
 						m_MovePage[1] = m_MovePage[2];
 						m_MovePage[2] = TempInfo;
-						m_MovePage[0].SetIsCenterPage(false);
-						m_MovePage[1].SetIsCenterPage(true);
-						m_MovePage[2].SetIsCenterPage(false);
+						SetCenterPageFlags();
 						NowHeroIndex = (NowHeroIndex + 1 + MemberList.Count) % MemberList.Count;
 						m_MovePage[2].InitHeroInfo(MemberList[(NowHeroIndex + 1 + MemberList.Count) % MemberList.Count]);
 
@@ -196,15 +194,23 @@ namespace GalriVo.Inverse
 				m_MovePage[2] = TempInfo;
 
 				// The centre flags are updated after rotating.
-				m_MovePage[0].SetIsCenterPage(false);
-				m_MovePage[1].SetIsCenterPage(true);
-				m_MovePage[2].SetIsCenterPage(false);
+				SetCenterPageFlags();
 
 				NowHeroIndex = (NowHeroIndex + 1 + MemberList.Count) % MemberList.Count;
 				m_MovePage[2].InitHeroInfo(MemberList[(NowHeroIndex + 1 + MemberList.Count) % MemberList.Count]);
 				
 				StartCoroutine(WaitForChangePage(0.3f));
 			}
+		}
+
+		/// <summary>
+		/// Marks the middle view as the centre page after the views rotate.
+		/// </summary>
+		private void SetCenterPageFlags()
+		{
+			m_MovePage[0].SetIsCenterPage(false);
+			m_MovePage[1].SetIsCenterPage(true);
+			m_MovePage[2].SetIsCenterPage(false);
 		}
 
 		public void ChangePreHero()
@@ -266,9 +272,7 @@ namespace GalriVo.Inverse
 						m_MovePage[2] = m_MovePage[1];
 						m_MovePage[1] = m_MovePage[0];
 						m_MovePage[0] = TempInfo;
-						m_MovePage[0].SetIsCenterPage(false);
-						m_MovePage[1].SetIsCenterPage(true);
-						m_MovePage[2].SetIsCenterPage(false);
+						SetCenterPageFlags();
 						NowHeroIndex = (NowHeroIndex - 1 + MemberList.Count) % MemberList.Count;
 						m_MovePage[0].InitHeroInfo(MemberList[(NowHeroIndex - 1 + MemberList.Count) % MemberList.Count]);
 
@@ -291,9 +295,7 @@ namespace GalriVo.Inverse
 				m_MovePage[1] = m_MovePage[0];
 				m_MovePage[0] = TempInfo;
 
-				m_MovePage[0].SetIsCenterPage(false);
-				m_MovePage[1].SetIsCenterPage(true);
-				m_MovePage[2].SetIsCenterPage(false);
+				SetCenterPageFlags();
 
 				NowHeroIndex = (NowHeroIndex - 1 + MemberList.Count) % MemberList.Count;
 				m_MovePage[0].InitHeroInfo(MemberList[(NowHeroIndex - 1 + MemberList.Count) % MemberList.Count]);
