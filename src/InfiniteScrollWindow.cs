@@ -119,10 +119,9 @@ namespace GalriVo.Inverse
 
         private void OnEnable()
         {
-            // A refresh still pending when the object was hidden is started again here.
+            // Hiding the object stopped a refresh still pending then; it is started again here.
             if (m_UpdateWindow != null)
             {
-                StopCoroutine(m_UpdateWindow);
                 m_UpdateWindow = null;
                 UpdateWindow();
             }
