@@ -222,12 +222,11 @@ namespace GalriVo.Inverse
         {
             if (index != 1)
             {
-                bool _saving = IsChangeTeam();
-                TeamInfo.MemberInfo[] _savedTeam = (TeamInfo.MemberInfo[])Old_Team.Clone();
+                TeamInfo.MemberInfo[] _savedTeam = IsChangeTeam() ? (TeamInfo.MemberInfo[])Old_Team.Clone() : null;
                 SendToServer(TeamSystem.Instance.ActiveTeamIndex);
                 CloseSlotItemButton();
                 RepaintUI();
-                if (_saving)
+                if (_savedTeam != null)
                 {
                     // Keep the last saved line-up as the baseline while the save is pending.
                     _savedTeam.CopyTo(Old_Team, 0);
