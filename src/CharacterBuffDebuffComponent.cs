@@ -316,9 +316,9 @@ namespace GalriVo.Inverse
 
             m_IsGoingToBeRemoved = true;
 
+            bool hasLostHPMaxAddition = false;
             if (m_PropertyControllerList != null)
             {
-                bool hasLostHPMaxAddition = false;
                 for (int i = 0; i < m_PropertyControllerList.Count; i++)
                 {
                     if (m_PropertyControllerList[i].PropertyInfoObject is AddMaxHPProperty)
@@ -329,18 +329,18 @@ namespace GalriVo.Inverse
                     // m_IsGoingToBeRemoved flag makes ApplyProperty ignore them.
                     m_PropertyControllerList[i].DeInit();
                 }
-
-                if (hasLostHPMaxAddition)
-                {
-                    UpdateMaxHP(0);
-                }
             }
 
             CharacterComponent targetCharacter = GetComponent<CharacterComponent>();
             if (targetCharacter != null)
             {
-                // Stats are recomputed before the character drops its reference to this buff.
+                // Stats are recomputed before the character drops its reference to this buff, and
+                // before HP is clamped to the lowered maximum.
                 targetCharacter.ApplyBuffDebuffDataFields();
+                if (hasLostHPMaxAddition)
+                {
+                    UpdateMaxHP(0);
+                }
                 targetCharacter.DelinkBuffDebuffPointer(this);
             }
         }

@@ -81,6 +81,11 @@ namespace Game.Tests
             info.StartBuffDebuffCondition = Condition(2, "0.5", "false");
             info.EndBuffDebuffCondition = Condition((int)SkillBuffDebuffConditionType.End_Time, "1.2");
             var buff = CreateSkill(null, info).ApplyBuffDebuffOnCharacter(target, false);
+            // a max HP bonus raises HP with the maximum
+            var maxHP = new AddMaxHPProperty();
+            maxHP.SetValue(50);
+            ((CharacterBuffDebuffComponent)buff).AddProperty(maxHP, null, 0f);
+            Assert.Equal(150, target.CurrentHP);
 
             FrameLoop.RunFrames(10);
             Assert.Equal(0, buff.TriggerCount);
@@ -88,6 +93,8 @@ namespace Game.Tests
             Assert.True(FrameLoop.RunUntil(() => buff == null, 30));
             Assert.Null(target.GetComponent<CharacterBuffDebuffComponent>());
             Assert.InRange(Time.time, 1.2f, 1.4f);
+            // and the ended buff takes HP back down to the old maximum
+            Assert.Equal(100, target.CurrentHP);
 
             // A device whose culture writes "0,5" for a half (and "1.200" for 1200) reads the
             // content's "0.5" and "1.2" the same.
