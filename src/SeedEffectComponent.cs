@@ -132,11 +132,11 @@ namespace GalriVo.Inverse
             {
                 foreach (var component in componentList)
                 {
-                    // In play mode Destroy is deferred to the end of the frame, so a GetComponent
-                    // check right after still finds the old component.
+                    // In play mode the component goes at once too, so the GetComponent checks
+                    // that follow add a fresh one in its place.
                     if (Application.isPlaying)
                     {
-                        Destroy(component);
+                        DestroyImmediate(component);
                     }
                     else
                     {
@@ -225,8 +225,6 @@ namespace GalriVo.Inverse
             ApplyGeneralComponents();
             if (Application.isPlaying && IsRecyclable)
             {
-                // If the old component is still pending destruction this check finds it and no
-                // timer component is added.
                 if (null == CachedGameObject.GetComponent<RecyclableObjectComponent>())
                 {
                     RecyclableObjectComponent objComponent = CachedGameObject.AddComponent<RecyclableObjectComponent>();

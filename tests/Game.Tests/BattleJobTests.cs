@@ -117,6 +117,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACopiedDurationEffectKeepsARecycleTimer()
+        {
+            var effect = new GameObject("Effect");
+            effect.SetActive(false);
+            var seed = effect.AddComponent<SeedEffectComponent>();
+            seed.EffectTypeObject = SeedEffectComponent.EffectType.EFFECT_TYPE_DURATION;
+            seed.Duration = 2f;
+            effect.SetActive(true);
+
+            // the copy's own seed replaces the timer it was copied with
+            var copy = Object.Instantiate(effect);
+            FrameLoop.RunFrame();
+            Assert.Equal(2f, copy.GetComponent<RecyclableObjectComponent>().RecycleAfterGivenTime);
+        }
+
+        [Fact]
         public void HeroHitsRaiseTheComboInTheHeroPhase()
         {
             new GameObject("MonsterTeam").AddComponent<MonsterTeamComponent>();
