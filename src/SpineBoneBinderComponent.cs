@@ -76,10 +76,11 @@ namespace GalriVo.Inverse
             }
         }
 
-        void Start()
+        void Awake()
         {
             // The starting rotation is the base that RotationOffset and the bone rotation are
-            // added to each frame.
+            // added to each frame. It is taken before a bone set right after AddComponent first
+            // turns the object.
             m_OriginalRotation = CachedTransform.eulerAngles;
         }
 

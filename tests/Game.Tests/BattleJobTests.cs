@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using GalriVo.GameDesign.Skill;
 using GalriVo.Inverse;
+using Spine;
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -130,6 +132,22 @@ namespace Game.Tests
             var copy = Object.Instantiate(effect);
             FrameLoop.RunFrame();
             Assert.Equal(2f, copy.GetComponent<RecyclableObjectComponent>().RecycleAfterGivenTime);
+        }
+
+        [Fact]
+        public void AnEffectBoundToABoneKeepsItsOwnRotation()
+        {
+            // as MonsterComponent binds its casting effect: the bone is named right after AddComponent
+            var spine = new GameObject("Monster", typeof(MeshRenderer)).AddComponent<SkeletonAnimation>();
+            spine.skeleton.Bones.Add(new Bone { Data = new BoneData { Name = "SpearA2" }, WorldX = 3 });
+            var effect = new GameObject("CastingEffect");
+            effect.transform.eulerAngles = new Vector3(0, 0, 30);
+            var binder = effect.AddComponent<SpineBoneBinderComponent>();
+            binder.SpineObject = spine;
+            binder.BindingBoneName = "SpearA2";
+            FrameLoop.RunFrame();
+            Assert.Equal(3f, effect.transform.position.x);
+            Assert.Equal(30f, effect.transform.eulerAngles.z, 3);
         }
 
         [Fact]
