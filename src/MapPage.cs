@@ -330,7 +330,7 @@ namespace GalriVo.Inverse
                 LevelSystem levelSystem = LevelSystem.Instance;
                 // On a return from a level that was neither completed nor failed, the last chapter
                 // or event is reopened. The status is then cleared so this happens only once.
-                if (levelSystem.ExitStatus != LevelSystem.LevelExitStatus.Complete && levelSystem.ExitStatus != LevelSystem.LevelExitStatus.Failed) {
+                if (levelSystem.ExitStatus != LevelSystem.LevelExitStatus.None && levelSystem.ExitStatus != LevelSystem.LevelExitStatus.Complete && levelSystem.ExitStatus != LevelSystem.LevelExitStatus.Failed) {
                     if (LevelSystem.Instance.IsCurrentLevelEventLevel) {
                         this.OnClickEvent();
                     } else {

@@ -93,8 +93,8 @@ namespace Game.Tests
             Send(new RequestLogin());
             Assert.Equal(2, PlayerSystem.Instance.PlayerInfo.Level);
             Assert.Equal(18u, PlayerSystem.Instance.PlayerInfo.Experience);
-            // the battle's part: the level ended cleared
-            LevelSystem.Instance.ExitStatus = LevelSystem.LevelExitStatus.Complete;
+            // no level was left open (the battle's part sets no exit status), so the map reopens no chapter
+            Assert.Equal(LevelSystem.LevelExitStatus.None, LevelSystem.Instance.ExitStatus);
             new GameObject("EventSystem", typeof(EventSystem));
             new GameObject("UICanvas", typeof(RectTransform));
             ViewJobTests.ProvideStagePage(ViewJobTests.FunctionBarPrefab());
