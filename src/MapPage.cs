@@ -280,8 +280,8 @@ namespace GalriVo.Inverse
 
                                 SlotObject.transform.SetParent(MapItemTarget.transform, false);
                                 mapIconItem.transform.SetParent(SlotObject.transform);
-                                // Pages are added in map order. The slide index, MapItemList index
-                                // and map number minus one all refer to the same map.
+                                // Pages are added in map order. The slide index and MapItemList
+                                // index refer to the same map.
                                 MapSlideMessage.PageList.Add(mapIconItem);
 
                                 RectTransform rectTransform = mapIconItem.GetComponent<RectTransform>();
@@ -385,13 +385,12 @@ namespace GalriVo.Inverse
             param.Add(chapterID);
 
             if(chapterContent != null) {
-                // The chapter ID is "<world>-<map>-<chapter>". The map number, minus one, indexes
-                // MapItemList, so only world 1 maps line up.
+                // The chapter ID is "<world>-<map>-<chapter>". MapItemList holds the maps of every
+                // world, so the map is found by its "<world>-<map>" ID.
                 string[] IDlist = chapterID.Split('-');
-                int mapID;
-                int.TryParse(IDlist[1], out mapID);
+                string mapID = string.Format("{0}-{1}", IDlist[0], IDlist[1]);
 
-                MapItemList[mapID-1].SetSelectChapterIconItem(chapterID);
+                MapItemList.Find(item => item.MapID == mapID).SetSelectChapterIconItem(chapterID);
                 // Update slides the world until the chapter sits at MovingTargetY. A chapter at y
                 // = 150 moves the world to y = 250.
                 float Y = MovingTargetY - chapterContent.y;
