@@ -865,6 +865,9 @@ namespace GalriVo
 					{
 						if (i < bonusItemTemplates.Length)
 						{
+							// Active first, so an item that InitItem hides stays hidden.
+							bonusItemTemplates[i].gameObject.SetActive(true);
+
 							// Process init.
 							bonusItemTemplates[i].InitItem(BonusSystem.Instance.ExtraBonusList[i]);
 
@@ -873,9 +876,6 @@ namespace GalriVo
 							{
 								bonusItemTemplates[i].ItemClickHandler += m_RewardItemDetail.ShowRewardItemDetail;
 							}
-
-							// Active.
-							bonusItemTemplates[i].gameObject.SetActive(true);
 						}
 						else
 						{
