@@ -115,10 +115,10 @@ namespace GalriVo.Inverse
         }
 
         // Turn on the page with progress viewer
-        public static void EnableWithProgress(UnityEngine.Object caller, Action<Text, Image> callback, bool enableUI = true)
+        public static void EnableWithProgress(UnityEngine.Object caller, Action<Text, Image> callback, bool shouldWait = true)
         {
             Instance.UpdateProgressHandler = callback;
-            Instance.EnablePageWithProgress(caller, enableUI);
+            Instance.EnablePageWithProgress(caller, shouldWait);
         }
         #endregion
 
@@ -175,9 +175,8 @@ namespace GalriVo.Inverse
         {
             m_ProgressCallerList.Add(caller);
 
-            // The enableUI flag from EnableWithProgress arrives here as shouldWait. True means the
-            // page is registered with its UI hidden and only shown after WaitToEnable finishes;
-            // false shows the UI and progress view at once.
+            // True means the page is registered with its UI hidden and only shown after
+            // WaitToEnable finishes; false shows the UI and progress view at once.
             if (shouldWait)
             {
                 Enable(caller, false);
